@@ -1,0 +1,6 @@
+public delegate void BlockMessageCallBack(BlockMessageCBData cbData);
+
+public struct BlockMessageCBData
+{
+	public CommonCBData Result;
+}

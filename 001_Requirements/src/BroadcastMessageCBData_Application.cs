@@ -1,0 +1,7 @@
+public delegate void BroadcastMessageCallBack(BroadcastMessageCBData cbData);
+
+public struct BroadcastMessageCBData
+{
+	public CommonCBData Result;
+
+}

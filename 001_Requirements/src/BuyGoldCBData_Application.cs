@@ -1,0 +1,7 @@
+public delegate void BuyGoldCallBack(BuyGoldCBData cbData);
+
+public struct BuyGoldCBData
+{
+	public CommonCBData Result;
+
+}

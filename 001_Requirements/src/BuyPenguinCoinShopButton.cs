@@ -1,0 +1,12 @@
+using Telrodor.Passion;
+using Telrodor.UI;
+
+public class BuyPenguinCoinShopButton : MenuElement
+{
+    public MenuBase coinShopMenu = null;
+
+    public void OnClick()
+    {
+        menuBase.ActivateNextMenu(coinShopMenu, true, false);
+    }
+}

@@ -1,0 +1,6 @@
+public delegate void BuyRevivalCallBack(BuyRevivalCBData cbData);
+
+public struct BuyRevivalCBData
+{
+	public CommonCBData Result;
+}

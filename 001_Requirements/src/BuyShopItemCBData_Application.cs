@@ -1,0 +1,6 @@
+public delegate void BuyShopItemCallBack(BuyShopItemCBData cbData);
+
+public struct BuyShopItemCBData
+{
+	public CommonCBData Result;
+}

@@ -1,0 +1,6 @@
+public delegate void BuyUpgradeCallBack(BuyUpgradeCBData cbData);
+
+public struct BuyUpgradeCBData
+{
+	public CommonCBData Result;
+}

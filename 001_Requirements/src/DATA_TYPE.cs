@@ -1,0 +1,10 @@
+public enum DATA_TYPE
+{
+	LOGIN,
+	SETUP,
+	SHOP,
+	USER,
+	ITEM,
+	INAPP,
+	RESULT,
+};	

@@ -1,0 +1,7 @@
+public delegate void DidReviewCallBack(DidReviewCBData cbData);
+
+public struct DidReviewCBData
+{
+	public CommonCBData Result;
+
+}

@@ -1,0 +1,7 @@
+public enum EndScoreState
+{
+	ES_NORMAL,
+	ES_RANKUP,
+	ES_SCOREUP,
+
+};

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ExtraLifePopupMenuCancelButton : MenuElement
+{
+	private void OnClick()
+	{		
+		menuBase.Deactivate();
+		MainGame.instance.OnExtraLifePopupCompleted();	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExtraLifePowerup : ActivePowerup
+{
+    public ExtraLifePowerup()
+        : base()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GameEvents {
+    /// <summary>
+    /// Generic GameEvent base-class.
+    /// </summary>
+    public class GameEvent
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public delegate void GiftMessageListCallBack(GiftMessageListCBData cbData);
+
+public struct GiftMessageListCBData
+{
+	public CommonCBData Result;
+}

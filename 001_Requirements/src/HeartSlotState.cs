@@ -1,0 +1,5 @@
+public enum HeartSlotState
+{
+	NORMAL,	
+	UPGRADE,	
+}

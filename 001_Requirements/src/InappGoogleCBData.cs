@@ -1,0 +1,4 @@
+public struct InappGoogleCBData
+{
+	public CommonCBData Result;
+}

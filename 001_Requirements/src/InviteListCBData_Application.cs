@@ -1,0 +1,6 @@
+public delegate void InviteListCallBack(InviteListCBData cbData);
+
+public struct InviteListCBData
+{
+	public CommonCBData Result;
+}

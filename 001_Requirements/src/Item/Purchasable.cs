@@ -1,0 +1,7 @@
+namespace Item
+{
+    public class Purchasable
+    {
+        public int cost;
+    }
+}

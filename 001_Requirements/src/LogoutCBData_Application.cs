@@ -1,0 +1,7 @@
+public delegate void LogoutCallBack(LogoutCBData cbData);
+
+public struct LogoutCBData
+{
+	public CommonCBData Result;
+
+}

@@ -1,0 +1,6 @@
+public delegate void MessageListCallBack(MessageListCBData cbData);
+
+public struct MessageListCBData
+{
+	public CommonCBData Result;
+}

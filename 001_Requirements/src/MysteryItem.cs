@@ -1,0 +1,5 @@
+public struct MysteryItem
+{
+	public int item_id; 
+	public int item_count;
+}

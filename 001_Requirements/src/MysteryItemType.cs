@@ -1,0 +1,7 @@
+public enum MysteryItemType
+{
+	SNOW,
+	FISH,
+	HEART,
+	ITEM,
+}

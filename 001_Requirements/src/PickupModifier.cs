@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class PickupModifier
+{
+	public abstract GameObject ModifyPickup (GameObject pickup);
+}

@@ -1,0 +1,5 @@
+public struct PlayerUpgrade
+{
+	public int upgrade_id;	
+	public int level;
+}

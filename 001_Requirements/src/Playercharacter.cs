@@ -1,0 +1,5 @@
+public struct Playercharacter
+{
+	public int character_id; 
+	public int opened;
+}

@@ -1,0 +1,5 @@
+public struct Playerclothing
+{
+	public int clothing_id; 
+	public int opened;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PowerupCancelButton : MonoBehaviour {
+    public PowerupShopButton powerupShopButton;
+
+    public void OnClick()
+    {
+    }
+}

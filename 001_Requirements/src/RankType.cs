@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum RankType
+{
+	None = -1,
+
+	best,
+	friend
+}

@@ -1,0 +1,6 @@
+public delegate void ReceiveGiftCallBack(ReceiveGiftCBData cbData);
+
+public struct ReceiveGiftCBData
+{
+	public CommonCBData Result;
+}

@@ -1,0 +1,8 @@
+/*
+ * Component type for the no-ink powerup; all behaviour comes from ActivePowerup.
+ */
+using UnityEngine;
+
+public class RemoveInkPowerup : ActivePowerup {
+	
+}

@@ -1,0 +1,8 @@
+namespace Requirements
+{
+public enum RequirementGroupType
+{
+	And,
+	Or
+}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class RocketController : MonoBehaviour {
+
+	void Start () {
+
+	}
+	
+	void Update () {
+
+	}
+}

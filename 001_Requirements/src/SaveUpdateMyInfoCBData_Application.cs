@@ -1,0 +1,6 @@
+public delegate void SaveUpdateMyInfoCallBack(SaveUpdateMyInfoCBData cbData);
+
+public struct SaveUpdateMyInfoCBData
+{
+	public CommonCBData Result;
+}

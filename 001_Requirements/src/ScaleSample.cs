@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScaleSample : MonoBehaviour {
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum SeasonType
+{
+	None = -1,
+	Normal,
+	Christmas,
+	NewYear,
+	Count
+}

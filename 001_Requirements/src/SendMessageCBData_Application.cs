@@ -1,0 +1,6 @@
+public delegate void SendMessageCallBack(SendMessageCBData cbData);
+
+public struct SendMessageCBData
+{
+	public CommonCBData Result;
+}

@@ -1,0 +1,6 @@
+public delegate void ShopItemListCallBack(ShopItemListCBData cbData);
+
+public struct ShopItemListCBData
+{
+	public CommonCBData Result;
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public enum ShopItemType
+{
+	None = -1,
+
+	Snow,
+	Fish,
+	Heart,
+	HeartSlot,
+	Character,
+	LevelSkip,
+	MysteryBox,
+	Revival,
+	Upgrade,
+
+	Count,
+}

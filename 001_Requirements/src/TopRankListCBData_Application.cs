@@ -1,0 +1,7 @@
+public delegate void TopRankListCallBack(TopRankListCBData cbData);
+
+public struct TopRankListCBData
+{
+	public CommonCBData Result;
+
+}

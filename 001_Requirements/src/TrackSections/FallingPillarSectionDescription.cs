@@ -1,0 +1,15 @@
+namespace TrackSections
+{
+	public class FallingPillarSectionDescription : AnimateOnPlayerApproachSectionDescription
+	{
+		public FallingPillarSectionDescription ()
+		{
+		}
+
+		public override TrackSection CreateTrackSection ()
+		{
+			return new FallingPillarSection (this, names);
+		}
+
+	}
+}

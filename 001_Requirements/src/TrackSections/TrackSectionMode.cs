@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace TrackSections
+{
+	public enum TrackSectionMode
+	{
+		Normal,
+		Sliding
+	}
+}

@@ -1,0 +1,7 @@
+public delegate void UnregisterCallBack(UnregisterCBData cbData);
+
+public struct UnregisterCBData
+{
+	public CommonCBData Result;
+
+}

@@ -1,0 +1,7 @@
+public delegate void UnregisterDeviceCallBack(UnregisterDeviceCBData cbData);
+
+public struct UnregisterDeviceCBData
+{
+	public CommonCBData Result;
+	
+}

@@ -1,0 +1,6 @@
+public delegate void WearClothingCallBack(WearClothingCBData cbData);
+
+public struct WearClothingCBData
+{
+	public CommonCBData Result;
+}

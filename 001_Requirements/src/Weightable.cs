@@ -1,0 +1,4 @@
+public interface Weightable 
+{
+	int GetWeight();
+}

@@ -1,0 +1,6 @@
+public struct heart_slot
+{
+	public int item_id; 
+	public int price_type; 
+	public int price; 
+}

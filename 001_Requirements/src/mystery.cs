@@ -1,0 +1,7 @@
+public struct mystery
+{
+	public int item_id; 
+	public int price_type; 
+	public int price; 
+	public string discount;
+}

@@ -1,0 +1,5 @@
+public struct trialCharacter
+{
+	public int character_id;
+	public int count;
+}
