@@ -1,7 +1,3 @@
-using MysteryBox;
-using Common.GameData;
-using Telrodor.Passion;
-using Telrodor.Passion.Advertisement;
 using UnityEngine;
 
 public class BackToMainMenu : MenuElement

@@ -1,15 +1,8 @@
 using System;
 using Utils;
-using Telrodor.Passion;
-using Telrodor.Item;
-using Telrodor.Item.Description;
-using Telrodor.UI;
 using UnityEngine;
-using Telrodor.Android.GooglePlayBillingV3;
 using MiniJSON;
 using System.Collections.Generic;
-using Common.ErrorCode;
-using Common.GameData;
 
 public class BuyPenguinButton : PurchaseMenuElement
 {

@@ -1,5 +1,3 @@
-using Telrodor.Passion;
-using Telrodor.UI;
 
 public class BuyPenguinCoinShopButton : MenuElement
 {

@@ -7,7 +7,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using Utils;
-using Objectives;
 using Requirements;
 using Modifiers;
 using Item;

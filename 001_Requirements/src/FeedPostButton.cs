@@ -1,5 +1,3 @@
-using Telrodor.UI;
-using Telrodor.Utils;
 using UnityEngine;
 
 

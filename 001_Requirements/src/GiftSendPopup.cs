@@ -97,7 +97,7 @@ public class GiftSendPopup : PopupBase
     {
         Global.Inst.LoadingUI.Show(true);
 
-        if (m_MessageType == messageType.RANK)
+        if (m_MessageType == messageType.SEND_GIFT)
         {
             Global.Inst.NetworkMgr.SendGiftMessage(DataManager.Inst.PlayerData.ID, m_FriendData.ID, m_MessageType, SendGiftCallBack);
         }
@@ -148,7 +148,7 @@ public class GiftSendPopup : PopupBase
         }
 
         //rank,brag 공용
-        if (m_MessageType == messageType.RANK)
+        if (m_MessageType == messageType.SEND_GIFT)
         {
             m_GiftTitle.text = string.Format(KAKAO_SEND_RANK_MESSAGE, m_FriendData.NickName);
             m_msgTitle = DataManager.Inst.PlayerData.setup_data.message_letter;

@@ -1,8 +1,3 @@
-using Common.GameData;
-using Telrodor.Passion;
-using Telrodor.Item;
-using Telrodor.Item.Description;
-using Telrodor.UI;
 using UnityEngine;
 
 public class MysteryBoxMenu : MonoBehaviour

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 ///  팝업 베이스 클래스
 /// </summary>
-public abstract class PopupBase
+public abstract class PopupBase : Object
 {
     protected const string POPUP_RES_PATH = "Popup/";
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SimpleJSON;
-using SocketIO.Inner;
 
 public class WWWNetworkManager : MonoBehaviour, INetworkManager {
 	private string WWW_URL;							// WWW 서버 URL.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 
 public class WWWbuy_clothing : WWWProtocolBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 
 public class WWWwear_clothing : WWWProtocolBase
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 
 namespace GameEvents {
-	public delegate void GameEventCallbackDelegate<T> (T gameEvent);
 
 	public class EventDispatcher
 	{

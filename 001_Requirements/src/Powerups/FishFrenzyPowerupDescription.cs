@@ -1,4 +1,3 @@
-using P31RestKit;
 using UnityEngine;
 
 namespace Powerups
@@ -17,7 +16,7 @@ namespace Powerups
             availableInGame = true;
             linkedUpgradeDescriptionId = 3003;
 
-            fishFrenzyPickupDescription = FishPickupGenerator.GetFishPickupDescription<Powerups.RedFishPickupDescription>();
+            fishFrenzyPickupDescription = FishPickupGenerator.GetFishPickupDescription<RedFishPickupDescription>();
         }
 
         public override ActivePowerup AddActivePowerupComponent(GameObject gameObject)
