@@ -9,11 +9,6 @@ public class LoadingUI : MonoBehaviour
 
 	private GameObject m_LoadingObj;
 
-	public bool IsShowing
-	{
-		get { return m_LoadingObj.activeSelf; }
-	}
-
 	private void Awake()
 	{
 		m_LoadingObj = Instantiate(Resources.Load(LOADING_RES_PATH)) as GameObject;

@@ -43,12 +43,7 @@ public class UIFilledSprite : UISprite { }
 
 public class UITexture : UIWidget { }
 
-public class UIPanel : MonoBehaviour
-{
-	public Vector4 clipRange;
-	public float alpha = 1f;
-	public void Refresh() { }
-}
+public class UIPanel : MonoBehaviour { }
 
 public class UIButtonColor : MonoBehaviour { public GameObject tweenTarget; public Color hover, pressed; }
 public class UIButton : UIButtonColor

@@ -170,20 +170,13 @@ namespace UnityEngine
 		string m_Error;
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
-		public WWW(string url, WWWForm form)
-		{
-			this.url = url;
-			HttpRequestMessage req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (form != null) req.Content = new FormUrlEncodedContent(form.m_Fields);
-			m_Task = Send(req);
-			s_Pending.Add(this);
-		}
+		public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_Fields)) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
+		WWW(string url, HttpContent content)
 		{
 			this.url = url;
-			HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null) req.Content = new ByteArrayContent(postData);
+			HttpRequestMessage req = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = content };
 			m_Task = Send(req);
 			s_Pending.Add(this);
 		}
