@@ -27,9 +27,4 @@ public class MenuElement : MonoBehaviour
 	public virtual void Start()
 	{
 	}
-
-	public void SendMessageUpwards(string methodName)
-	{
-		gameObject.SendMessageUpwards(methodName, null, SendMessageOptions.DontRequireReceiver);
-	}
 }

@@ -1,6 +1,5 @@
 using System;
 using Powerups;
-using Tracks;
 using UnityEngine;
 using Utils;
 

@@ -96,7 +96,7 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
         }
     }
     
-    void RefreshBuyButton()
+    public void RefreshBuyButton()
     {
         if(playerSelectionScene.IsPenguinLocked(selectedPenguinDescription)){
             playButton.SetActive(false);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class PlayerSelectionScene : MonoBehaviour
 {
 	public Camera targetCamera;
-	public PlayMenu playMenu;
+	public PenguinSelectionMenu playMenu;
 	public FeedPostMenu penguinUnlockedFeedPostMenu;
 	public string[] penguinSelectAnimationNames = new string[] { "select", "tinyjump", "wave", "bowing" };
 	public float penguinSpacing = 4f;

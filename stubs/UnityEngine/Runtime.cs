@@ -119,6 +119,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
+		public Vector2 deltaPosition;
 		public TouchPhase phase;
 		public int fingerId;
 	}
@@ -130,6 +131,7 @@ namespace UnityEngine
 		static int s_KeysFrame = -1;
 		public static Vector3 mousePosition { get; set; }
 		public static int touchCount { get { return 0; } }
+		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static Touch GetTouch(int i) { throw new ArgumentOutOfRangeException("i"); }
 		public static float GetAxisRaw(string axisName) { return 0f; }
 		public static float GetAxis(string axisName) { return 0f; }

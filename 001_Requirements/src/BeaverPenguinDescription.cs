@@ -1,0 +1,6 @@
+public class BeaverPenguinDescription : PenguinDescription
+{
+    public BeaverPenguinDescription(int id) : base(id)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class BluePenguinDescription : PenguinDescription
+{
+    public BluePenguinDescription(int id) : base(id)
+    {
+    }
+}

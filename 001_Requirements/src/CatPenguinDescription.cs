@@ -1,0 +1,6 @@
+public class CatPenguinDescription : PenguinDescription
+{
+    public CatPenguinDescription(int id) : base(id)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class CrongPenguinDescription : PenguinDescription
+{
+    public CrongPenguinDescription(int id) : base(id)
+    {
+    }
+}

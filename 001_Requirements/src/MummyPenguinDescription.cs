@@ -1,0 +1,6 @@
+public class MummyPenguinDescription : PenguinDescription
+{
+    public MummyPenguinDescription(int id) : base(id)
+    {
+    }
+}

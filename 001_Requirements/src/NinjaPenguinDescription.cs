@@ -1,0 +1,6 @@
+public class NinjaPenguinDescription : PenguinDescription
+{
+    public NinjaPenguinDescription(int id) : base(id)
+    {
+    }
+}
