@@ -9,10 +9,22 @@ public class IAPManager
 
 	public PurchaseManager purchaseManager = PurchaseManager.CreatePurchaseManager();
 
-	// 결제 플러그인을 (다시) 연다. 연결되면 가진 상품 조회가 뒤따른다
+	public IAPManager()
+	{
+		purchaseManager.initialized += OnInitialized;
+	}
+
+	// 결제 플러그인을 (다시) 연다. 연결되면 상품과 가진(소비 안 된) 구매를 조회한다
 	public void Reload()
 	{
 		purchaseManager.Initialize(ANDROID_APP_PUBLIC_KEY);
+	}
+
+	private void OnInitialized(bool success)
+	{
+		if (success) {
+			purchaseManager.RequestPurchasableProducts(purchaseManager.iapDescriptions.ConvertAll(description => description.skuId).ToArray());
+		}
 	}
 
 	public void PurchaseProduct(IAPDescription iapDescription)

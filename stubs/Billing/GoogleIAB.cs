@@ -65,6 +65,14 @@ public static class GoogleIAB
 		GoogleIABManager.Inventory(s_Owned.Where(p => skus.Contains(p.productId)).ToList(), infos);
 	}
 
+	// Receipt signature; the game server stand-in (stubs/GameServer) checks it with the same key.
+	const string SIGNING_KEY = "local-billing-key";
+	static string Sign(string json)
+	{
+		using (var hmac = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(SIGNING_KEY)))
+			return Convert.ToBase64String(hmac.ComputeHash(System.Text.Encoding.UTF8.GetBytes(json)));
+	}
+
 	public static void purchaseProduct(string sku) { purchaseProduct(sku, string.Empty); }
 	public static void purchaseProduct(string sku, string developerPayload)
 	{
@@ -72,7 +80,7 @@ public static class GoogleIAB
 		if (!s_Paid) { GoogleIABManager.PurchaseFailed("Purchase failed: the purchase was not paid (" + sku + ")"); return; }
 		string order = "local-order-" + (++s_Orders);
 		string json = "{\"orderId\":\"" + order + "\",\"productId\":\"" + sku + "\",\"purchaseState\":0,\"purchaseToken\":\"" + order + "\"}";
-		GooglePurchase p = new GooglePurchase { productId = sku, orderId = order, purchaseToken = order, originalJson = json, signature = "local-signature", developerPayload = developerPayload, purchaseTime = DateTime.UtcNow.Ticks };
+		GooglePurchase p = new GooglePurchase { productId = sku, orderId = order, purchaseToken = order, originalJson = json, signature = Sign(json), developerPayload = developerPayload, purchaseTime = DateTime.UtcNow.Ticks };
 		s_Owned.Add(p);
 		GoogleIABManager.Purchased(p);
 	}

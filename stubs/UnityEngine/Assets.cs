@@ -17,8 +17,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly string[] s_TextExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv" };
-		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-		static readonly Dictionary<string, Type> s_RootComponents = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, Type> s_RootComponents = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>A folder read before the game's embedded resources (optional).</summary>
 		public static string folder;

@@ -1,0 +1,72 @@
+// Plays the engine player's part, as Unity would on the device: creates the first scene's start
+// object (GameStarter), steps the frame loop, and gives the input typed on standard input:
+//   click NAME     a touch on the active object of that name
+//   wait SECONDS   let the game run that long
+// It prints what the game logs, names each scene or popup that comes up, and stops after the
+// seconds given as its argument (default 30).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	// The root scenes the game switches to, each with the one start component it holds at its root.
+	static readonly (string path, Type root)[] s_Scenes = {
+		("Scenes/LoginScene", typeof(LoginMenu)),
+		("Scenes/MainMenuScene", typeof(MainMenuScene)),
+		("Scenes/PlayerSelectionScene", typeof(PlayerSelectionScene)),
+		("Scenes/MainGame", typeof(MainGame)),
+	};
+
+	static int Main(string[] args)
+	{
+		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 30f;
+		bool typed = !System.Console.IsInputRedirected;
+		BlockingCollection<string> input = new BlockingCollection<string>();
+		new Thread(() => { string line; while ((line = System.Console.ReadLine()) != null) input.Add(line); input.CompleteAdding(); }) { IsBackground = true }.Start();
+
+		foreach (var scene in s_Scenes) Resources.SetPlaceholderComponent(scene.path, scene.root);
+		new GameObject("GameStarter").AddComponent<GameStarter>();
+
+		float waitUntil = 0f;
+		while (Time.realtimeSinceStartup < seconds && !Engine.quitRequested)
+		{
+			string command;
+			if (Time.realtimeSinceStartup >= waitUntil && input.TryTake(out command)) waitUntil = Run(command.Trim());
+			Engine.Step();
+			ReportShown();
+			if (typed) Thread.Sleep((int)(Engine.frameTime * 1000));
+		}
+		return Engine.exceptions.Count == 0 ? 0 : 1;
+	}
+
+	static readonly HashSet<GameObject> s_Shown = new HashSet<GameObject>();
+
+	// Scenes and popups are instantiated from resources (Scenes/..., Popup/...); each new one is named once.
+	static void ReportShown()
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			string name = go.name.Replace("(Clone)", "");
+			if (go.name.EndsWith("(Clone)") && (name.Contains("Scene") || name.Contains("Popup")) && s_Shown.Add(go))
+				System.Console.WriteLine("[host] shown: " + name);
+		}
+	}
+
+	static float Run(string command)
+	{
+		string[] words = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 2 && words[0] == "wait") return Time.realtimeSinceStartup + float.Parse(words[1], CultureInfo.InvariantCulture);
+		if (words.Length == 2 && words[0] == "click")
+		{
+			GameObject target = GameObject.Find(words[1]);
+			System.Console.WriteLine(target == null ? "[host] nothing active named " + words[1] : "[host] click " + words[1]);
+			if (target != null) UICamera.Click(target);
+		}
+		else if (words.Length > 0) System.Console.WriteLine("[host] unknown command: " + command);
+		return 0f;
+	}
+}

@@ -1,0 +1,237 @@
+// Stand-in for the game's server (version check, push registration and the game API).
+// The client's URLs are fixed; it reaches this program through http_proxy, so requests arrive
+// with absolute targets (http://check.game-server.example/check/version?...) and are routed by path.
+// One in-memory record per user; each request applies its own change and answers with the
+// result codes the client knows (CommonCBData, BuyCBData, the *CBData constants).
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+var builder = WebApplication.CreateBuilder(args);
+builder.Logging.ClearProviders();
+var app = builder.Build();
+var server = new GameServer();
+app.MapFallback(async (HttpContext context) =>
+{
+	var form = context.Request.HasFormContentType ? (await context.Request.ReadFormAsync()).ToDictionary(p => p.Key, p => p.Value.ToString()) : new Dictionary<string, string>();
+	foreach (var pair in context.Request.Query) form[pair.Key] = pair.Value.ToString();
+	string answer;
+	lock (server) answer = server.Handle(context.Request.Path.Value.Trim('/'), form).ToJsonString();
+	Console.WriteLine(context.Request.Path + " -> " + answer.Substring(0, Math.Min(answer.Length, 160)));
+	context.Response.ContentType = "application/json";
+	await context.Response.WriteAsync(answer);
+});
+app.Run(args.Length > 0 ? args[0] : "http://127.0.0.1:18080");
+
+class User
+{
+	public string id;
+	public int gold = 5000, coin = 30, heart = 5, token, highscore_total, highscore_tour, play_count;
+	public bool messageBlocked;
+	public List<int> characters = new() { 2001 };
+	public List<int> clothing = new();
+	public Dictionary<int, int> upgrades = new(), powerups = new();
+	public List<int> claimedMissions = new();
+	public HashSet<string> paidOrders = new();
+	public int lastCharacter = 2001;
+}
+
+class GameServer
+{
+	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
+		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, FAIL = 99, PRICE_SNOW = 0, PRICE_FISH = 1;
+	const string API_PREFIX = "http://api.game-server.example/api/";
+	const string BILLING_SIGNING_KEY = "local-billing-key";
+
+	readonly Dictionary<string, User> users = new();
+	readonly JsonObject shop = JsonNode.Parse("""
+	{
+		"sItemCharacters": [ { "item_id": 2002, "price_type": 0, "price": 30 }, { "item_id": 2003, "price_type": 0, "price": 45 } ],
+		"sItemUpgrade": [ { "item_id": 308, "price_type": 1, "price": [ 500, 1000, 2000 ], "max_level": 3 } ],
+		"sItemHeart_slot": [ { "item_id": 9101, "price_type": 0, "price": 10 } ],
+		"sItemHeart_pack": [ { "item_id": 9102, "price_type": 1, "price": 1000, "item_count": 5, "discount": "" } ],
+		"sItemPowerup": [ { "item_id": 9001, "price_type": 1, "price": 300, "discount": "", "package_price_type": 1, "package_price": 800, "package_count": 3, "package_discount": "" } ],
+		"sItemGold": [ { "item_id": 9201, "price_type": 0, "price": 10, "item_count": 3000, "discount": "" } ],
+		"sItemRevival": [ { "item_id": 9301, "price_type": 0, "price": [ 1, 2, 4 ], "item_count": 3 } ],
+		"sItemMysteryBox": [ { "item_id": 8000, "price_type": 1, "price": 1000, "discount": "" } ],
+		"sItemclothing": [],
+		"sItemInapp_info": [ { "product_id": "super_coin_1100", "item_id": 9401, "item_count": 11, "price": 1100, "discount": "" } ],
+		"sItemInapp_char_info": []
+	}
+	""").AsObject();
+
+	public JsonObject Handle(string path, Dictionary<string, string> form)
+	{
+		string category = path.StartsWith("api/") ? path.Substring(4) : path;
+		form.TryGetValue("user_id", out string userId);
+		User user = userId == null ? null : Find(userId);
+		switch (category)
+		{
+			case "check/version":
+				return new JsonObject { ["result"] = Result(0), ["api_url"] = new JsonObject { ["prefix"] = API_PREFIX }, ["use_norrodor"] = 0 };
+			case "push/register_device":
+			case "push/unregister_device":
+				return new JsonObject { ["result"] = Result(0) };
+			case "login":
+				return Subjects(user, Result(0), true);
+			case "begin_playing":
+				if (user.heart <= 0) return Subjects(user, Result(NOT_ENOUGH_HEART), false);
+				user.heart--;
+				foreach (string itemId in (Text(form, "use_items")).Split(',', StringSplitOptions.RemoveEmptyEntries))
+					if (user.powerups.TryGetValue(int.Parse(itemId), out int count) && count > 0) user.powerups[int.Parse(itemId)] = count - 1;
+				user.lastCharacter = Int(form, "character_id");
+				return Subjects(user, Result(0), false);
+			case "end_playing":
+				var data = JsonNode.Parse(Decode(Text(form, "data"), Text(form, "ts"))).AsObject();
+				int score = (int)data["total_score"];
+				user.highscore_tour = Math.Max(user.highscore_tour, score);
+				user.highscore_total = Math.Max(user.highscore_total, score);
+				user.gold += (int)data["fish_count"];
+				user.token += (int)data["token"];
+				user.play_count++;
+				return Subjects(user, Result(0), false);
+			case "buy_character":
+				return Buy(user, form, () => !user.characters.Contains(Int(form, "item_id")), () => user.characters.Add(Int(form, "item_id")));
+			case "buy_clothing":
+				return Buy(user, form, () => !user.clothing.Contains(Int(form, "item_id")), () => user.clothing.Add(Int(form, "item_id")));
+			case "buy_upgrade":
+				return Buy(user, form, () => Int(form, "level") == user.upgrades.GetValueOrDefault(Int(form, "item_id")) + 1, () => user.upgrades[Int(form, "item_id")] = Int(form, "level"));
+			case "buy_gold":
+				return Buy(user, form, () => true, () => user.gold += Int(form, "item_count"));
+			case "buy_heart_pack":
+				return Buy(user, form, () => true, () => user.heart += Int(form, "item_count"));
+			case "buy_heart_slot":
+			case "buy_revival":
+			case "buy_level_skip":
+			case "buy_mystery":
+				return Buy(user, form, () => true, () => { });
+			case "buy_powerup":
+			case "buy_powerup_package":
+				int packageCount = category == "buy_powerup" ? 1 : Math.Max(1, Int(form, "item_count"));
+				return Buy(user, form, () => true, () => user.powerups[Int(form, "item_id")] = user.powerups.GetValueOrDefault(Int(form, "item_id")) + packageCount);
+			case "inapp_google":
+				return InApp(user, form);
+			case "mission_reward":
+				if (user.claimedMissions.Contains(Int(form, "message_id"))) return Subjects(user, Result(ALREADY_CLAIMED_MISSION), false);
+				user.claimedMissions.Add(Int(form, "message_id"));
+				if (Int(form, "reward_type") == PRICE_SNOW) user.coin += Int(form, "reward_amount"); else user.gold += Int(form, "reward_amount");
+				return Subjects(user, Result(0), false);
+			case "mission_claimed_list":
+				var claimed = Result(0);
+				claimed["mission_claimed_list"] = new JsonArray(user.claimedMissions.Select(m => (JsonNode)m).ToArray());
+				return new JsonObject { ["result"] = claimed };
+			case "block_message":
+				user.messageBlocked = Int(form, "block") == 1;
+				return Subjects(user, Result(0), false);
+			case "message_new_count":
+				return new JsonObject { ["result"] = Result(0), ["message_new_count"] = 0 };
+			case "friend_list":
+				return new JsonObject { ["result"] = Result(0), ["friend_list"] = new JsonArray(), ["tour_remain_time"] = 7 * 24 * 3600 };
+			case "top_rank_list":
+			case "get_friend_top_rank":
+				return new JsonObject { ["result"] = Result(0), ["top_rank_list"] = new JsonArray(), ["my_rank"] = new JsonObject { ["rank"] = 0 } };
+			case "message_list":
+				return new JsonObject { ["result"] = Result(0), ["message_list"] = new JsonArray() };
+			case "":
+			case "unregister":
+			case "did_review":
+			case "send_message":
+			case "send_invite":
+			case "message_accept":
+			case "wear_clothing":
+			case "log_debug":
+			case "log_kakao":
+			case "log_logout":
+				return Subjects(user, Result(0), false);
+		}
+		return new JsonObject { ["result"] = Result(FAIL, "unknown request " + path) };
+	}
+
+	User Find(string id)
+	{
+		if (!users.TryGetValue(id, out User user)) users[id] = user = new User { id = id };
+		return user;
+	}
+
+	// Spends the price in its currency (snow or fish), then applies the purchase.
+	JsonObject Buy(User user, Dictionary<string, string> form, Func<bool> allowed, Action apply)
+	{
+		int price = Int(form, "price"), priceType = Int(form, "price_type");
+		if (!allowed()) return Subjects(user, Result(ALREADY_BOUGHT), false);
+		if (priceType == PRICE_SNOW)
+		{
+			if (user.coin < price) return Subjects(user, Result(NOT_ENOUGH_COIN), false);
+			user.coin -= price;
+		}
+		else
+		{
+			if (user.gold < price) return Subjects(user, Result(NOT_ENOUGH_GOLD), false);
+			user.gold -= price;
+		}
+		apply();
+		return Subjects(user, Result(0), false);
+	}
+
+	// A receipt counts only with the billing stand-in's signature of its signed data.
+	JsonObject InApp(User user, Dictionary<string, string> form)
+	{
+		string signedData = Text(form, "signed_data");
+		using var hmac = new HMACSHA256(Encoding.UTF8.GetBytes(BILLING_SIGNING_KEY));
+		if (signedData == "" || Text(form, "signature") != Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(signedData))))
+			return Subjects(user, Result(FAIL, "receipt not paid"), false);
+		string orderId = (string)JsonNode.Parse(signedData)["orderId"];
+		if (!user.paidOrders.Add(orderId)) return Subjects(user, Result(ALREADY_PAID), false);
+		var product = shop["sItemInapp_info"].AsArray().FirstOrDefault(p => (string)p["product_id"] == Text(form, "product_id"));
+		if (product == null) return Subjects(user, Result(FAIL, "unknown product"), false);
+		user.coin += (int)product["item_count"];
+		return Subjects(user, Result(0), false);
+	}
+
+	JsonObject Subjects(User user, JsonObject result, bool login)
+	{
+		var answer = new JsonObject { ["result"] = result };
+		answer["user"] = new JsonObject
+		{
+			["gold"] = user.gold, ["coin"] = user.coin, ["heart"] = user.heart, ["token"] = user.token,
+			["highscore_total"] = user.highscore_total, ["highscore_tour"] = user.highscore_tour,
+		};
+		answer["item"] = new JsonObject
+		{
+			["myCharacters"] = new JsonArray(user.characters.Select(c => (JsonNode)new JsonObject { ["character_id"] = c, ["opened"] = 1 }).ToArray()),
+			["myUpgrades"] = new JsonArray(user.upgrades.Select(u => (JsonNode)new JsonObject { ["upgrade_id"] = u.Key, ["level"] = u.Value }).ToArray()),
+			["mypowerups"] = new JsonArray(user.powerups.Select(p => (JsonNode)new JsonObject { ["powerup_id"] = p.Key, ["count"] = p.Value }).ToArray()),
+			["myclothing"] = new JsonArray(user.clothing.Select(c => (JsonNode)new JsonObject { ["clothing_id"] = c, ["opened"] = 1 }).ToArray()),
+		};
+		if (login)
+		{
+			answer["login"] = new JsonObject
+			{
+				["last_character_id"] = user.lastCharacter, ["play_count"] = user.play_count, ["login_count"] = 1, ["level"] = 1,
+				["message_blocked"] = user.messageBlocked ? 1 : 0, ["tour_remain_time"] = 7 * 24 * 3600,
+				["server_ts"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+			};
+			answer["setup"] = new JsonObject
+			{
+				["walkSpeed"] = 12, ["maxWalkSpeed"] = 30, ["walkSpeedIncreaseSpeed"] = 0.01, ["token_frequency"] = 2,
+				["jump_height"] = new JsonArray(2.5, 3.5), ["heart_add_interval_time"] = 480, ["friend_rank_interval"] = 60,
+				["all_rank_interval"] = 60, ["message_count_interval"] = 60, ["user_max_level"] = 50,
+			};
+			answer["shop"] = shop.DeepClone();
+		}
+		return answer;
+	}
+
+	static JsonObject Result(int code, string msg = "") => new JsonObject { ["code"] = code, ["msg"] = msg };
+	static string Text(Dictionary<string, string> form, string key) => form.TryGetValue(key, out string value) ? value : "";
+	static int Int(Dictionary<string, string> form, string key) => int.TryParse(Text(form, key), out int value) ? value : 0;
+
+	// The client hides some values: UTF-8 bytes XORed with the request time's bytes, then Base64.
+	static string Decode(string data, string key)
+	{
+		byte[] bytes = Convert.FromBase64String(data);
+		byte[] keyBytes = Encoding.UTF8.GetBytes(key == "" ? "0" : key);
+		for (int i = 0; i < bytes.Length; i++) bytes[i] ^= keyBytes[i % keyBytes.Length];
+		return Encoding.UTF8.GetString(bytes);
+	}
+}
