@@ -163,7 +163,6 @@ namespace UnityEngine
 	public sealed class WWW : IDisposable
 	{
 		internal static readonly List<WWW> s_Pending = new List<WWW>();
-		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
 		public static float wallClockLimit = 30f;
 
 		readonly Task<(string, byte[])> m_Task;
@@ -187,7 +186,9 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage res = await s_Client.SendAsync(req).ConfigureAwait(false))
+				// A client per request, so a changed proxy setting applies to the next one.
+				using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) })
+				using (HttpResponseMessage res = await client.SendAsync(req).ConfigureAwait(false))
 				{
 					byte[] body = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					if (!res.IsSuccessStatusCode) return (((int)res.StatusCode) + " " + res.ReasonPhrase, body);

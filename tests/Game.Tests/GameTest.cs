@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A test against the game server stand-in (a fresh one per test, reached through the proxy setting as
+	/// the host does) with the game's singletons cleared, started the way the host starts it.
+	/// </summary>
+	public abstract class GameTest : EngineTest
+	{
+		Process m_Server;
+
+		protected GameTest()
+		{
+			int port = FreePort();
+			m_Server = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" http://127.0.0.1:" + port) { RedirectStandardOutput = true, UseShellExecute = false });
+			m_Server.BeginOutputReadLine();
+			for (int i = 0; i < 100 && !Accepts(port); i++) System.Threading.Thread.Sleep(100);
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+			foreach (Type type in new[] { typeof(Global), typeof(DataManager) })
+				type.GetField("s_Inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			MainController.instance = null;
+			MainGame.instance = null;
+			DescriptionDatabase.descriptions.Clear();
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			m_Server.Kill();
+			m_Server.WaitForExit();
+		}
+
+		/// <summary>The host's start: each root scene's start component, then the first scene's start object.</summary>
+		protected static void StartGame()
+		{
+			Resources.SetPlaceholderComponent("Scenes/LoginScene", typeof(LoginMenu));
+			Resources.SetPlaceholderComponent("Scenes/MainMenuScene", typeof(MainMenuScene));
+			Resources.SetPlaceholderComponent("Scenes/PlayerSelectionScene", typeof(PlayerSelectionScene));
+			Resources.SetPlaceholderComponent("Scenes/MainGame", typeof(MainGame));
+			DataManager.Inst.ConfigData.ShowProvision = false;
+			new GameObject("GameStarter").AddComponent<GameStarter>();
+		}
+
+		/// <summary>Starts the game and runs it until the main menu is up after the server login.</summary>
+		protected static MainMenuScene StartToMainMenu()
+		{
+			StartGame();
+			Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainMenuScene>() != null, 30f);
+			Engine.RunSeconds(1f);
+			return UnityEngine.Object.FindObjectOfType<MainMenuScene>();
+		}
+
+		static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		static bool Accepts(int port)
+		{
+			try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; }
+		}
+	}
+}

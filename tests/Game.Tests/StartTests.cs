@@ -1,0 +1,21 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StartTests : GameTest
+	{
+		[Fact]
+		public void StartReachesTheMainMenuWithThePlayersDataFromTheServer()
+		{
+			MainMenuScene mainMenu = StartToMainMenu();
+
+			Assert.NotNull(mainMenu);
+			Assert.Equal("10000000000000001", DataManager.Inst.PlayerData.ID);
+			Assert.Equal(5000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
+			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.RedPenguin));
+			Assert.Empty(Engine.exceptions);
+		}
+	}
+}
