@@ -106,6 +106,10 @@ public class DataManager
 				upgrade.level = playerUpgrade.level - 1;
 			}
 		}
+		// 처음 받을 때는 서버가 기억한 마지막 펭귄을 고른다
+		if (localPlayer.lastSelectedPenguin == null) {
+			localPlayer.lastSelectedPenguin = DescriptionDatabase.FindDescription(PlayerData.login_data.last_character_id) as PenguinDescription;
+		}
 	}
 
 	private static void AddOwnedItem(LocalPlayer localPlayer, int descriptionId)

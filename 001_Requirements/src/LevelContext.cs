@@ -19,7 +19,6 @@ public class LevelContext
 	private float lastPowerupTrackLength;
 	private float lastStartEdgeTrackLength;
 	private int lastEndEdgeHistoryIndex = -1;
-	private Vector3 playerPosition;
 
 	public LevelContext(MainGame main, float distanceTravelled)
 	{
@@ -111,15 +110,14 @@ public class LevelContext
 		return MainController.instance.localPlayer;
 	}
 
-	// 순간이동한 위치를 기준점으로만 삼고, 달린 거리에는 넣지 않는다
+	// 달린 거리는 지금 구간의 경로를 따라 잰다 (앞 구간들의 길이 + 이 구간에서 간 만큼). 순간이동도 경로 위 위치로 다시 잰다
 	public void ResetPlayerPositionOnTrackPath(Vector3 position)
 	{
-		playerPosition = position;
+		SetNewPlayerPosition(position);
 	}
 
 	public void SetNewPlayerPosition(Vector3 position)
 	{
-		distanceTravelled += (position - playerPosition).magnitude;
-		playerPosition = position;
+		distanceTravelled = main.currentTrackSection.GetTotalDistanceTravelled(position);
 	}
 }

@@ -41,6 +41,7 @@ class GameServer
 {
 	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
 		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, FAIL = 99, PRICE_SNOW = 0, PRICE_FISH = 1;
+	const int MAX_HEART = 5, HEART_ADD_INTERVAL = 480;
 	const string API_PREFIX = "http://api.game-server.example/api/";
 	const string BILLING_SIGNING_KEY = "local-billing-key";
 
@@ -78,8 +79,8 @@ class GameServer
 			case "begin_playing":
 				if (user.heart <= 0) return Subjects(user, Result(NOT_ENOUGH_HEART), false);
 				user.heart--;
-				foreach (string itemId in (Text(form, "use_items")).Split(',', StringSplitOptions.RemoveEmptyEntries))
-					if (user.powerups.TryGetValue(int.Parse(itemId), out int count) && count > 0) user.powerups[int.Parse(itemId)] = count - 1;
+				foreach (JsonNode itemId in JsonNode.Parse(Text(form, "use_items") == "" ? "[]" : Text(form, "use_items")).AsArray())
+					if (user.powerups.TryGetValue((int)itemId, out int count) && count > 0) user.powerups[(int)itemId] = count - 1;
 				user.lastCharacter = Int(form, "character_id");
 				return Subjects(user, Result(0), false);
 			case "end_playing":
@@ -194,6 +195,7 @@ class GameServer
 		answer["user"] = new JsonObject
 		{
 			["gold"] = user.gold, ["coin"] = user.coin, ["heart"] = user.heart, ["token"] = user.token,
+			["heart_remain_time"] = user.heart < MAX_HEART ? HEART_ADD_INTERVAL : 0,
 			["highscore_total"] = user.highscore_total, ["highscore_tour"] = user.highscore_tour,
 		};
 		answer["item"] = new JsonObject
@@ -214,7 +216,7 @@ class GameServer
 			answer["setup"] = new JsonObject
 			{
 				["walkSpeed"] = 12, ["maxWalkSpeed"] = 30, ["walkSpeedIncreaseSpeed"] = 0.01, ["token_frequency"] = 2,
-				["jump_height"] = new JsonArray(2.5, 3.5), ["heart_add_interval_time"] = 480, ["friend_rank_interval"] = 60,
+				["jump_height"] = new JsonArray(2.5, 3.5), ["heart_add_interval_time"] = HEART_ADD_INTERVAL, ["friend_rank_interval"] = 60,
 				["all_rank_interval"] = 60, ["message_count_interval"] = 60, ["user_max_level"] = 50,
 			};
 			answer["shop"] = shop.DeepClone();

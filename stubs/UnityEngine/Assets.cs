@@ -73,7 +73,7 @@ namespace UnityEngine
 	/// <summary>Blank stand-ins for the prefabs, scenes and art that the project lacks.</summary>
 	public static class Placeholders
 	{
-		const int MaxDepth = 3;
+		const int MaxDepth = 8;
 		static int s_Depth;
 
 		internal static Object Asset(string path, Type type)
@@ -128,13 +128,38 @@ namespace UnityEngine
 			finally { s_Depth--; }
 		}
 
+		/// <summary>The game's own script of this type already somewhere in the object's placeholder tree, or null.</summary>
+		internal static Component FindScript(GameObject owner, Type t)
+		{
+			if (!typeof(Component).IsAssignableFrom(t) || t.Assembly == typeof(Component).Assembly || t.Assembly == typeof(UIWidget).Assembly) return null;
+			for (Transform up = owner.transform; up != null; up = up.parent)
+				foreach (Component c in up.gameObject.m_Components)
+					if (!c.m_Destroyed && t.IsInstanceOfType(c)) return c;
+			foreach (GameObject go in owner.transform.root.Descendants(true))
+				foreach (Component c in go.m_Components)
+					if (!c.m_Destroyed && t.IsInstanceOfType(c)) return c;
+			return null;
+		}
+
+		static bool IsMenu(Type t)
+		{
+			for (Type b = t; b != null; b = b.BaseType) if (b.Name == "MenuBase") return true;
+			return false;
+		}
+
 		static object Make(GameObject owner, string name, Type t)
 		{
+			// A scene holds one of each of the game's own scripts: a field of such a type points at the one
+			// already in the placeholder tree (menus refer to each other), while widgets and objects are made per field.
+			Component script = FindScript(owner, t);
+			if (script != null) return script;
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject child = new GameObject(name, false);
 				child.m_Placeholder = true;
 				child.transform.SetParent(owner.transform, false);
+				// A scene's first menu is the open one; the game's other menus wait hidden until something opens them.
+				if (IsMenu(t) && owner.transform.root.Descendants(true).Any(go => go.m_Components.Any(c => IsMenu(c.GetType())))) child.m_ActiveSelf = false;
 				if (t == typeof(GameObject)) return child;
 				if (t == typeof(Transform)) return child.transform;
 				return child.GetComponent(t);

@@ -315,7 +315,8 @@ namespace UnityEngine
 				try { a(); } catch (Exception e) { Debug.LogException(e); }
 			}
 
-			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+			// Start: scripts on children before those on their parents (a scene's root script starts last).
+			foreach (MonoBehaviour mb in s_Behaviours.OrderByDescending(b => Depth(b.transform)).ToArray())
 				if (Live(mb) && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start", null); }
 			Call("FixedUpdate");
 			Call("Update");
@@ -339,6 +340,8 @@ namespace UnityEngine
 			foreach ((Object, float) d in s_Destroy.ToArray())
 				if (Time.time >= d.Item2) { s_Destroy.Remove(d); DestroyNow(d.Item1); }
 		}
+
+		static int Depth(Transform t) { int depth = 0; for (; t != null && t.parent != null; t = t.parent) depth++; return depth; }
 
 		public static void RunFrames(int frames) { for (int i = 0; i < frames && !quitRequested; i++) Step(); }
 		public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / frameTime)); }

@@ -123,7 +123,8 @@ namespace UnityEngine
 		{
 			foreach (Component c in m_Components)
 				if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-			if (m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			// A placeholder has what is asked of it; a script of the game's that its tree already holds is that one.
+			if (m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Placeholders.FindScript(this, type) ?? AddComponent(type);
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
@@ -140,7 +141,13 @@ namespace UnityEngine
 			foreach (GameObject go in m_Transform.Descendants(false))
 				foreach (Component c in go.m_Components)
 					if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-			if (m_Placeholder && !type.IsAbstract) return AddComponent(type);
+			// A placeholder has it on a child of its own (a list's grid under the menu, say).
+			if (m_Placeholder && !type.IsAbstract)
+			{
+				GameObject child = CreatePlaceholder(type.Name);
+				child.transform.SetParent(m_Transform, false);
+				return child.AddComponent(type);
+			}
 			return null;
 		}
 		public T GetComponentInChildren<T>() where T : Component { return GetComponentInChildren(typeof(T)) as T; }
