@@ -33,9 +33,6 @@ public class LevelContext
 		if (description.modeStart) {
 			lastModeStartTrackLength = totalTrackLength;
 		}
-		if (description.modeEnd) {
-			lastModeEndTrackLength = totalTrackLength;
-		}
 		if (description.hasStartEdge) {
 			lastStartEdgeTrackLength = totalTrackLength;
 		}
@@ -47,6 +44,10 @@ public class LevelContext
 		}
 		trackSectionHistory.Add(description);
 		totalTrackLength += trackSection.GetPathLength();
+		// 모드는 끝 구간이 끝나는 곳에서 끝난다
+		if (description.modeEnd) {
+			lastModeEndTrackLength = totalTrackLength;
+		}
 		lastTrackSectionEndPoint = trackSection.endPoint;
 	}
 
