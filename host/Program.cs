@@ -1,6 +1,8 @@
 // Plays the engine player's part, as Unity would on the device: creates the first scene's start
-// object (GameStarter), steps the frame loop, and gives the input typed on standard input:
-//   click NAME     a touch on the active object of that name
+// object (GameStarter), or the plugin test scene named as the first argument (KakaoScene, TstoreScene),
+// steps the frame loop, and gives the input typed on standard input:
+//   click NAME     a touch on the active object of that name, else a press of the on-screen button so labelled
+//   fill N TEXT    types TEXT into the N-th text field of the on-screen test screen
 //   wait SECONDS   let the game run that long
 // It prints what the game logs, names each scene or popup that comes up, and stops after the
 // seconds given as its argument (default 30).
@@ -21,15 +23,24 @@ static class Program
 		("Scenes/MainGame", typeof(MainGame)),
 	};
 
+	// The plugin test scenes: the start component and the listener object the plugin answers.
+	static readonly Dictionary<string, Type[]> s_TestScenes = new Dictionary<string, Type[]> {
+		["KakaoScene"] = new[] { typeof(KakaoScene), typeof(KakaoEventListener) },
+		["TstoreScene"] = new[] { typeof(TstoreScene), typeof(TstoreEventListener) },
+	};
+
 	static int Main(string[] args)
 	{
+		Type[] testScene = args.Length > 0 && s_TestScenes.ContainsKey(args[0]) ? s_TestScenes[args[0]] : null;
+		if (testScene != null) args = args[1..];
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 30f;
 		bool typed = !System.Console.IsInputRedirected;
 		BlockingCollection<string> input = new BlockingCollection<string>();
 		new Thread(() => { string line; while ((line = System.Console.ReadLine()) != null) input.Add(line); input.CompleteAdding(); }) { IsBackground = true }.Start();
 
 		foreach (var scene in s_Scenes) Resources.SetPlaceholderComponent(scene.path, scene.root);
-		new GameObject("GameStarter").AddComponent<GameStarter>();
+		if (testScene == null) new GameObject("GameStarter").AddComponent<GameStarter>();
+		else foreach (Type component in testScene) new GameObject(component.Name).AddComponent(component);
 
 		float waitUntil = 0f;
 		while (Time.realtimeSinceStartup < seconds && !Engine.quitRequested)
@@ -63,8 +74,13 @@ static class Program
 		if (words.Length == 2 && words[0] == "click")
 		{
 			GameObject target = GameObject.Find(words[1]);
-			System.Console.WriteLine(target == null ? "[host] nothing active named " + words[1] : "[host] click " + words[1]);
 			if (target != null) UICamera.Click(target);
+			System.Console.WriteLine(target != null || GUI.Click(words[1]) ? "[host] click " + words[1] : "[host] nothing active named " + words[1]);
+		}
+		else if (words.Length == 2 && words[0] == "fill" && words[1].Contains(' '))
+		{
+			string[] field = words[1].Split(new[] { ' ' }, 2);
+			GUI.Fill(int.Parse(field[0]), field[1]);
 		}
 		else if (words.Length > 0) System.Console.WriteLine("[host] unknown command: " + command);
 		return 0f;
