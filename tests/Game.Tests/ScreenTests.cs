@@ -1,0 +1,69 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ScreenTests : GameTest
+	{
+		static PlayerSelectionScene OpenPlayerSelection()
+		{
+			StartToMainMenu();
+			MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
+			Engine.RunSeconds(1f);
+			return Object.FindObjectOfType<PlayerSelectionScene>();
+		}
+
+		// A touch on the button, then on the confirm popup's named button.
+		static void ClickAndAnswer(GameObject button, string answer)
+		{
+			UICamera.Click(button);
+			Engine.RunSeconds(0.5f);
+			UICamera.Click(GameObject.Find(answer));
+			Engine.RunSeconds(2f);
+		}
+
+		[Fact]
+		public void SettingsButtonOnTheMainMenuOpensTheSettingsPopup()
+		{
+			StartToMainMenu();
+
+			UICamera.Click(GameObject.Find("SettingsButton"));
+			Engine.RunSeconds(1f);
+
+			Assert.NotNull(GameObject.Find("SettingPopup(Clone)"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void BuyingAPenguinWithEnoughSnowMarksItOwnedAndTheServerTakesThePrice()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			PenguinDescription purple = DescriptionDatabase.FindDescription<PenguinDescription>((int)PenguinDatabase.PenguinType.PurplePenguin);
+			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
+			buyButton.SetPenguinDescription(purple);
+
+			ClickAndAnswer(buyButton.gameObject, "BtnYes");
+
+			Assert.True(MainController.instance.localPlayer.OwnsItem(purple));
+			Assert.Equal(0, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal("30", buyButton.costLabel.text);
+		}
+
+		[Fact]
+		public void BuyingAPenguinWithTooLittleSnowPromptsTheSnowShop()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			PenguinDescription yellow = DescriptionDatabase.FindDescription<PenguinDescription>((int)PenguinDatabase.PenguinType.YellowPenguin);
+			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
+			buyButton.SetPenguinDescription(yellow);
+
+			ClickAndAnswer(buyButton.gameObject, "BtnYes");
+			UICamera.Click(GameObject.Find("BtnYes"));
+			Engine.RunSeconds(1f);
+
+			Assert.False(MainController.instance.localPlayer.OwnsItem(yellow));
+			Assert.Equal(30, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.NotNull(GameObject.Find("SnowShopPopup"));
+		}
+	}
+}
