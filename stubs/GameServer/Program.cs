@@ -34,18 +34,21 @@ class User
 	public Dictionary<int, int> upgrades = new(), powerups = new();
 	public List<int> claimedMissions = new();
 	public HashSet<string> paidOrders = new();
+	public List<JsonObject> messages = new();
 	public int lastCharacter = 2001;
 }
 
 class GameServer
 {
 	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
-		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, FAIL = 99, PRICE_SNOW = 0, PRICE_FISH = 1;
+		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, PRICE_SNOW = 0, PRICE_FISH = 1,
+		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int MAX_HEART = 5, HEART_ADD_INTERVAL = 480;
 	const string API_PREFIX = "http://api.game-server.example/api/";
 	const string BILLING_SIGNING_KEY = "local-billing-key";
 
 	readonly Dictionary<string, User> users = new();
+	int messageIds;
 	readonly JsonObject shop = JsonNode.Parse("""
 	{
 		"sItemCharacters": [ { "item_id": 2002, "price_type": 0, "price": 30 }, { "item_id": 2003, "price_type": 0, "price": 45 } ],
@@ -126,20 +129,39 @@ class GameServer
 				user.messageBlocked = Int(form, "block") == 1;
 				return Subjects(user, Result(0), false);
 			case "message_new_count":
-				return new JsonObject { ["result"] = Result(0), ["message_new_count"] = 0 };
+				return new JsonObject { ["result"] = Result(0), ["message_new_count"] = user.messages.Count };
+			case "send_message":
+				// A gift message gives the friend one heart when accepted; other kinds are only shown.
+				Find(Text(form, "friend_id")).messages.Add(new JsonObject
+				{
+					["id"] = ++messageIds, ["sender_id"] = user.id, ["receiver_id"] = Text(form, "friend_id"),
+					["item_id"] = Int(form, "msg_type") == SEND_GIFT ? GIFT_HEART : -1, ["item_count"] = Int(form, "msg_type") == SEND_GIFT ? 1 : 0, ["message"] = "",
+				});
+				return Subjects(user, Result(0), false);
+			case "message_accept":
+				var message = user.messages.FirstOrDefault(m => (int)m["id"] == Int(form, "message_id"));
+				if (message == null) return Subjects(user, Result(UNKNOWN_MESSAGE), false);
+				user.messages.Remove(message);
+				int giftCount = (int)message["item_count"];
+				switch ((int)message["item_id"])
+				{
+					case GIFT_SNOW: user.coin += giftCount; break;
+					case GIFT_FISH: user.gold += giftCount; break;
+					case GIFT_HEART: user.heart += giftCount; break;
+					case GIFT_TOKEN: user.token += giftCount; break;
+				}
+				return Subjects(user, Result(0), false);
 			case "friend_list":
 				return new JsonObject { ["result"] = Result(0), ["friend_list"] = new JsonArray(), ["tour_remain_time"] = 7 * 24 * 3600 };
 			case "top_rank_list":
 			case "get_friend_top_rank":
 				return new JsonObject { ["result"] = Result(0), ["top_rank_list"] = new JsonArray(), ["my_rank"] = new JsonObject { ["rank"] = 0 } };
 			case "message_list":
-				return new JsonObject { ["result"] = Result(0), ["message_list"] = new JsonArray() };
+				return new JsonObject { ["result"] = Result(0), ["message_list"] = new JsonArray(user.messages.Select(m => m.DeepClone()).ToArray()) };
 			case "":
 			case "unregister":
 			case "did_review":
-			case "send_message":
 			case "send_invite":
-			case "message_accept":
 			case "wear_clothing":
 			case "log_debug":
 			case "log_kakao":

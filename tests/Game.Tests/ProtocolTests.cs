@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,31 @@ namespace Game.Tests
 			Assert.Equal(0, answer.Result.Code);
 			Assert.Equal(2000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.PurplePenguin));
+		}
+	
+		[Fact]
+		public void GiftFromAFriendIsListedAndAcceptingItAddsAHeart()
+		{
+			StartToMainMenu();
+			// The friend's client sends the gift.
+			WWWForm gift = new WWWForm();
+			gift.AddField("user_id", "10000000000000002");
+			gift.AddField("friend_id", DataManager.Inst.PlayerData.ID);
+			gift.AddField("msg_type", (int)messageType.SEND_GIFT);
+			WWW sent = new WWW("http://api.game-server.example/api/send_message", gift);
+			Engine.RunUntil(() => sent.isDone, 15f);
+
+			GiftMessageListCBData? listed = null;
+			Global.Inst.NetworkMgr.GiftMessageList(DataManager.Inst.PlayerData, cbData => listed = cbData);
+			Engine.RunUntil(() => listed != null, 15f);
+			GiftMessageData message = DataManager.Inst.PlayerData.GiftMessageDict.Values.Single();
+			MessageAcceptCBData? accepted = null;
+			Global.Inst.NetworkMgr.ReceiveGiftMessage(DataManager.Inst.PlayerData.ID, message.MessageID, cbData => accepted = cbData);
+			Engine.RunUntil(() => accepted != null, 15f);
+
+			Assert.Equal("10000000000000002", message.SenderID);
+			Assert.Equal(0, accepted.Value.Result.Code);
+			Assert.Equal(6, DataManager.Inst.PlayerData.user_data.heart);
 		}
 	}
 }
