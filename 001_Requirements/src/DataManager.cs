@@ -93,7 +93,6 @@ public class DataManager
 	{
 		LocalPlayer localPlayer = MainController.instance.localPlayer;
 		user_item item = PlayerData.user_item;
-		localPlayer.ownedItems.RemoveAll(owned => owned.description is PenguinDescription || owned.description is ClothingItemDescription);
 		foreach (Playercharacter character in item.myCharacters ?? new Playercharacter[0]) {
 			AddOwnedItem(localPlayer, character.character_id);
 		}

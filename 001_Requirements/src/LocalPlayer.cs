@@ -31,9 +31,14 @@ public class LocalPlayer
 
 	#region Items
 
+	// 새 펭귄을 가지면 펭귄 해제 이벤트를 보낸다 (업적, 게임 중 알림)
 	public void AddItem(BaseItem item)
 	{
+		bool unlocksPenguin = item.description is PenguinDescription && !OwnsItem(item.description);
 		ownedItems.Add(item);
+		if (unlocksPenguin) {
+			GameEvents.UnlockPenguinEvent.Dispatch(MainController.instance.gameEventDispatcher, (PenguinDescription)item.description);
+		}
 	}
 
 	public void RemoveItem(BaseItem item)
