@@ -2,7 +2,7 @@ using UnityEngine;
 using Upgrades;
 
 /// <summary>
-///  업그레이드 메뉴의 한 줄. 다음 단계를 물고기로 사면 서버에 알리고 업그레이드 이벤트를 보낸다
+///  업그레이드 메뉴의 한 줄. 다음 단계를 물고기로 사면 서버가 올려 주고, 업그레이드 이벤트를 보낸다
 /// </summary>
 public class UpgradeEntry : MenuElement
 {
@@ -42,8 +42,8 @@ public class UpgradeEntry : MenuElement
 	private void BuyUpgradeCallBack(BuyUpgradeCBData cbData)
 	{
 		Global.Inst.LoadingUI.Show(false);
+		// 새 단계는 서버 응답의 아이템 정보로 이미 반영되었다
 		if (cbData.Result.Code == 0) {
-			upgrade.PurchaseNextUpgrade();
 			GameEvents.UpgradePurchaseEvent.Dispatch(MainController.instance.gameEventDispatcher, upgrade);
 			Refresh();
 		} else {

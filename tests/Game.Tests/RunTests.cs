@@ -90,6 +90,7 @@ namespace Game.Tests
 			Assert.True(game.totalScore > 0);
 			Assert.Equal(game.totalScore, MainController.instance.localPlayer.highScore);
 			Assert.Equal(game.totalScore, DataManager.Inst.PlayerData.user_data.highscore_tour);
+			Assert.Equal(1f, MainController.instance.achievementManager.achievements.OfType<Achievements.CompletedRunAchievement>().Single().achievementValue);
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -65,5 +65,24 @@ namespace Game.Tests
 			Assert.Equal(30, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.NotNull(GameObject.Find("SnowShopPopup"));
 		}
+	
+		[Fact]
+		public void BuyingAnUpgradeLevelTakesTheFishAndRaisesTheLevel()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			UpgradeEntry entry = GameObject.CreatePlaceholder("LifelineEntry").AddComponent<UpgradeEntry>();
+			entry.upgradeDescriptionId = 308;
+			entry.transform.parent = selection.transform;
+			BuyUpgradeButton buyButton = GameObject.CreatePlaceholder("BuyUpgradeButton").AddComponent<BuyUpgradeButton>();
+			buyButton.transform.parent = entry.transform;
+			Engine.RunFrames(1);
+
+			UICamera.Click(buyButton.gameObject);
+			Engine.RunSeconds(2f);
+
+			Assert.Equal(0, MainController.instance.localPlayer.GetUpgrade(308).level);
+			Assert.Equal(5000 - 500, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal("1000", entry.costLabel.text);
+		}
 	}
 }
