@@ -128,13 +128,14 @@ namespace UnityEngine
 			finally { s_Depth--; }
 		}
 
-		/// <summary>The game's own script of this type already somewhere in the object's placeholder tree, or null.</summary>
-		internal static Component FindScript(GameObject owner, Type t)
+		/// <summary>The game's own script of this type on the object or above it, else (wholeTree) anywhere in its placeholder tree, or null.</summary>
+		internal static Component FindScript(GameObject owner, Type t, bool wholeTree)
 		{
 			if (!typeof(Component).IsAssignableFrom(t) || t.Assembly == typeof(Component).Assembly || t.Assembly == typeof(UIWidget).Assembly) return null;
 			for (Transform up = owner.transform; up != null; up = up.parent)
 				foreach (Component c in up.gameObject.m_Components)
 					if (!c.m_Destroyed && t.IsInstanceOfType(c)) return c;
+			if (!wholeTree) return null;
 			foreach (GameObject go in owner.transform.root.Descendants(true))
 				foreach (Component c in go.m_Components)
 					if (!c.m_Destroyed && t.IsInstanceOfType(c)) return c;
@@ -151,7 +152,7 @@ namespace UnityEngine
 		{
 			// A scene holds one of each of the game's own scripts: a field of such a type points at the one
 			// already in the placeholder tree (menus refer to each other), while widgets and objects are made per field.
-			Component script = FindScript(owner, t);
+			Component script = FindScript(owner, t, true);
 			if (script != null) return script;
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{

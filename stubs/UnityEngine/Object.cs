@@ -123,8 +123,8 @@ namespace UnityEngine
 		{
 			foreach (Component c in m_Components)
 				if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-			// A placeholder has what is asked of it; a script of the game's that its tree already holds is that one.
-			if (m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Placeholders.FindScript(this, type) ?? AddComponent(type);
+			// A placeholder has what is asked of it; a script of the game's that an object above it holds is that one.
+			if (m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Placeholders.FindScript(this, type, false) ?? AddComponent(type);
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }

@@ -84,5 +84,17 @@ namespace Game.Tests
 			Assert.Equal(5000 - 500, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal("1000", entry.costLabel.text);
 		}
+	
+		[Fact]
+		public void MainMenuListsTheMessengerFriendsAndThePlayerByScore()
+		{
+			MainMenuScene mainMenu = StartToMainMenu();
+
+			FriendListItemUI[] rows = mainMenu.m_FriendListUI.grid.GetComponentsInChildren<FriendListItemUI>();
+
+			Assert.Equal(DataManager.Inst.PlayerData.AppFriendScoreList.Count, rows.Length);
+			Assert.Contains(rows, row => row.m_IsMyRank);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
