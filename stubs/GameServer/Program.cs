@@ -36,6 +36,7 @@ class User
 	public HashSet<string> paidOrders = new();
 	public List<JsonObject> messages = new();
 	public int lastCharacter = 2001;
+	public DateTime lastLoginDay;
 }
 
 class GameServer
@@ -78,7 +79,12 @@ class GameServer
 			case "push/unregister_device":
 				return new JsonObject { ["result"] = Result(0) };
 			case "login":
-				return Subjects(user, Result(0), true);
+				// The first login of a day brings the daily reward.
+				bool todayFirst = user.lastLoginDay != DateTime.Today;
+				user.lastLoginDay = DateTime.Today;
+				var login = Subjects(user, Result(0), true);
+				login["login"]["login_today_first"] = todayFirst ? 1 : 0;
+				return login;
 			case "begin_playing":
 				if (user.heart <= 0) return Subjects(user, Result(NOT_ENOUGH_HEART), false);
 				user.heart--;

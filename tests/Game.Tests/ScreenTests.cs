@@ -96,5 +96,23 @@ namespace Game.Tests
 			Assert.Contains(rows, row => row.m_IsMyRank);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void WeeklyChallengeMenuCountsTheTokensAndHandsTheFirstReward()
+		{
+			StartToMainMenu();
+			WeeklyChallenge challenge = WeeklyChallengeDatabase.UpdateWeeklyChallenge(MainController.instance.localPlayer);
+			ChallengeMenu menu = GameObject.CreatePlaceholder("ChallengeMenu").AddComponent<ChallengeMenu>();
+			menu.gameObject.AddComponent<MenuBase>();
+			menu.challengeRewardEntries = new[] { menu.gameObject.AddComponent<ChallengeRewardEntry>(), menu.gameObject.AddComponent<ChallengeRewardEntry>() };
+
+			menu.ShowActiveWeeklyChallenge(challenge, 12);
+			Engine.RunSeconds(10f);
+
+			Assert.Equal(12, challenge.tokens);
+			Assert.Equal(1, challenge.claimedRewards);
+			Assert.Equal("ChallengeTitle", menu.titleLabel.text);
+			Assert.True(MainController.instance.localPlayer.OwnsItem(600));
+		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Game.Tests
 	public class StartTests : GameTest
 	{
 		[Fact]
-		public void StartReachesTheMainMenuWithThePlayersDataFromTheServer()
+		public void StartReachesTheMainMenuWithThePlayersDataAndTheDailyReward()
 		{
 			MainMenuScene mainMenu = StartToMainMenu();
 
@@ -15,6 +15,7 @@ namespace Game.Tests
 			Assert.Equal(5000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
 			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.RedPenguin));
+			Assert.NotNull(GameObject.Find("DailyRewardPopup(Clone)"));
 			Assert.Empty(Engine.exceptions);
 		}
 	}
