@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -113,6 +114,33 @@ namespace Game.Tests
 			Assert.Equal(1, challenge.claimedRewards);
 			Assert.Equal("ChallengeTitle", menu.titleLabel.text);
 			Assert.True(MainController.instance.localPlayer.OwnsItem(600));
+		}
+	
+		[Fact]
+		public void FishShopSellsFishForSnow()
+		{
+			StartToMainMenu();
+			Global.Inst.PopupMgr.ShowPopup(PopupType.FishShop);
+			Engine.RunSeconds(0.5f);
+
+			ClickAndAnswer(Object.FindObjectOfType<BuyFishListItem>().gameObject, "BtnYes");
+
+			Assert.Equal(30 - 10, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(5000 + 3000, DataManager.Inst.PlayerData.user_data.gold);
+		}
+
+		[Fact]
+		public void HeartShopSellsAHeartPackForFish()
+		{
+			StartToMainMenu();
+			Global.Inst.PopupMgr.ShowPopup(PopupType.HeartShop);
+			Engine.RunSeconds(0.5f);
+			BuyHeartListItem pack = Object.FindObjectsOfType<BuyHeartListItem>().Single(item => item.m_ItemData.ItemType == ShopItemType.Heart);
+
+			ClickAndAnswer(pack.gameObject, "BtnYes");
+
+			Assert.Equal(5000 - 1000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(5 + 5, DataManager.Inst.PlayerData.user_data.heart);
 		}
 	}
 }
