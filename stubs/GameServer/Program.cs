@@ -128,9 +128,7 @@ class GameServer
 				if (Int(form, "reward_type") == PRICE_SNOW) user.coin += Int(form, "reward_amount"); else user.gold += Int(form, "reward_amount");
 				return Subjects(user, Result(0), false);
 			case "mission_claimed_list":
-				var claimed = Result(0);
-				claimed["mission_claimed_list"] = new JsonArray(user.claimedMissions.Select(m => (JsonNode)m).ToArray());
-				return new JsonObject { ["result"] = claimed };
+				return new JsonObject { ["result"] = Result(0), ["mission_claimed_list"] = new JsonArray(user.claimedMissions.Select(m => (JsonNode)m).ToArray()) };
 			case "block_message":
 				user.messageBlocked = Int(form, "block") == 1;
 				return Subjects(user, Result(0), false);
@@ -246,6 +244,8 @@ class GameServer
 				["walkSpeed"] = 12, ["maxWalkSpeed"] = 30, ["walkSpeedIncreaseSpeed"] = 0.01, ["token_frequency"] = 2,
 				["jump_height"] = new JsonArray(2.5, 3.5), ["heart_add_interval_time"] = HEART_ADD_INTERVAL, ["friend_rank_interval"] = 60,
 				["all_rank_interval"] = 60, ["message_count_interval"] = 60, ["user_max_level"] = 50,
+				["message_letter"] = "{sender}님이 {receiver}님에게 하트를 보냈어요!", ["invitation_letter"] = "{sender}님이 {receiver}님을 초대했어요!",
+				["message_brag_rank_letter"] = "{sender}님이 {receiver}님을 앞질렀어요!", ["message_brag_score_letter"] = "{sender}님이 {score}점을 기록했어요!",
 			};
 			answer["shop"] = shop.DeepClone();
 		}

@@ -142,5 +142,29 @@ namespace Game.Tests
 			Assert.Equal(5000 - 1000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal(5 + 5, DataManager.Inst.PlayerData.user_data.heart);
 		}
+	
+		[Fact]
+		public void EveryPopupTheManagerCreatesOpensOnTheMainMenu()
+		{
+			StartToMainMenu();
+
+			// CacaoShop, HeartFriend and Help are named but never created.
+			foreach (PopupType type in System.Enum.GetValues(typeof(PopupType)))
+			{
+				if (type <= PopupType.None || type >= PopupType.Count || type == PopupType.CacaoShop || type == PopupType.HeartFriend || type == PopupType.Help) continue;
+				PopupBase popup = Global.Inst.PopupMgr.ShowPopup(type);
+				Assert.NotNull(popup);
+				if (popup is GiftSendPopup)
+				{
+					// As a friend row opens it: the friend and the message kind come with it.
+					((GiftSendPopup)popup).m_FriendData = DataManager.Inst.PlayerData.AppFriendList[0];
+					((GiftSendPopup)popup).m_MessageType = messageType.SEND_GIFT;
+				}
+				Engine.RunSeconds(0.5f);
+				Global.Inst.PopupMgr.DestroyAllPopup();
+				Engine.RunSeconds(0.2f);
+				Assert.True(Engine.exceptions.Count == 0, type + ": " + string.Join("\n", Engine.exceptions));
+			}
+		}
 	}
 }
