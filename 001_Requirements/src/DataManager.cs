@@ -11,6 +11,9 @@ using Item;
 /// </summary>
 public class DataManager
 {
+	// 서버의 옷 번호 = 옷 설명 id + 10000 (ClothingItemBuyButton, CustomizationMenu)
+	private const int CLOTHING_SERVER_ID_OFFSET = 10000;
+
 	private static DataManager s_Inst;
 
 	public static DataManager Inst {
@@ -97,7 +100,7 @@ public class DataManager
 			AddOwnedItem(localPlayer, character.character_id);
 		}
 		foreach (Playerclothing clothing in item.myclothing ?? new Playerclothing[0]) {
-			AddOwnedItem(localPlayer, clothing.clothing_id);
+			AddOwnedItem(localPlayer, clothing.clothing_id - CLOTHING_SERVER_ID_OFFSET);
 		}
 		foreach (PlayerUpgrade playerUpgrade in item.myUpgrades ?? new PlayerUpgrade[0]) {
 			Upgrades.Upgrade upgrade = localPlayer.GetUpgrade(playerUpgrade.upgrade_id);

@@ -76,9 +76,10 @@ public class LocalPlayer
 		return OwnsItem(description.id);
 	}
 
+	// 같은 종류(설명)의 아이템을 가졌는가
 	public bool OwnsItem(BaseItem item)
 	{
-		return ownedItems.Contains(item);
+		return OwnsItem(item.description);
 	}
 
 	public void AddUsedItem(BaseItem item)

@@ -166,5 +166,23 @@ namespace Game.Tests
 				Assert.True(Engine.exceptions.Count == 0, type + ": " + string.Join("\n", Engine.exceptions));
 			}
 		}
+	
+		[Fact]
+		public void BuyingClothingForThePenguinMarksItOwned()
+		{
+			OpenPlayerSelection();
+			ClothingItemEntry hat = Object.FindObjectsOfType<ClothingItemEntry>().Single(entry => entry.clothingItemDescription != null && entry.clothingItemDescription.id == 5002);
+			CustomizationMenu customization = Object.FindObjectOfType<CustomizationMenu>();
+
+			UICamera.Click(hat.gameObject);
+			Engine.RunFrames(1);
+			customization.m_buyBtn.SetclothingItemEntry(hat);
+			UICamera.Click(customization.m_buyBtn.gameObject);
+			Engine.RunSeconds(2f);
+
+			Assert.True(MainController.instance.localPlayer.OwnsItem(hat.clothingItemDescription));
+			Assert.Equal(5000 - 300, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
