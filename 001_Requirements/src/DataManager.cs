@@ -91,7 +91,7 @@ public class DataManager
 		DoJsonDeserializeFromSubject(DATA_TYPE.ITEM, dict);
 	}
 
-	// 서버의 user_item 을 로컬 플레이어의 아이템과 업그레이드 단계로 옮긴다
+	// 서버의 user_item 을 로컬 플레이어의 아이템(펭귄, 옷, 파워업)과 업그레이드 단계로 옮긴다
 	public void RefreshUserItem()
 	{
 		LocalPlayer localPlayer = MainController.instance.localPlayer;
@@ -101,6 +101,16 @@ public class DataManager
 		}
 		foreach (Playerclothing clothing in item.myclothing ?? new Playerclothing[0]) {
 			AddOwnedItem(localPlayer, clothing.clothing_id - CLOTHING_SERVER_ID_OFFSET);
+		}
+		// 파워업은 가진 개수만큼 아이템으로 둔다
+		foreach (PowerupItem powerup in item.mypowerups ?? new PowerupItem[0]) {
+			Description description = DescriptionDatabase.FindDescription(powerup.powerup_id);
+			if (description != null) {
+				localPlayer.ownedItems.RemoveAll(owned => owned.description == description);
+				for (int i = 0; i < powerup.count; i++) {
+					localPlayer.AddItem(description.CreateItem());
+				}
+			}
 		}
 		foreach (PlayerUpgrade playerUpgrade in item.myUpgrades ?? new PlayerUpgrade[0]) {
 			Upgrades.Upgrade upgrade = localPlayer.GetUpgrade(playerUpgrade.upgrade_id);

@@ -56,10 +56,15 @@ class GameServer
 		"sItemUpgrade": [ { "item_id": 308, "price_type": 1, "price": [ 500, 1000, 2000 ], "max_level": 3 } ],
 		"sItemHeart_slot": [ { "item_id": 9101, "price_type": 0, "price": 10 } ],
 		"sItemHeart_pack": [ { "item_id": 9102, "price_type": 1, "price": 1000, "item_count": 5, "discount": "" } ],
-		"sItemPowerup": [ { "item_id": 9001, "price_type": 1, "price": 300, "discount": "", "package_price_type": 1, "package_price": 800, "package_count": 3, "package_discount": "" } ],
+		"sItemPowerup": [
+			{ "item_id": 1013, "price_type": 1, "price": 300, "discount": "", "package_price_type": 1, "package_price": 800, "package_count": 3, "package_discount": "" },
+			{ "item_id": 1007, "price_type": 1, "price": 300, "discount": "", "package_price_type": 1, "package_price": 800, "package_count": 3, "package_discount": "" },
+			{ "item_id": 1005, "price_type": 1, "price": 500, "discount": "", "package_price_type": 1, "package_price": 1300, "package_count": 3, "package_discount": "" },
+			{ "item_id": 1009, "price_type": 0, "price": 2, "discount": "", "package_price_type": 0, "package_price": 5, "package_count": 3, "package_discount": "" }
+		],
 		"sItemGold": [ { "item_id": 9201, "price_type": 0, "price": 10, "item_count": 3000, "discount": "" } ],
 		"sItemRevival": [ { "item_id": 9301, "price_type": 0, "price": [ 1, 2, 4 ], "item_count": 3 } ],
-		"sItemMysteryBox": [ { "item_id": 8000, "price_type": 1, "price": 1000, "discount": "" } ],
+		"sItemMysteryBox": [ { "item_id": 8000, "price_type": 1, "price": 1000, "discount": "" }, { "item_id": 8001, "price_type": 1, "price": 800, "discount": "" } ],
 		"sItemclothing": [],
 		"sItemInapp_info": [ { "product_id": "super_coin_1100", "item_id": 9401, "item_count": 11, "price": 1100, "discount": "" } ],
 		"sItemInapp_char_info": []

@@ -184,5 +184,22 @@ namespace Game.Tests
 			Assert.Equal(5000 - 300, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void BuyingAPowerupPackageGivesThePackageCount()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			PackageChoiceMenu package = GameObject.CreatePlaceholder("PackageChoiceMenu").AddComponent<PackageChoiceMenu>();
+			package.transform.parent = selection.transform;
+			package.InitUIObject();
+			package.SetItemUI(DescriptionDatabase.FindDescription<Powerups.PowerupDescription>(1013));
+
+			UICamera.Click(package.transform.FindChild("ItemPackageEntry/BuyButton").gameObject);
+			Engine.RunSeconds(2f);
+
+			Assert.Equal(3, MainController.instance.localPlayer.FindAllItems(1013).Count);
+			Assert.Equal(5000 - 800, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
