@@ -42,13 +42,15 @@ class User
 class GameServer
 {
 	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
-		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, PRICE_SNOW = 0, PRICE_FISH = 1,
+		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
 		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int MAX_HEART = 5, HEART_ADD_INTERVAL = 480;
 	const string API_PREFIX = "http://api.game-server.example/api/";
 	const string BILLING_SIGNING_KEY = "local-billing-key";
 
 	readonly Dictionary<string, User> users = new();
+	readonly Random random = new();
+	readonly (int id, int count)[] mysteryItems = { (1013, 1), (1007, 1), (1005, 2) };
 	int messageIds;
 	readonly JsonObject shop = JsonNode.Parse("""
 	{
@@ -119,8 +121,14 @@ class GameServer
 			case "buy_heart_slot":
 			case "buy_revival":
 			case "buy_level_skip":
-			case "buy_mystery":
 				return Buy(user, form, () => true, () => { });
+			case "buy_mystery":
+				// The box holds one of the mystery items, drawn at random.
+				var picked = mysteryItems[random.Next(mysteryItems.Length)];
+				var box = Buy(user, form, () => true, () => user.powerups[picked.id] = user.powerups.GetValueOrDefault(picked.id) + picked.count);
+				if ((int)box["result"]["code"] == 0)
+					box["pick_items"] = new JsonArray(new JsonObject { ["item_id"] = picked.id, ["item_name"] = "", ["item_count"] = picked.count });
+				return box;
 			case "buy_powerup":
 			case "buy_powerup_package":
 				int packageCount = category == "buy_powerup" ? 1 : Math.Max(1, Int(form, "item_count"));
@@ -191,7 +199,12 @@ class GameServer
 	{
 		int price = Int(form, "price"), priceType = Int(form, "price_type");
 		if (!allowed()) return Subjects(user, Result(ALREADY_BOUGHT), false);
-		if (priceType == PRICE_SNOW)
+		if (priceType == PRICE_TOKEN)
+		{
+			if (user.token < price) return Subjects(user, Result(NOT_ENOUGH_TOKEN), false);
+			user.token -= price;
+		}
+		else if (priceType == PRICE_SNOW)
 		{
 			if (user.coin < price) return Subjects(user, Result(NOT_ENOUGH_COIN), false);
 			user.coin -= price;
@@ -247,7 +260,8 @@ class GameServer
 			answer["setup"] = new JsonObject
 			{
 				["walkSpeed"] = 12, ["maxWalkSpeed"] = 30, ["walkSpeedIncreaseSpeed"] = 0.01, ["token_frequency"] = 2,
-				["jump_height"] = new JsonArray(2.5, 3.5), ["heart_add_interval_time"] = HEART_ADD_INTERVAL, ["friend_rank_interval"] = 60,
+				["jump_height"] = new JsonArray(2.5, 3.5),
+				["mysteryItem"] = new JsonArray(mysteryItems.Select(m => (JsonNode)new JsonObject { ["item_id"] = m.id, ["item_count"] = m.count }).ToArray()), ["heart_add_interval_time"] = HEART_ADD_INTERVAL, ["friend_rank_interval"] = 60,
 				["all_rank_interval"] = 60, ["message_count_interval"] = 60, ["user_max_level"] = 50,
 				["message_letter"] = "{sender}님이 {receiver}님에게 하트를 보냈어요!", ["invitation_letter"] = "{sender}님이 {receiver}님을 초대했어요!",
 				["message_brag_rank_letter"] = "{sender}님이 {receiver}님을 앞질렀어요!", ["message_brag_score_letter"] = "{sender}님이 {score}점을 기록했어요!",

@@ -125,7 +125,7 @@ public class iTween : MonoBehaviour
 			case Kind.Scale: t.localScale = v; break;
 			case Kind.RotateBy: t.localEulerAngles = v; break;
 			case Kind.Value:
-				object arg = m_Args["from"] is Vector3 ? (object)v : (object)v.x;
+				object arg = m_Args["from"] is Vector3 ? (object)v : m_Args["from"] is int ? (object)Mathf.RoundToInt(v.x) : (object)v.x;
 				Call("onupdate", arg);
 				break;
 		}

@@ -201,5 +201,21 @@ namespace Game.Tests
 			Assert.Equal(5000 - 800, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void MysteryBoxBoughtWithFishHoldsAPowerup()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			MysteryItemListMenu box = GameObject.CreatePlaceholder("MysteryItemListMenu").AddComponent<MysteryItemListMenu>();
+			box.transform.parent = selection.transform;
+			Engine.RunFrames(1);
+
+			UICamera.Click(box.BuyButtonObjByFish);
+			Engine.RunSeconds(3f);
+
+			Assert.Equal(5000 - 1000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Contains(MainController.instance.localPlayer.ownedItems, item => item.description is Powerups.PowerupDescription);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
