@@ -62,7 +62,7 @@ namespace Game.Tests
 			Assert.Equal(2000, lifeline.GetNextUpgradeLevelDescription().cost);
 
 			// The shop upgrade has two components on one level; a level without one falls back to earlier levels.
-			Upgrade shop = new Upgrade(UpgradeDatabase.FindUpgradeDescription(3007)) { level = 0 };
+			Upgrade shop = new Upgrade(UpgradeDatabase.FindUpgradeDescription(310)) { level = 0 };
 			Assert.Equal(2, shop.GetLatestAppearingUpgradeComponent<Upgrades.Descriptions.MultiPowerupUpgradeComponent>().powerupCount);
 			Assert.Equal(10f, shop.GetLatestAppearingUpgradeComponent<Upgrades.Descriptions.DiscountUpgradeComponent>().percentage);
 		}
