@@ -73,6 +73,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PowerupPickupRunsThePowerupForItsUpgradedDuration()
+		{
+			MainGame game = StartRun();
+			MainController.instance.localPlayer.GetUpgrade(3004).level = 1;
+			PowerupPickup pickup = GameObject.CreatePlaceholder("powerup").AddComponent<PowerupPickup>();
+			pickup.powerupDescriptionId = 1003;
+
+			game.water.position = new Vector3(0, -100000, 0);
+
+			game.playerController.gameObject.SendMessage("OnPowerupPickup", pickup);
+			Engine.RunSeconds(8f);
+			Assert.True(game.playerController.HasActivePowerup<FishMagnetPowerup>());
+			Engine.RunSeconds(10f);
+			Assert.False(game.playerController.HasActivePowerup<FishMagnetPowerup>());
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
 		public void GameOverPostsTheResultAndReportsTheScore()
 		{
 			MainGame game = StartRun();
