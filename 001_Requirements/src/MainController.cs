@@ -26,6 +26,8 @@ public class MainController : MonoBehaviour
 	public EventDispatcher gameEventDispatcher = new EventDispatcher();
 	public float defaultFixedDeltaTime;
 
+	// 기기에 남기는 값들(Prefs)은 압축해서 저장한다
+	private DataStorage m_DataStorage = new LocalDataStorage { useDataCompression = true };
 	private GameObject m_RootScene;
 	private GameObject m_AudioListenerObj;
 	private BasePlatform m_Platform;
@@ -33,6 +35,7 @@ public class MainController : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		Prefs.Load(m_DataStorage);
 		defaultFixedDeltaTime = Time.fixedDeltaTime;
 		m_Platform = BasePlatform.CreatePlatform();
 		m_AudioListenerObj = new GameObject("AudioListener");
@@ -103,6 +106,7 @@ public class MainController : MonoBehaviour
 		if (achievementManager != null) {
 			achievementManager.WriteSaveData();
 		}
+		Prefs.Flush(m_DataStorage);
 	}
 
 	#region Game events

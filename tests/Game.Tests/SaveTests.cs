@@ -27,5 +27,35 @@ namespace Game.Tests
 			Assert.False(Prefs.GetBool("bgm", true));
 			Assert.Equal(when, Prefs.GetDateTime("lastLogin"));
 		}
+	
+		[Fact]
+		public void SavedGameIsReadBackByTheNextStart()
+		{
+			UnityEngine.GameObject first = new UnityEngine.GameObject("MainController");
+			first.AddComponent<MainController>();
+			Prefs.SetValue("promotionClaimed", true);
+			MainController.instance.SaveGame();
+			Prefs.DeleteKey("promotionClaimed");
+			UnityEngine.Object.Destroy(first);
+
+			new UnityEngine.GameObject("MainController").AddComponent<MainController>();
+
+			Assert.True(Prefs.GetBool("promotionClaimed"));
+		}
+
+		[Fact]
+		public void DailyRewardSaveIsReadBackAsWritten()
+		{
+			DailyReward written = new DailyReward { consecutiveClaimDays = 4, claimed = true, lastUpdateTime = new DateTime(2026, 12, 17, 8, 0, 0) };
+			MemoryStream stream = new MemoryStream();
+			written.WriteSaveData(new BinaryWriter(stream));
+			DailyReward read = new DailyReward();
+
+			read.ReadSaveData(new BinaryReader(new MemoryStream(stream.ToArray())));
+
+			Assert.Equal(4, read.consecutiveClaimDays);
+			Assert.True(read.claimed);
+			Assert.Equal(written.lastUpdateTime, read.lastUpdateTime);
+		}
 	}
 }
