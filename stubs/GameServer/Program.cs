@@ -37,12 +37,13 @@ class User
 	public List<JsonObject> messages = new();
 	public int lastCharacter = 2001;
 	public DateTime lastLoginDay;
+	public int trialCount = 3;
 }
 
 class GameServer
 {
 	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
-		ALREADY_CLAIMED_MISSION = 214, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
+		ALREADY_CLAIMED_MISSION = 214, TRIAL_EXPIRED = 218, TRIAL_CHARACTER = 2003, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
 		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int MAX_HEART = 5, HEART_ADD_INTERVAL = 480;
 	const string API_PREFIX = "http://api.game-server.example/api/";
@@ -94,6 +95,9 @@ class GameServer
 				return login;
 			case "begin_playing":
 				if (user.heart <= 0) return Subjects(user, Result(NOT_ENOUGH_HEART), false);
+				// A trial run plays the trial penguin without owning it, a few times.
+				if (Int(form, "trial") == 1 && user.trialCount <= 0) return Subjects(user, Result(TRIAL_EXPIRED), false);
+				if (Int(form, "trial") == 1) user.trialCount--;
 				user.heart--;
 				foreach (JsonNode itemId in JsonNode.Parse(Text(form, "use_items") == "" ? "[]" : Text(form, "use_items")).AsArray())
 					if (user.powerups.TryGetValue((int)itemId, out int count) && count > 0) user.powerups[(int)itemId] = count - 1;
@@ -249,10 +253,12 @@ class GameServer
 			["mypowerups"] = new JsonArray(user.powerups.Select(p => (JsonNode)new JsonObject { ["powerup_id"] = p.Key, ["count"] = p.Value }).ToArray()),
 			["myclothing"] = new JsonArray(user.clothing.Select(c => (JsonNode)new JsonObject { ["clothing_id"] = c, ["opened"] = 1 }).ToArray()),
 		};
+		answer["login"] = new JsonObject { ["trialCharacters"] = new JsonObject { ["character_id"] = TRIAL_CHARACTER, ["count"] = user.trialCount } };
 		if (login)
 		{
 			answer["login"] = new JsonObject
 			{
+				["trialCharacters"] = new JsonObject { ["character_id"] = TRIAL_CHARACTER, ["count"] = user.trialCount },
 				["last_character_id"] = user.lastCharacter, ["play_count"] = user.play_count, ["login_count"] = 1, ["level"] = 1,
 				["message_blocked"] = user.messageBlocked ? 1 : 0, ["tour_remain_time"] = 7 * 24 * 3600,
 				["server_ts"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),

@@ -24,7 +24,7 @@ namespace Game.Tests
 		}
 
 		// The player selection's start button, as the scene holds it, pressed for the player's penguin.
-		internal static MainGame StartRun()
+		internal static MainGame StartRun(int penguinId = 0)
 		{
 			StartToMainMenu();
 			MakeTrackPrefabs();
@@ -34,6 +34,7 @@ namespace Game.Tests
 			StartButton startButton = GameObject.CreatePlaceholder("StartButton").AddComponent<StartButton>();
 			startButton.transform.parent = selection.transform;
 			startButton.playerSelectionScene = selection;
+			if (penguinId != 0) MainController.instance.localPlayer.lastSelectedPenguin = DescriptionDatabase.FindDescription<PenguinDescription>(penguinId);
 			startButton.SetNormal(MainController.instance.localPlayer.lastSelectedPenguin);
 			UICamera.Click(startButton.gameObject);
 			Engine.RunUntil(() => MainGame.instance != null, 20f);
@@ -59,6 +60,17 @@ namespace Game.Tests
 			Assert.Empty(Engine.exceptions);
 		}
 	
+		[Fact]
+		public void TrialPenguinRunsWithoutBeingOwnedAndSpendsATrial()
+		{
+			MainGame game = StartRun((int)PenguinDatabase.PenguinType.YellowPenguin);
+
+			Assert.True(game.IsGamePlaying());
+			Assert.Equal(1, MainController.instance.localPlayer.isTrial);
+			Assert.Equal(2, DataManager.Inst.PlayerData.login_data.m_trialCharacters.count);
+			Assert.False(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.YellowPenguin));
+		}
+
 		[Fact]
 		public void PickupMessageAddsTheFishOfThePickup()
 		{
