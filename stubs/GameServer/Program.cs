@@ -139,6 +139,10 @@ class GameServer
 				return Buy(user, form, () => true, () => user.powerups[Int(form, "item_id")] = user.powerups.GetValueOrDefault(Int(form, "item_id")) + packageCount);
 			case "inapp_google":
 				return InApp(user, form);
+			case "inapp_apple":
+			case "inapp_tstore":
+				// No billing stand-in signs these stores' receipts.
+				return Subjects(user, Result(FAIL, "receipt not paid"), false);
 			case "mission_reward":
 				if (user.claimedMissions.Contains(Int(form, "message_id"))) return Subjects(user, Result(ALREADY_CLAIMED_MISSION), false);
 				user.claimedMissions.Add(Int(form, "message_id"));
