@@ -24,9 +24,11 @@ namespace Game.Tests
 		}
 
 		// The player selection's start button, as the scene holds it, pressed for the player's penguin.
-		internal static MainGame StartRun(int penguinId = 0)
+		// A returning player (past the tutorial, where a fall only restarts the tutorial) unless firstRun.
+		internal static MainGame StartRun(int penguinId = 0, bool firstRun = false)
 		{
 			StartToMainMenu();
+			DataManager.Inst.ConfigData.ShowTutorial = firstRun;
 			MakeTrackPrefabs();
 			MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
 			Engine.RunSeconds(1f);
@@ -48,7 +50,7 @@ namespace Game.Tests
 		[Fact]
 		public void RunLaysTrackFromTheDataAndTheScoreRisesWithDistance()
 		{
-			MainGame game = StartRun();
+			MainGame game = StartRun(0, true);
 			Engine.RunSeconds(5f);
 
 			Assert.Empty(Engine.exceptions);
@@ -103,6 +105,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ExtraLifeBoughtFromTheServerRestartsTheRun()
+		{
+			MainGame game = StartRun();
+			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 30f));
+			GameObject buyButton = GameObject.CreatePlaceholder("BuyButton");
+			buyButton.transform.parent = game.extraLifePopupMenu.transform;
+			ExtraLifePopupMenuBuyButton buy = buyButton.AddComponent<ExtraLifePopupMenuBuyButton>();
+
+			UICamera.Click(buy.gameObject);
+			// The extra-life animation's art ends itself; here the test ends it.
+			Engine.RunUntil(() => GameObject.Find("ExtraLifeAnimation(Clone)") != null, 10f);
+			Object.Destroy(GameObject.Find("ExtraLifeAnimation(Clone)"));
+			Engine.RunSeconds(0.5f);
+
+			Assert.False(game.playerController.IsDead());
+			Assert.Equal(1, game.extraLifeUsed);
+			Assert.Equal(30 - 1, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
 		public void GameOverPostsTheResultAndReportsTheScore()
 		{
 			MainGame game = StartRun();
@@ -110,7 +133,7 @@ namespace Game.Tests
 			MainController.instance.AddGameEventListener<GameEvents.GameOverEvent>(gameOver => gameOvers++);
 
 			// The player has nothing to stand on here and falls into the sea; the extra life is declined.
-			Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 30f);
+			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 30f));
 			ExtraLifePopupMenuCancelButton cancel = GameObject.CreatePlaceholder("CancelButton").AddComponent<ExtraLifePopupMenuCancelButton>();
 			cancel.transform.parent = game.extraLifePopupMenu.transform;
 			UICamera.Click(cancel.gameObject);
