@@ -217,5 +217,27 @@ namespace Game.Tests
 			Assert.Contains(MainController.instance.localPlayer.ownedItems, item => item.description is Powerups.PowerupDescription);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void HeartGiftSentToAFriendReachesTheFriendsMessages()
+		{
+			StartToMainMenu();
+			FriendData friend = DataManager.Inst.PlayerData.AppFriendList[0];
+			GiftSendPopup popup = Global.Inst.PopupMgr.ShowPopup(PopupType.GiftSend) as GiftSendPopup;
+			popup.m_FriendData = friend;
+			popup.m_MessageType = messageType.SEND_GIFT;
+			Engine.RunSeconds(0.5f);
+
+			UICamera.Click(GameObject.Find("GiftSend"));
+			Engine.RunSeconds(2f);
+
+			// The friend's client asks for its messages.
+			WWWForm ask = new WWWForm();
+			ask.AddField("user_id", friend.ID);
+			WWW messages = new WWW("http://api.game-server.example/api/message_list", ask);
+			Engine.RunUntil(() => messages.isDone, 15f);
+			Assert.Contains("\"sender_id\":\"" + DataManager.Inst.PlayerData.ID + "\"", messages.text);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
