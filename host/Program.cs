@@ -5,7 +5,8 @@
 //   fill N TEXT    types TEXT into the N-th text field of the on-screen test screen
 //   wait SECONDS   let the game run that long
 // It prints what the game logs, names each scene or popup that comes up, and stops after the
-// seconds given as its argument (default 30).
+// seconds given as its argument (default 30), or earlier once the input has ended and the game has
+// been quiet for a while, waiting for a touch.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -29,6 +30,9 @@ static class Program
 		["TstoreScene"] = new[] { typeof(TstoreScene), typeof(TstoreEventListener) },
 	};
 
+	const float QUIET_SECONDS = 3f;
+	static float s_LastActivity;
+
 	static int Main(string[] args)
 	{
 		Type[] testScene = args.Length > 0 && s_TestScenes.ContainsKey(args[0]) ? s_TestScenes[args[0]] : null;
@@ -42,6 +46,8 @@ static class Program
 		if (testScene == null) new GameObject("GameStarter").AddComponent<GameStarter>();
 		else foreach (Type component in testScene) new GameObject(component.Name).AddComponent(component);
 
+		Action<string> log = Debug.output;
+		Debug.output = line => { s_LastActivity = Time.realtimeSinceStartup; log(line); };
 		float waitUntil = 0f;
 		while (Time.realtimeSinceStartup < seconds && !Engine.quitRequested)
 		{
@@ -50,6 +56,7 @@ static class Program
 			Engine.Step();
 			ReportShown();
 			if (typed) Thread.Sleep((int)(Engine.frameTime * 1000));
+			else if (input.IsCompleted && Time.realtimeSinceStartup >= waitUntil && Time.realtimeSinceStartup - s_LastActivity > QUIET_SECONDS) break;
 		}
 		return Engine.exceptions.Count == 0 ? 0 : 1;
 	}
@@ -63,12 +70,13 @@ static class Program
 		{
 			string name = go.name.Replace("(Clone)", "");
 			if (go.name.EndsWith("(Clone)") && (name.Contains("Scene") || name.Contains("Popup")) && s_Shown.Add(go))
-				System.Console.WriteLine("[host] shown: " + name);
+				Debug.output("[host] shown: " + name);
 		}
 	}
 
 	static float Run(string command)
 	{
+		s_LastActivity = Time.realtimeSinceStartup;
 		string[] words = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 2 && words[0] == "wait") return Time.realtimeSinceStartup + float.Parse(words[1], CultureInfo.InvariantCulture);
 		if (words.Length == 2 && words[0] == "click")
