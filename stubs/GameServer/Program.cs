@@ -38,12 +38,13 @@ class User
 	public int lastCharacter = 2001;
 	public DateTime lastLoginDay;
 	public int trialCount = 3;
+	public List<DateTime> invitations = new();
 }
 
 class GameServer
 {
 	const int NOT_ENOUGH_COIN = 208, NOT_ENOUGH_GOLD = 209, ALREADY_BOUGHT = 207, NOT_ENOUGH_HEART = 217,
-		ALREADY_CLAIMED_MISSION = 214, TRIAL_EXPIRED = 218, TRIAL_CHARACTER = 2003, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
+		ALREADY_CLAIMED_MISSION = 214, TRIAL_EXPIRED = 218, INVITE_DAILY_LIMIT = 202, MAX_INVITES_A_DAY = 20, TRIAL_CHARACTER = 2003, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
 		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int MAX_HEART = 5, HEART_ADD_INTERVAL = 480;
 	const string API_PREFIX = "http://api.game-server.example/api/";
@@ -183,10 +184,15 @@ class GameServer
 				return new JsonObject { ["result"] = Result(0), ["top_rank_list"] = new JsonArray(), ["my_rank"] = new JsonObject { ["rank"] = 0 } };
 			case "message_list":
 				return new JsonObject { ["result"] = Result(0), ["message_list"] = new JsonArray(user.messages.Select(m => m.DeepClone()).ToArray()) };
+			case "send_invite":
+				if (user.invitations.Count(day => day == DateTime.Today) >= MAX_INVITES_A_DAY) return Subjects(user, Result(INVITE_DAILY_LIMIT), false);
+				user.invitations.Add(DateTime.Today);
+				var invited = Subjects(user, Result(0), false);
+				invited["invitation_count"] = user.invitations.Count;
+				return invited;
 			case "":
 			case "unregister":
 			case "did_review":
-			case "send_invite":
 			case "wear_clothing":
 			case "log_debug":
 			case "log_kakao":

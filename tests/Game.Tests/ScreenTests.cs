@@ -239,5 +239,22 @@ namespace Game.Tests
 			Assert.Contains("\"sender_id\":\"" + DataManager.Inst.PlayerData.ID + "\"", messages.text);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void InvitingAMessengerFriendCountsTheInvitation()
+		{
+			StartToMainMenu();
+			InviteListItem row = GameObject.CreatePlaceholder("InviteListItem").AddComponent<InviteListItem>();
+			row.m_FriendData = DataManager.Inst.PlayerData.FriendList[0];
+			row.Init();
+
+			UICamera.Click(row.transform.FindChild("ListEntry/ButtonInviteHeart").gameObject);
+			Engine.RunSeconds(0.5f);
+			UICamera.Click(GameObject.Find("GiftSend"));
+			Engine.RunSeconds(2f);
+
+			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.invitation_count);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
