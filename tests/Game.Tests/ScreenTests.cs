@@ -256,5 +256,18 @@ namespace Game.Tests
 			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.invitation_count);
 			Assert.Empty(Engine.exceptions);
 		}
+	
+		[Fact]
+		public void BlockingMessagesFromTheOwnRowTurnsTheHeartOff()
+		{
+			MainMenuScene mainMenu = StartToMainMenu();
+			FriendListItemUI myRow = mainMenu.m_FriendListUI.grid.GetComponentsInChildren<FriendListItemUI>().Single(row => row.m_IsMyRank);
+
+			ClickAndAnswer(myRow.transform.FindChild("ListEntry/GiftButton").gameObject, "BtnYes");
+
+			Assert.True(DataManager.Inst.PlayerData.MsgBlocked);
+			Assert.Equal("Main_toggle_heartoff", myRow.transform.FindChild("ListEntry/GiftButton/Background").GetComponent<UISprite>().spriteName);
+			Assert.Empty(Engine.exceptions);
+		}
 	}
 }
