@@ -20,6 +20,14 @@ namespace Game.Tests
 				end.transform.parent = prefab.transform;
 				end.transform.localPosition = new Vector3(0, 0, 20);
 				start.nextWaypoint = end;
+				// Fish along the straight piece: the track object's own pickup waypoints.
+				if (path != "Tracks/straight_mid") continue;
+				foreach (float z in new[] { 4f, 16f })
+				{
+					PickupWaypoint fish = new GameObject("fish").AddComponent<PickupWaypoint>();
+					fish.transform.parent = prefab.transform;
+					fish.transform.localPosition = new Vector3(0, 1, z);
+				}
 			}
 		}
 
@@ -59,6 +67,7 @@ namespace Game.Tests
 			Assert.True(game.activeTrackSections.Count >= 2);
 			Assert.True(game.levelContext.distanceTravelled > 10f);
 			Assert.True(game.ingameScore >= game.levelContext.distanceTravelled);
+			Assert.NotEmpty(Object.FindObjectsOfType<GameObject>().Where(go => go.name.StartsWith("fish_pickup") || go.name.StartsWith("token_pickup")));
 			Assert.Empty(Engine.exceptions);
 		}
 	

@@ -110,12 +110,13 @@ namespace Utils
 			return InstantiateGameObject((GameObject)Resources.Load(resourcePath, typeof(GameObject)), parent);
 		}
 
+		// maxDepth 0: 바로 아래 자식만, 1: 손자까지, 음수: 끝까지
 		static IEnumerable<Transform> Descendants(Transform t, int maxDepth)
 		{
-			if (maxDepth == 0) yield break;
 			foreach (Transform child in t)
 			{
 				yield return child;
+				if (maxDepth == 0) continue;
 				foreach (Transform d in Descendants(child, maxDepth - 1)) yield return d;
 			}
 		}
@@ -130,7 +131,7 @@ namespace Utils
 			return FindChildrenWithName(go, name, -1);
 		}
 
-		// 이름이 name 으로 시작하는 자식들 (maxDepth 단계까지)
+		// 이름이 name 으로 시작하는 자식들 (maxDepth 는 Descendants 와 같다)
 		public static GameObject[] FindChildrenWithName(GameObject go, string name, int maxDepth)
 		{
 			return Descendants(go.transform, maxDepth).Where(t => t.name.StartsWith(name)).Select(t => t.gameObject).ToArray();
