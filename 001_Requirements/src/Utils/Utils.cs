@@ -239,10 +239,10 @@ namespace Utils
 		public static int MinInt2(int a, int b) { return a < b ? a : b; }
 		public static int MaxInt2(int a, int b) { return a > b ? a : b; }
 
-		// value 를 step 단위로 내림
+		// value 를 가장 가까운 step 의 배수로 (기울기의 작은 떨림은 0 이 된다)
 		public static float SnapToValue(float value, float step)
 		{
-			return Mathf.Floor(value / step) * step;
+			return Mathf.Round(value / step) * step;
 		}
 
 		// 선분 a-b 위에서 point 를 사영한 위치 (a 는 0, b 는 1)
