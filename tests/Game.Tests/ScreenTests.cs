@@ -112,7 +112,7 @@ namespace Game.Tests
 
 			Assert.Equal(12, challenge.tokens);
 			Assert.Equal(1, challenge.claimedRewards);
-			Assert.Equal("ChallengeTitle", menu.titleLabel.text);
+			Assert.Equal("이번 주 도전", menu.titleLabel.text);
 			Assert.True(MainController.instance.localPlayer.OwnsItem(600));
 		}
 	
