@@ -14,7 +14,7 @@ using System.Globalization;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Host
 {
 	// The root scenes the game switches to, each with the one start component it holds at its root.
 	static readonly (string path, Type root)[] s_Scenes = {
@@ -42,9 +42,7 @@ static class Program
 		BlockingCollection<string> input = new BlockingCollection<string>();
 		new Thread(() => { string line; while ((line = System.Console.ReadLine()) != null) input.Add(line); input.CompleteAdding(); }) { IsBackground = true }.Start();
 
-		foreach (var scene in s_Scenes) Resources.SetPlaceholderComponent(scene.path, scene.root);
-		if (testScene == null) new GameObject("GameStarter").AddComponent<GameStarter>();
-		else foreach (Type component in testScene) new GameObject(component.Name).AddComponent(component);
+		Start(testScene);
 
 		Action<string> log = Debug.output;
 		Debug.output = line => { s_LastActivity = Time.realtimeSinceStartup; log(line); };
@@ -59,6 +57,15 @@ static class Program
 			else if (input.IsCompleted && Time.realtimeSinceStartup >= waitUntil && Time.realtimeSinceStartup - s_LastActivity > QUIET_SECONDS) break;
 		}
 		return Engine.exceptions.Count == 0 ? 0 : 1;
+	}
+
+	/// <summary>The engine player's start: each root scene's start component, then the first scene's start object
+	/// (or the given plugin test scene's objects). The tests start the game through this too.</summary>
+	public static void Start(Type[] testScene)
+	{
+		foreach (var scene in s_Scenes) Resources.SetPlaceholderComponent(scene.path, scene.root);
+		if (testScene == null) new GameObject("GameStarter").AddComponent<GameStarter>();
+		else foreach (Type component in testScene) new GameObject(component.Name).AddComponent(component);
 	}
 
 	static readonly HashSet<GameObject> s_Shown = new HashSet<GameObject>();

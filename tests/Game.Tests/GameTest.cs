@@ -38,15 +38,11 @@ namespace Game.Tests
 			m_Server.WaitForExit();
 		}
 
-		/// <summary>The host's start: each root scene's start component, then the first scene's start object.</summary>
+		/// <summary>The host's start, for a player who has agreed to the terms before.</summary>
 		protected static void StartGame()
 		{
-			Resources.SetPlaceholderComponent("Scenes/LoginScene", typeof(LoginMenu));
-			Resources.SetPlaceholderComponent("Scenes/MainMenuScene", typeof(MainMenuScene));
-			Resources.SetPlaceholderComponent("Scenes/PlayerSelectionScene", typeof(PlayerSelectionScene));
-			Resources.SetPlaceholderComponent("Scenes/MainGame", typeof(MainGame));
 			DataManager.Inst.ConfigData.ShowProvision = false;
-			new GameObject("GameStarter").AddComponent<GameStarter>();
+			Host.Start(null);
 		}
 
 		/// <summary>Starts the game and runs it until the main menu is up after the server login.</summary>
