@@ -28,13 +28,12 @@ namespace Upgrades.Descriptions
 	public class UpgradeLevelDescription : Description
 	{
 		public int level;
-		public new int cost;
 		private List<UpgradeComponent> components = new List<UpgradeComponent>();
 
 		public override void InitializeFromXml(XmlElement element)
 		{
 			base.InitializeFromXml(element);
-			cost = ParseIntXmlAttribute(element, "cost");
+			SetPurchasableCost(ParseIntXmlAttribute(element, "cost"));
 			foreach (XmlNode childNode in element) {
 				XmlElement childElement = childNode as XmlElement;
 				UpgradeComponent component = childElement == null ? null : UpgradeComponent.Create(childElement.Name);
