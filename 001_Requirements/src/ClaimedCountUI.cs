@@ -1,20 +1,4 @@
-using UnityEngine;
-
-// 메인 메뉴의 받을 수 있는 업적 보상 수 표시. 0 이면 숨긴다
-public class ClaimedCountUI : MonoBehaviour
+// 메인 메뉴의 받을 수 있는 업적 보상 수 표시: 메시지 수와 같은 배지. 0 이면 숨긴다
+public class ClaimedCountUI : MessageCountUI
 {
-	public MainMenuScene m_FriendScene;
-	private UILabel m_CountLabel;
-
-	void Awake()
-	{
-		m_CountLabel = GetComponentInChildren<UILabel>();
-	}
-
-	public int Count {
-		set {
-			m_CountLabel.text = value.ToString();
-			gameObject.SetActive(value > 0);
-		}
-	}
 }
