@@ -316,7 +316,7 @@ namespace UnityEngine
 			}
 
 			// Start: scripts on children before those on their parents (a scene's root script starts last).
-			foreach (MonoBehaviour mb in s_Behaviours.OrderByDescending(b => Depth(b.transform)).ToArray())
+			foreach (MonoBehaviour mb in s_Behaviours.Where(b => !b.m_Started).OrderByDescending(b => Depth(b.transform)).ToArray())
 				if (Live(mb) && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start", null); }
 			Call("FixedUpdate");
 			Call("Update");
