@@ -556,6 +556,7 @@ public class MainGame : MonoBehaviour
         if (showTutorial)
         {
             AnalyticManager.LogEvent("StartTutorial");
+            this.tutorialSectionIndex = 0;
             this.StartTutorial(string.Empty, null);
             HideTutorialUI();
         }
@@ -1306,7 +1307,23 @@ public class MainGame : MonoBehaviour
         }
         this.currentTrackSection = newTrackSection;
         this.currentTrackSection.OnPlayerEnter();
+        // 튜토리얼 구간에 들어서면 그 설명과 아이콘을 보여 주고, 마지막 튜토리얼 구간을 지나면 튜토리얼을 마친다
+        if (this.IsInTutorial() && newTrackSection != this.currentTutorialTrackSection)
+        {
+            List<TutorialDescription> tutorials = DescriptionDatabase.FindDescriptions<TutorialDescription>();
+            if (this.tutorialSectionIndex < tutorials.Count)
+            {
+                TutorialDescription tutorial = tutorials[this.tutorialSectionIndex++];
+                this.StartTutorial(tutorial.descriptionText, tutorial.iconName);
+            }
+            else
+            {
+                this.CompleteTutorial(true);
+            }
+        }
     }
+
+    private int tutorialSectionIndex = 0;
 
     /// <summary>
     /// A description marked as a mode end reports Normal, whatever mode it declares.

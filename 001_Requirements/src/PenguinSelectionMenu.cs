@@ -98,7 +98,9 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
     
     public void RefreshBuyButton()
     {
-        if(playerSelectionScene.IsPenguinLocked(selectedPenguinDescription)){
+        trialCharacter trial = DataManager.Inst.PlayerData.login_data.m_trialCharacters;
+        bool isTrial = selectedPenguinDescription.id == trial.character_id && trial.count > 0;
+        if(playerSelectionScene.IsPenguinLocked(selectedPenguinDescription) && !isTrial){
             playButton.SetActive(false);
             if(this.selectedPenguinDescription.IsPurchasable()){
                 ShowBuyButton(buyPenguinButton.gameObject);
@@ -110,6 +112,13 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
         }
         else{
             ShowBuyButton(playButton);
+        }
+        StartButton startButton = playButton.GetComponent<StartButton>();
+        if(isTrial && playerSelectionScene.IsPenguinLocked(selectedPenguinDescription)){
+            startButton.SetTrial(selectedPenguinDescription);
+        }
+        else{
+            startButton.SetNormal(selectedPenguinDescription);
         }
     }
     

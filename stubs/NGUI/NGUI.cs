@@ -133,6 +133,14 @@ public class UIEventListener : MonoBehaviour
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 }
 
+/// <summary>NGUI's stock button that shows (or hides) its target when clicked.</summary>
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+	void OnClick() { if (target != null) NGUITools.SetActive(target, state); }
+}
+
 /// <summary>Delivers touches to UI objects.</summary>
 public class UICamera : MonoBehaviour
 {

@@ -18,13 +18,14 @@ namespace UnityEngine
 	{
 		static readonly string[] s_TextExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv" };
 		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-		static readonly Dictionary<string, Type> s_RootComponents = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, (Type, Action<GameObject>)> s_RootComponents = new Dictionary<string, (Type, Action<GameObject>)>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>A folder read before the game's embedded resources (optional).</summary>
 		public static string folder;
 
-		/// <summary>Names the one component that the missing scene or prefab at this path holds at its root.</summary>
-		public static void SetPlaceholderComponent(string path, Type component) { s_RootComponents[path] = component; s_Cache.Remove(path); }
+		/// <summary>Names the one component that the missing scene or prefab at this path holds at its root (or none), and
+		/// what builds the objects and values that its editor would have set (or null).</summary>
+		public static void SetPlaceholderComponent(string path, Type component, Action<GameObject> parts = null) { s_RootComponents[path] = (component, parts); s_Cache.Remove(path); }
 
 		internal static void ClearCache() { s_Cache.Clear(); }
 
@@ -41,11 +42,17 @@ namespace UnityEngine
 				string text = ReadText(path);
 				if (text != null) asset = new TextAsset { name = Path.GetFileName(path), text = text };
 			}
-			if (asset == null) asset = Placeholders.Asset(path, type == typeof(Object) ? typeof(GameObject) : type);
+			(Type, Action<GameObject>) root;
+			bool named = s_RootComponents.TryGetValue(path, out root);
+			// Art named with its type (a texture, say) is a blank of that type; anything else missing is a prefab.
+			if (asset == null) asset = Placeholders.Asset(path, type != typeof(Object) ? type : named && root.Item1 != null && !typeof(Component).IsAssignableFrom(root.Item1) ? root.Item1 : typeof(GameObject));
 			if (asset is GameObject)
 			{
-				Type root;
-				if (s_RootComponents.TryGetValue(path, out root)) ((GameObject)asset).AddComponent(root);
+				if (named)
+				{
+					if (root.Item1 != null) ((GameObject)asset).AddComponent(root.Item1);
+					if (root.Item2 != null) root.Item2((GameObject)asset);
+				}
 			}
 			s_Cache[path] = asset;
 			return asset;
@@ -74,6 +81,8 @@ namespace UnityEngine
 	public static class Placeholders
 	{
 		const int MaxDepth = 8;
+		/// <summary>Names that the game gives the objects it shows (its popups): a placeholder never holds one of its own.</summary>
+		public static readonly HashSet<string> namedWhenShown = new HashSet<string>();
 		static int s_Depth;
 
 		internal static Object Asset(string path, Type type)
@@ -101,7 +110,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
-			for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+			for (Type t = type; t != null && t.Namespace != typeof(Object).Namespace; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (Serialized(f)) yield return f;
 		}
@@ -109,7 +118,7 @@ namespace UnityEngine
 		/// <summary>Fills a component's null engine-object fields, arrays, lists and strings, as the prefab would have.</summary>
 		internal static void FillFields(Component c)
 		{
-			if (s_Depth >= MaxDepth) return;
+			if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Object).Assembly) return;
 			s_Depth++;
 			try
 			{
@@ -187,6 +196,7 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = CopyTree(root, null, map);
 			clone.name = root.name + "(Clone)";
+			clone.m_Instantiated = true;
 			foreach (KeyValuePair<Object, Object> pair in map.ToArray())
 			{
 				Component src = pair.Key as Component;

@@ -82,6 +82,9 @@ namespace UnityEngine
 		/// <summary>A blank placeholder object, as for a missing prefab or scene.</summary>
 		public static GameObject CreatePlaceholder(string name) { GameObject go = new GameObject(name); go.m_Placeholder = true; return go; }
 		public bool isPlaceholder { get { return m_Placeholder; } }
+		internal bool m_Instantiated;
+		/// <summary>Made by Instantiate (a scene, a popup or another prefab the game puts in).</summary>
+		public bool isInstantiated { get { return m_Instantiated; } }
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
@@ -361,7 +364,7 @@ namespace UnityEngine
 				foreach (Transform c in t.m_Children) if (!c.gameObject.m_Destroyed && c.name == part) { next = c; break; }
 				if (next == null)
 				{
-					if (!t.gameObject.m_Placeholder) return null;
+					if (!t.gameObject.m_Placeholder || Placeholders.namedWhenShown.Contains(part)) return null;
 					GameObject child = new GameObject(part, false);
 					child.m_Placeholder = true;
 					child.transform.SetParent(t, false);

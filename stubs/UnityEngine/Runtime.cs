@@ -177,6 +177,8 @@ namespace UnityEngine
 		WWW(string url, HttpContent content)
 		{
 			this.url = url;
+			// The proxy setting that reaches the stand-ins takes https too, as plain http.
+			if (url.StartsWith("https://") && !HttpClient.DefaultProxy.IsBypassed(new Uri("http://" + url.Substring(8)))) url = "http://" + url.Substring(8);
 			HttpRequestMessage req = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = content };
 			m_Task = Send(req);
 			s_Pending.Add(this);

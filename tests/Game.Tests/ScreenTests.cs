@@ -9,7 +9,8 @@ namespace Game.Tests
 		static PlayerSelectionScene OpenPlayerSelection()
 		{
 			StartToMainMenu();
-			MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
+			Host.Run("click PlayButton");
+			Engine.RunUntil(() => Object.FindObjectOfType<PlayerSelectionScene>() != null, 10f);
 			Engine.RunSeconds(1f);
 			return Object.FindObjectOfType<PlayerSelectionScene>();
 		}
@@ -70,15 +71,10 @@ namespace Game.Tests
 		[Fact]
 		public void BuyingAnUpgradeLevelTakesTheFishAndRaisesTheLevel()
 		{
-			PlayerSelectionScene selection = OpenPlayerSelection();
-			UpgradeEntry entry = GameObject.CreatePlaceholder("LifelineEntry").AddComponent<UpgradeEntry>();
-			entry.upgradeDescriptionId = 308;
-			entry.transform.parent = selection.transform;
-			BuyUpgradeButton buyButton = GameObject.CreatePlaceholder("BuyUpgradeButton").AddComponent<BuyUpgradeButton>();
-			buyButton.transform.parent = entry.transform;
-			Engine.RunFrames(1);
+			OpenPlayerSelection();
+			UpgradeEntry entry = Object.FindObjectsOfType<UpgradeEntry>().Single(e => e.upgradeDescriptionId == 308);
 
-			UICamera.Click(buyButton.gameObject);
+			UICamera.Click(entry.GetComponentInChildren<BuyUpgradeButton>().gameObject);
 			Engine.RunSeconds(2f);
 
 			Assert.Equal(0, MainController.instance.localPlayer.GetUpgrade(308).level);
