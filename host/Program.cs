@@ -136,6 +136,7 @@ public static class Host
 		foreach (GameObject arrow in new[] { selection.selectLeftBtnObj, selection.selectLeftInCostumBtnObj }) arrow.AddComponent<SelectLeftButton>();
 		foreach (GameObject arrow in new[] { selection.selectRightBtnObj, selection.selectRightInCostumBtnObj }) arrow.AddComponent<SelectRightButton>();
 		selection.playMenu.playButton.AddComponent<StartButton>();
+		Part(scene, "BackButton", typeof(BackToMainMenu));
 		GameObject upgrades = Part(scene, "UpgradesMenu", typeof(UpgradesMenu));
 		GameObject cashMenu = Part(scene, "CashMenu", typeof(MenuBase));
 		cashMenu.SetActive(false);
@@ -165,6 +166,7 @@ public static class Host
 		game.resumeCountDownPanel.AddComponent<ResumeCountDown>();
 		game.resumeCountDownPanel.SetActive(false);
 		Part(game.hudPanel, "AchievementNotification", typeof(AchievementNotification));
+		Part(game.gameOverPanel, "BackButton", typeof(BackToPlayerSelectionButton));
 	}
 
 	// A track piece: its start and end waypoints, 20 long, and the pickup waypoints along it where fish are laid.

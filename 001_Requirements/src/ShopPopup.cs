@@ -45,6 +45,8 @@ public class ShopPopup : PopupBase
         {
             m_DestroyCallBack();
         }
+        // 지우는 프레임에 새로 여는 상점이 GameObject.Find 로 이 틀을 다시 찾지 않게 먼저 숨긴다
+        m_MovablePopupObj.SetActive(false);
         Object.Destroy(m_MovablePopupObj);
     }
 
