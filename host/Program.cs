@@ -125,7 +125,7 @@ public static class Host
 		NewUserPromotion promotion = Part(scene, "NewUserPromotion", typeof(NewUserPromotion)).GetComponent<NewUserPromotion>();
 		promotion.newUserPromotionMenu.gameObject.SetActive(false);
 		ShowChallengeMenuButton challenge = Part(scene, "ShowChallengeMenuButton", typeof(ShowChallengeMenuButton)).GetComponent<ShowChallengeMenuButton>();
-		challenge.challengeMenu.gameObject.SetActive(false);
+		RewardEntries(challenge.challengeMenu);
 		challenge.nextChallengeMenu.gameObject.SetActive(false);
 	}
 
@@ -166,7 +166,19 @@ public static class Host
 		game.resumeCountDownPanel.AddComponent<ResumeCountDown>();
 		game.resumeCountDownPanel.SetActive(false);
 		Part(game.hudPanel, "AchievementNotification", typeof(AchievementNotification));
+		RewardEntries(game.challengeMenu);
 		Part(game.gameOverPanel, "BackButton", typeof(BackToPlayerSelectionButton));
+		foreach (Type label in new[] { typeof(HighscoreLabel), typeof(GameSessionCoinsLabel), typeof(fishCountLabel), typeof(tokenCountLabel) }) Part(game.hudPanel, label.Name, label);
+		foreach (Type label in new[] { typeof(AllTimeHighscoreLabel), typeof(GameOverBonusScoreLabel) }) Part(game.gameOverPanel, label.Name, label);
+		game.penguinUnlockedFeedPostMenu.gameObject.SetActive(false);
+	}
+
+	// The challenge menu, hidden until opened, has a row for each reward of the week's challenge.
+	static void RewardEntries(ChallengeMenu menu)
+	{
+		menu.gameObject.SetActive(false);
+		menu.challengeRewardEntries = WeeklyChallengeDatabase.GetDefaultChallenge().rewards
+			.Select(reward => Part(menu.gameObject, "ChallengeRewardEntry", typeof(ChallengeRewardEntry)).GetComponent<ChallengeRewardEntry>()).ToArray();
 	}
 
 	// A track piece: its start and end waypoints, 20 long, and the pickup waypoints along it where fish are laid.

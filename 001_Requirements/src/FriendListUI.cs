@@ -15,6 +15,7 @@ public class FriendListUI : MonoBehaviour
 			item.m_FriendData = friendData;
 			item.m_IsMyRank = friendData.ID == DataManager.Inst.PlayerData.ID;
 			item.Init();
+			item.SetListItemUI();
 		}
 		grid.Reposition();
 	}

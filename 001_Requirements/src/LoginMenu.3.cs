@@ -278,6 +278,11 @@ public partial class LoginMenu : MenuBase
 				SetLoadingStatus(LoginMenu.LoadingType.RankList);
 				Global.Inst.NetworkMgr.Get_friend_top_rank(DataManager.Inst.PlayerData, DataManager.Inst.PlayerData.ID, LastTourFriendListCallBack);	
 			}
+			else if(DataManager.Inst.PlayerData.setup_data.top_rank_enabled > 0)
+			{
+				SetLoadingStatus(LoginMenu.LoadingType.MyInfo);
+				Global.Inst.NetworkMgr.TopRankList(DataManager.Inst.PlayerData, TopRankListCallBack);
+			}
 			else
 			{
 				Global.Inst.ScoreResetMgr.StartGenerator();
@@ -290,10 +295,11 @@ public partial class LoginMenu : MenuBase
 		}
 	}
 	
+	// 지난 주 순위 다음에 전체 최고 순위를 받는다
 	public void LastTourFriendListCallBack(Get_friend_top_rankCBData cbData)
 	{
-		Global.Inst.ScoreResetMgr.StartGenerator();
-		EndNetworkLoading();
+		SetLoadingStatus(LoginMenu.LoadingType.MyInfo);
+		Global.Inst.NetworkMgr.TopRankList(DataManager.Inst.PlayerData, TopRankListCallBack);
 	}
 	#endregion
 	

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Achievements;
 using GameEvents;
@@ -10,6 +12,10 @@ using GameEvents;
 public class MainController : MonoBehaviour
 {
 	private const string MAIN_MENU_SCENE_PATH = "Scenes/MainMenuScene";
+	private const string LOCALYTICS_APP_KEY = "YOUR_LOCALYTICS_APP_KEY";
+	// 이번 주 도전의 진행도 (설명 id 와 WeeklyChallenge 의 저장 데이터)
+	private const string WEEKLY_CHALLENGE_ID_KEY = "WeeklyChallengeId";
+	private const string WEEKLY_CHALLENGE_KEY = "WeeklyChallenge";
 
 	// 게임 정의 XML (Resources 아래)
 	private static readonly string[] XML_RES_PATHS = new string[] {
@@ -41,6 +47,22 @@ public class MainController : MonoBehaviour
 		m_AudioListenerObj = new GameObject("AudioListener");
 		m_AudioListenerObj.AddComponent<AudioListener>();
 		m_AudioListenerObj.transform.parent = transform;
+		AnalyticManager.analytic = new LocalyticAnalytic();
+		AnalyticManager.analytic.StartSession(LOCALYTICS_APP_KEY);
+	}
+
+	// 앱이 뒤로 가거나 끝날 때 저장한다
+	void OnApplicationPause(bool pause)
+	{
+		if (pause) {
+			SaveGame();
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveGame();
+		AnalyticManager.analytic.EndSession();
 	}
 
 	#region Scenes
@@ -86,6 +108,14 @@ public class MainController : MonoBehaviour
 	public void SetUserData()
 	{
 		localPlayer = new LocalPlayer();
+		WeeklyChallengeDescription challengeDescription = DescriptionDatabase.FindDescription(Prefs.GetInt(WEEKLY_CHALLENGE_ID_KEY)) as WeeklyChallengeDescription;
+		if (challengeDescription != null) {
+			WeeklyChallenge weeklyChallenge = challengeDescription.CreateWeeklyChallenge();
+			using (BinaryReader reader = new BinaryReader(new MemoryStream(Convert.FromBase64String(Prefs.GetString(WEEKLY_CHALLENGE_KEY))))) {
+				weeklyChallenge.ReadSaveData(reader);
+			}
+			localPlayer.AddItem(weeklyChallenge);
+		}
 	}
 
 	// 켜면 업적을 데이터에서 새로 만들고 저장된 진행도를 읽어 게임 이벤트를 듣게 한다
@@ -105,6 +135,16 @@ public class MainController : MonoBehaviour
 	{
 		if (achievementManager != null) {
 			achievementManager.WriteSaveData();
+		}
+		WeeklyChallenge weeklyChallenge = localPlayer == null ? null : WeeklyChallengeDatabase.GetActiveWeeklyChallenge(localPlayer);
+		if (weeklyChallenge != null) {
+			using (MemoryStream stream = new MemoryStream())
+			using (BinaryWriter writer = new BinaryWriter(stream)) {
+				weeklyChallenge.WriteSaveData(writer);
+				writer.Flush();
+				Prefs.SetValue(WEEKLY_CHALLENGE_ID_KEY, weeklyChallenge.description.id);
+				Prefs.SetValue(WEEKLY_CHALLENGE_KEY, Convert.ToBase64String(stream.ToArray()));
+			}
 		}
 		Prefs.Flush(m_DataStorage);
 	}

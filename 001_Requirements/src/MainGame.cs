@@ -401,6 +401,7 @@ public class MainGame : MonoBehaviour
     private void InitSceneUI()
     {
         UIEventListener.Get(pauseButton).onClick += this.ShowSettingPopup;
+        GetComponentsInChildren<AchievementNotification>(true)[0].LatedStart();
     }
     /// <summary>
     /// Opening the pause menu also sets gamePaused, which freezes Time.timeScale until the game is
@@ -938,6 +939,27 @@ public class MainGame : MonoBehaviour
             gameOverPanel.SetActive(true);
             hudPanel.SetActive(false);
 
+            // 이번 판의 토큰은 이번 주 도전에 더해 도전 메뉴에 보여 준다
+            WeeklyChallenge weeklyChallenge = WeeklyChallengeDatabase.UpdateWeeklyChallenge(MainController.instance.localPlayer);
+            if (weeklyChallenge != null && this.tokens > 0)
+            {
+                this.challengeMenu.ShowActiveWeeklyChallenge(weeklyChallenge, this.tokens);
+            }
+
+            // 친구를 앞질렀거나 최고 기록을 넘었으면 자랑하기 창을 연다
+            if (DataManager.Inst.PlayerData.IsMyScoreUp() != null)
+            {
+                curEndScoreState = EndScoreState.ES_RANKUP;
+            }
+            else if (totalScore > prevHighScore)
+            {
+                curEndScoreState = EndScoreState.ES_SCOREUP;
+            }
+            if (curEndScoreState != EndScoreState.ES_NORMAL)
+            {
+                Global.Inst.PopupMgr.ShowPopup(PopupType.Brag);
+            }
+
         }
         else
         {
@@ -1193,9 +1215,9 @@ public class MainGame : MonoBehaviour
 
     /// <summary>
     /// Drops every section up to and including the current one and puts the replacement at the
-    /// front, ending where the old current section ended. Its path total is the next section's
-    /// total minus its own length, which keeps the running totals consistent. The current section
-    /// must be in the list.
+    /// front, ending where the old current section ended. Its path total is the distance already
+    /// travelled, so the run carries on from there, and the later sections' totals move on by the
+    /// same amount, which keeps the running totals consistent. The current section must be in the list.
     /// </summary>
     public void ReplaceCurrentTrackSection(TrackSections.TrackSection replacement)
     {
@@ -1203,12 +1225,17 @@ public class MainGame : MonoBehaviour
         this.RemoveActiveTracks(this.activeTrackSections.IndexOf(this.currentTrackSection) + 1);
 
         replacement.SetEndPoint(currentEndPoint);
+        replacement.totalPreviousPathLength = this.levelContext.distanceTravelled;
 
         if (this.activeTrackSections.Count > 0)
         {
             TrackSections.TrackSection firstTrackSection = this.activeTrackSections[0];
             replacement.nextTrackSection = firstTrackSection;
-            replacement.totalPreviousPathLength = firstTrackSection.totalPreviousPathLength - replacement.GetPathLength();
+            float shift = replacement.totalPreviousPathLength + replacement.GetPathLength() - firstTrackSection.totalPreviousPathLength;
+            foreach (TrackSections.TrackSection trackSection in this.activeTrackSections)
+            {
+                trackSection.totalPreviousPathLength += shift;
+            }
         }
         this.activeTrackSections.Insert(0, replacement);
         this.SetCurrentTrackSection(replacement);
@@ -1342,6 +1369,7 @@ public class MainGame : MonoBehaviour
         // The time scale is restored so a pause active at teardown does not freeze the next scene.
         Time.timeScale = 1.0f;
         MainController.instance.RemoveGameEventListener<GameEvents.UnlockPenguinEvent>(this.OnPenguinUnlocked);
+        GetComponentsInChildren<AchievementNotification>(true)[0].removeAchievement();
 
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
     }

@@ -152,7 +152,24 @@ public class MessagePopup : MovablePopupBase
             }
 
             Global.Inst.LoadingUI.Show(true);
+            ReceiveGiftFrom(strArr, 0);
         }
+    }
+
+    // 목록의 쪽지를 하나씩 받고, 마지막 답(또는 실패한 답)으로 ReceiveGiftAllCallBack 을 부른다
+    private void ReceiveGiftFrom(string[] messageIds, int index)
+    {
+        Global.Inst.NetworkMgr.ReceiveGiftMessage(DataManager.Inst.PlayerData.ID, int.Parse(messageIds[index]), cbData =>
+        {
+            if (cbData.Result.Code != 0 || index + 1 >= messageIds.Length)
+            {
+                ReceiveGiftAllCallBack(cbData);
+            }
+            else
+            {
+                ReceiveGiftFrom(messageIds, index + 1);
+            }
+        });
     }
 
     public void ReceiveGiftAllCallBack(MessageAcceptCBData cbData)

@@ -86,6 +86,7 @@ public class XmlToTypeMappings
         mappings.Add("mysterybox", typeof(MysteryBoxDescription));
         mappings.Add("clothingItem", typeof(ClothingItemDescription));
         mappings.Add("weeklyChallenge", typeof(WeeklyChallengeDescription));
+        mappings.Add("promotion", typeof(PromotionDescription));
 			mappings.Add("atLeastDistanceByBoostRequirement", typeof(AtLeastDistanceByBoostRequirement));
 		mappings.Add("atLeastDistanceFromLastModeEndByBoostRequirement", typeof(AtLeastDistanceFromLastModeEndByBoostRequirement));
 		mappings.Add("atLeastDistanceFromLastModeStartByBoostRequirement", typeof(AtLeastDistanceFromLastModeStartByBoostRequirement));
