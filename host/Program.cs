@@ -32,6 +32,7 @@ public static class Host
 		("Tracks/jump_gap", null, scene => TrackPiece(scene)),
 		("Tracks/powerup_straight", null, scene => TrackPiece(scene)),
 		("Powerup/ExtraLifeAnimation", typeof(SelfEndingArt), null),
+		("Popup/DailyRewardPopup", typeof(DailyRewardMenu), null),
 		("IU", typeof(Texture2D), null),
 	};
 

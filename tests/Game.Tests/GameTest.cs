@@ -15,6 +15,9 @@ namespace Game.Tests
 	/// </summary>
 	public abstract class GameTest : EngineTest
 	{
+		// A new player's fish and snow on the server, with the first day's login reward.
+		protected const int FISH = 5000 + 100, SNOW = 30 + 1;
+
 		Process m_Server;
 
 		protected GameTest()

@@ -22,7 +22,7 @@ namespace Game.Tests
 			BuyCharacterCBData answer = Buy((int)ShopPaymentType.Fish, 99999, (int)PenguinDatabase.PenguinType.PurplePenguin);
 
 			Assert.Equal(BuyCBData.NOT_ENOUGH_GOLD, answer.Result.Code);
-			Assert.Equal(5000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.False(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.PurplePenguin));
 		}
 
@@ -34,7 +34,7 @@ namespace Game.Tests
 			BuyCharacterCBData answer = Buy((int)ShopPaymentType.Fish, 3000, (int)PenguinDatabase.PenguinType.PurplePenguin);
 
 			Assert.Equal(0, answer.Result.Code);
-			Assert.Equal(2000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 3000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.PurplePenguin));
 		}
 	

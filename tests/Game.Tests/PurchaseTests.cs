@@ -22,7 +22,7 @@ namespace Game.Tests
 
 			BuyFirstSnowPack();
 
-			Assert.Equal(30, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(SNOW, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.Empty(Engine.exceptions);
 		}
 
@@ -39,7 +39,7 @@ namespace Game.Tests
 
 				BuyFirstSnowPack();
 
-				Assert.Equal(30 + 11, DataManager.Inst.PlayerData.user_data.coin);
+				Assert.Equal(SNOW + 11, DataManager.Inst.PlayerData.user_data.coin);
 				Assert.True(consumed);
 			}
 			finally

@@ -98,7 +98,7 @@ namespace Game.Tests
 
 			Assert.False(game.playerController.IsDead());
 			Assert.Equal(1, game.extraLifeUsed);
-			Assert.Equal(30 - 1, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(SNOW - 1, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.Empty(Engine.exceptions);
 		}
 

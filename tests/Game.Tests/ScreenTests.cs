@@ -47,7 +47,7 @@ namespace Game.Tests
 			ClickAndAnswer(buyButton.gameObject, "BtnYes");
 
 			Assert.True(MainController.instance.localPlayer.OwnsItem(purple));
-			Assert.Equal(0, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(SNOW - 30, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.Equal("30", buyButton.costLabel.text);
 		}
 
@@ -64,7 +64,7 @@ namespace Game.Tests
 			Engine.RunSeconds(1f);
 
 			Assert.False(MainController.instance.localPlayer.OwnsItem(yellow));
-			Assert.Equal(30, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(SNOW, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.NotNull(GameObject.Find("SnowShopPopup"));
 		}
 	
@@ -78,7 +78,7 @@ namespace Game.Tests
 			Engine.RunSeconds(2f);
 
 			Assert.Equal(0, MainController.instance.localPlayer.GetUpgrade(308).level);
-			Assert.Equal(5000 - 500, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 500, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal("1000", entry.costLabel.text);
 		}
 	
@@ -121,8 +121,8 @@ namespace Game.Tests
 
 			ClickAndAnswer(Object.FindObjectOfType<BuyFishListItem>().gameObject, "BtnYes");
 
-			Assert.Equal(30 - 10, DataManager.Inst.PlayerData.user_data.coin);
-			Assert.Equal(5000 + 3000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(SNOW - 10, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(FISH + 3000, DataManager.Inst.PlayerData.user_data.gold);
 		}
 
 		[Fact]
@@ -135,7 +135,7 @@ namespace Game.Tests
 
 			ClickAndAnswer(pack.gameObject, "BtnYes");
 
-			Assert.Equal(5000 - 1000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 1000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal(5 + 5, DataManager.Inst.PlayerData.user_data.heart);
 		}
 	
@@ -177,7 +177,7 @@ namespace Game.Tests
 			Engine.RunSeconds(2f);
 
 			Assert.True(MainController.instance.localPlayer.OwnsItem(hat.clothingItemDescription));
-			Assert.Equal(5000 - 300, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 300, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Empty(Engine.exceptions);
 		}
 	
@@ -194,7 +194,7 @@ namespace Game.Tests
 			Engine.RunSeconds(2f);
 
 			Assert.Equal(3, MainController.instance.localPlayer.FindAllItems(1013).Count);
-			Assert.Equal(5000 - 800, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 800, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Empty(Engine.exceptions);
 		}
 	
@@ -209,7 +209,7 @@ namespace Game.Tests
 			UICamera.Click(box.BuyButtonObjByFish);
 			Engine.RunSeconds(3f);
 
-			Assert.Equal(5000 - 1000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH - 1000, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Contains(MainController.instance.localPlayer.ownedItems, item => item.description is Powerups.PowerupDescription);
 			Assert.Empty(Engine.exceptions);
 		}

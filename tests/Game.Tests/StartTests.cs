@@ -12,7 +12,7 @@ namespace Game.Tests
 
 			Assert.NotNull(mainMenu);
 			Assert.Equal("10000000000000004", DataManager.Inst.PlayerData.ID);
-			Assert.Equal(5000, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Equal(FISH, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
 			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.RedPenguin));
 			Assert.NotNull(GameObject.Find("DailyRewardPopup(Clone)"));
