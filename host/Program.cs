@@ -223,11 +223,11 @@ public static class Host
 		s_Drawn = drawn;
 	}
 
-	// The N-th (from 1) active object of that name, or of that path.
+	// The N-th (from 1) active object of that name (or that name made by Instantiate), or of that path.
 	static GameObject FindActive(string name, int n)
 	{
-		if (n == 1) return GameObject.Find(name);
-		return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(go => go.name == name).Skip(n - 1).FirstOrDefault();
+		if (n == 1 && GameObject.Find(name) != null) return GameObject.Find(name);
+		return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(go => go.name == name || go.name == name + "(Clone)").Skip(n - 1).FirstOrDefault();
 	}
 
 	/// <summary>Runs one line of input; answers the time until which the host waits.</summary>

@@ -392,7 +392,7 @@ class GameServer
 				["trialCharacters"] = new JsonObject { ["character_id"] = TRIAL_CHARACTER, ["count"] = user.trialCount },
 				["last_character_id"] = user.lastCharacter, ["play_count"] = user.play_count, ["login_count"] = 1, ["level"] = 1,
 				["message_blocked"] = user.messageBlocked ? 1 : 0, ["tour_remain_time"] = TourRemainTime(), ["heart_paid"] = user.heartPaid,
-				["login_reward_count"] = user.loginRewardCount, ["invitation_count"] = user.invitations.Count,
+				["login_reward_count"] = user.loginRewardCount, ["invitation_count"] = user.invitations.Count, ["use_gift"] = 1,
 				["server_ts"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
 			};
 			answer["setup"] = Setup();
