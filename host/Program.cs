@@ -31,6 +31,10 @@ public static class Host
 		("Tracks/straight_end", null, scene => TrackPiece(scene)),
 		("Tracks/jump_gap", null, scene => TrackPiece(scene)),
 		("Tracks/powerup_straight", null, scene => TrackPiece(scene)),
+		("PickupPrefabs/token_pickup", typeof(TokenPickup), null),
+		("PickupPrefabs/fish_pickup1", typeof(FishPickup), null), ("PickupPrefabs/fish_pickup2", typeof(FishPickup), null),
+		("PickupPrefabs/fish_pickup3", typeof(FishPickup), null), ("PickupPrefabs/fish_pickup4", typeof(FishPickup), null),
+		("PickupPrefabs/fish_pickup5", typeof(FishPickup), null), ("PickupPrefabs/fish_pickup6", typeof(FishPickup), null),
 		("Powerup/ExtraLifeAnimation", typeof(SelfEndingArt), null),
 		("Popup/DailyRewardPopup", typeof(DailyRewardMenu), null),
 		("IU", typeof(Texture2D), null),
@@ -52,7 +56,7 @@ public static class Host
 
 	static int Main(string[] args)
 	{
-		Type[] testScene = args.Length > 0 && s_TestScenes.ContainsKey(args[0]) ? s_TestScenes[args[0]] : null;
+		string testScene = args.Length > 0 && s_TestScenes.ContainsKey(args[0]) ? args[0] : null;
 		if (testScene != null) args = args[1..];
 		float seconds;
 		if (args.Length > 1 || (args.Length == 1 && !float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
@@ -88,7 +92,7 @@ public static class Host
 
 	/// <summary>The engine player's start: each root scene's start component, then the first scene's start object
 	/// (or the given plugin test scene's objects). The tests start the game through this too.</summary>
-	public static void Start(Type[] testScene)
+	public static void Start(string testScene)
 	{
 		foreach (var scene in s_Scenes) Resources.SetPlaceholderComponent(scene.path, scene.root, scene.parts);
 		// The game's popups are made and named by the game when it shows them, never parts of another prefab.
@@ -100,7 +104,7 @@ public static class Host
 			first.AddComponent<main>();
 			first.AddComponent<GameStarter>();
 		}
-		else foreach (Type component in testScene) new GameObject(component.Name).AddComponent(component);
+		else foreach (Type component in s_TestScenes[testScene]) new GameObject(component.Name).AddComponent(component);
 	}
 
 	// An object of the scene, with the scripts it carries.
@@ -162,6 +166,7 @@ public static class Host
 		// The sea below the track; the extra-life offer's description.
 		game.water.position = new Vector3(0, -1000, 0);
 		game.extraLifePopupMenu.inGameExtraLifeDescriptionId = "1014";
+		game.playerController.gameObject.tag = "Player";
 		Part(game.extraLifePopupMenu.gameObject, "ExtraLifeBuyButton", typeof(ExtraLifePopupMenuBuyButton));
 		Part(game.extraLifePopupMenu.gameObject, "ExtraLifeCancelButton", typeof(ExtraLifePopupMenuCancelButton));
 		game.resumeCountDownPanel.AddComponent<ResumeCountDown>();

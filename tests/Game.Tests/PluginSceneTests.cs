@@ -15,20 +15,20 @@ namespace Game.Tests
 		[Fact]
 		public void MessengerTestScreenShowsTheAnswerOfTheCallPressed()
 		{
-			new GameObject("KakaoScene").AddComponent<KakaoScene>();
-			new GameObject("KakaoEventListener").AddComponent<KakaoEventListener>();
+			Host.Start("KakaoScene");
 			Engine.RunFrames(2);
 
 			Press("Kakao My Info");
-
 			Assert.Contains(GUI.shown, line => line.StartsWith("Data  : MyInfo : ") && line.Contains("Local Tester"));
+			// The screen's message goes to the friend it names.
+			Press("Kakao Send Msg");
+			Assert.Contains("Data  : SendMesssage : {\"status\":0}", GUI.shown);
 		}
 
 		[Fact]
 		public void StoreTestScreenShowsThePurchaseAnsweredUnpaid()
 		{
-			new GameObject("TstoreScene").AddComponent<TstoreScene>();
-			new GameObject("TstoreEventListener").AddComponent<TstoreEventListener>();
+			Host.Start("TstoreScene");
 			Engine.RunFrames(2);
 			GUI.Fill(1, "product-7");
 			Engine.RunFrames(1);

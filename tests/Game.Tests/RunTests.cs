@@ -89,6 +89,7 @@ namespace Game.Tests
 		{
 			MainGame game = StartRun();
 			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 60f));
+			float fellAt = game.levelContext.distanceTravelled;
 
 			Host.Run("click ExtraLifeBuyButton");
 			// The extra-life animation's art ends itself.
@@ -99,7 +100,25 @@ namespace Game.Tests
 			Assert.False(game.playerController.IsDead());
 			Assert.Equal(1, game.extraLifeUsed);
 			Assert.Equal(SNOW - 1, DataManager.Inst.PlayerData.user_data.coin);
+			// The revived run carries on from where the penguin fell.
+			Assert.True(game.levelContext.distanceTravelled >= fellAt);
 			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void PauseMenuResumesThroughTheCountdown()
+		{
+			MainGame game = StartRun();
+
+			Host.Run("click pauseButton");
+			Engine.RunFrames(2);
+			Assert.False(game.IsGamePlaying());
+			Host.Run("click resumeButton");
+			Engine.RunFrames(2);
+
+			Assert.True(game.resumeCountDownPanel.activeSelf);
+			Assert.False(game.pauseMenu.gameObject.activeSelf);
+			Assert.True(Engine.RunUntil(() => game.IsGamePlaying(), 5f));
 		}
 
 		[Fact]
@@ -108,6 +127,13 @@ namespace Game.Tests
 			MainGame game = StartRun();
 			int gameOvers = 0;
 			MainController.instance.AddGameEventListener<GameEvents.GameOverEvent>(gameOver => gameOvers++);
+			AchievementNotification notification = game.GetComponentsInChildren<AchievementNotification>(true).Single();
+			// Two runs were completed before: this one completes the three-run achievement.
+			Achievements.CompletedRunAchievement threeRuns = MainController.instance.achievementManager.achievements.OfType<Achievements.CompletedRunAchievement>().Single();
+			threeRuns.achievementValue = 2f;
+			// Two of the laid tokens are picked up, as the engine would report the player's touch.
+			foreach (TokenPickup token in Object.FindObjectsOfType<TokenPickup>().Take(2))
+				token.SendMessage("OnTriggerEnter", game.playerController.collider);
 
 			// The player has nothing to stand on here and falls into the sea; the extra life is declined.
 			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 60f));
@@ -118,7 +144,17 @@ namespace Game.Tests
 			Assert.True(game.totalScore > 0);
 			Assert.Equal(game.totalScore, MainController.instance.localPlayer.highScore);
 			Assert.Equal(game.totalScore, DataManager.Inst.PlayerData.user_data.highscore_tour);
-			Assert.Equal(1f, MainController.instance.achievementManager.achievements.OfType<Achievements.CompletedRunAchievement>().Single().achievementValue);
+			// The completed achievement is shown and reaches the save; the new best opens the brag popup.
+			Assert.Equal(3f, threeRuns.achievementValue);
+			Assert.Equal("세 판", notification.nameLabel.text);
+			Assert.Contains(DataManager.Inst.ConfigData.LocalSavedAchievementsKey, saved => saved.StartsWith("5,100"));
+			Assert.Equal(EndScoreState.ES_SCOREUP, game.curEndScoreState);
+			// The run's tokens reach the week's challenge, shown in its menu.
+			Assert.Equal(2, game.tokens);
+			Assert.True(game.challengeMenu.gameObject.activeSelf);
+			Engine.RunSeconds(2f);
+			Assert.Equal(2, WeeklyChallengeDatabase.GetActiveWeeklyChallenge(MainController.instance.localPlayer).tokens);
+			Assert.NotNull(GameObject.Find("BragPopup(Clone)"));
 			Assert.Empty(Engine.exceptions);
 		}
 	}

@@ -91,6 +91,10 @@ namespace Game.Tests
 
 			Assert.Equal(DataManager.Inst.PlayerData.AppFriendScoreList.Count, rows.Length);
 			Assert.Contains(rows, row => row.m_IsMyRank);
+			// Each row shows its friend; the heart count shows though the hearts are full; the best ranks came with the login.
+			Assert.Contains(rows, row => row.transform.FindChild("ListEntry/labelNickName").GetComponent<UILabel>().text == "Local Friend A");
+			Assert.Equal("5", mainMenu.heartBalanceLabel.heartLabel.text);
+			Assert.Contains(DataManager.Inst.PlayerData.FriendBestRankList, rank => rank.ID == DataManager.Inst.PlayerData.ID);
 			Assert.Empty(Engine.exceptions);
 		}
 	
@@ -112,6 +116,53 @@ namespace Game.Tests
 			Assert.True(MainController.instance.localPlayer.OwnsItem(600));
 		}
 	
+		[Fact]
+		public void TooLittleSnowInTheFishShopOpensTheSnowShopInItsPlaceAndTheTabsSwitch()
+		{
+			StartToMainMenu();
+			DataManager.Inst.PlayerData.user_data.coin = 5;
+			Host.Run("click HeartBuyButton");
+			Engine.RunSeconds(1f);
+			Host.Run("click Title3/Fish");
+			Engine.RunSeconds(1f);
+
+			// "Buy?" then "too little snow, buy snow?": yes to both.
+			ClickAndAnswer(GameObject.Find("FishShopItemEntry(Clone)"), "BtnYes");
+			UICamera.Click(GameObject.Find("BtnYes"));
+			Engine.RunSeconds(1f);
+
+			Assert.NotNull(GameObject.Find("SnowShopPopup"));
+			Assert.Null(GameObject.Find("FishShopPopup"));
+			Host.Run("click Title3/Heart");
+			Engine.RunSeconds(1f);
+			Assert.NotNull(GameObject.Find("HeartShopPopup"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void AcceptingAllMessagesAcceptsEachOnTheServer()
+		{
+			StartToMainMenu();
+			// A friend's client sends two hearts.
+			for (int i = 0; i < 2; i++)
+			{
+				WWWForm gift = new WWWForm();
+				gift.AddField("user_id", "10000000000000002");
+				gift.AddField("friend_id", DataManager.Inst.PlayerData.ID);
+				gift.AddField("msg_type", (int)messageType.SEND_GIFT);
+				WWW sent = new WWW("http://api.game-server.example/api/send_message", gift);
+				Engine.RunUntil(() => sent.isDone, 15f);
+			}
+			Host.Run("click FriendMessageButton");
+			Engine.RunSeconds(2f);
+
+			ClickAndAnswer(GameObject.Find("RecvAllBtn"), "BtnYes");
+
+			Assert.Equal(5 + 2, DataManager.Inst.PlayerData.user_data.heart);
+			Assert.Null(GameObject.Find("LoadingUI(Clone)"));
+			Assert.Empty(Engine.exceptions);
+		}
+
 		[Fact]
 		public void FishShopSellsFishForSnow()
 		{
