@@ -14,14 +14,9 @@ var builder = WebApplication.CreateBuilder(args);
 builder.Logging.ClearProviders();
 var app = builder.Build();
 var server = new GameServer();
+app.MapGet("/promotion.xml", () => Results.Text(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "promotion.xml")), "text/xml"));
 app.MapFallback(async (HttpContext context) =>
 {
-	if (context.Request.Path.Value.EndsWith("/promotion.xml"))
-	{
-		context.Response.ContentType = "text/xml";
-		await context.Response.WriteAsync(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "promotion.xml")));
-		return;
-	}
 	var form = context.Request.HasFormContentType ? (await context.Request.ReadFormAsync()).ToDictionary(p => p.Key, p => p.Value.ToString()) : new Dictionary<string, string>();
 	foreach (var pair in context.Request.Query) form[pair.Key] = pair.Value.ToString();
 	string answer;
