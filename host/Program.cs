@@ -177,6 +177,7 @@ public static class Host
 		foreach (Type label in new[] { typeof(HighscoreLabel), typeof(GameSessionCoinsLabel), typeof(fishCountLabel), typeof(tokenCountLabel) }) Part(game.hudPanel, label.Name, label);
 		foreach (Type label in new[] { typeof(AllTimeHighscoreLabel), typeof(GameOverBonusScoreLabel) }) Part(game.gameOverPanel, label.Name, label);
 		game.penguinUnlockedFeedPostMenu.gameObject.SetActive(false);
+		game.gameOverPanel.SetActive(false);
 	}
 
 	// The challenge menu, hidden until opened, has a row for each reward of the week's challenge.

@@ -398,10 +398,13 @@ public class MainGame : MonoBehaviour
         InitSceneUI();
         Global.Inst.LoadingUI.Show(false);
     }
+    private AchievementNotification achievementNotification;
+
     private void InitSceneUI()
     {
         UIEventListener.Get(pauseButton).onClick += this.ShowSettingPopup;
-        GetComponentsInChildren<AchievementNotification>(true)[0].LatedStart();
+        this.achievementNotification = GetComponentsInChildren<AchievementNotification>(true)[0];
+        this.achievementNotification.LatedStart();
     }
     /// <summary>
     /// Opening the pause menu also sets gamePaused, which freezes Time.timeScale until the game is
@@ -1369,7 +1372,7 @@ public class MainGame : MonoBehaviour
         // The time scale is restored so a pause active at teardown does not freeze the next scene.
         Time.timeScale = 1.0f;
         MainController.instance.RemoveGameEventListener<GameEvents.UnlockPenguinEvent>(this.OnPenguinUnlocked);
-        GetComponentsInChildren<AchievementNotification>(true)[0].removeAchievement();
+        this.achievementNotification.removeAchievement();
 
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
     }

@@ -3,8 +3,8 @@
 // with absolute targets (http://check.game-server.example/check/version?...) and are routed by path.
 // One in-memory record per user; each request applies its own change and answers with the
 // result codes the client knows (CommonCBData, BuyCBData, the *CBData constants).
-// Settings beside it: settings.json (the week's length, the version check's notice, when to ask for a
-// review) and promotion.xml (the new-user promotion served at https://promotions.example/promotion.xml).
+// Settings: settings.json in the folder it runs in, else the one beside it (the week's length, the version
+// check's notice, when to ask for a review); beside it promotion.xml (the new-user promotion served at https://promotions.example/promotion.xml).
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -57,7 +57,7 @@ class GameServer
 		INVITE_INTERVAL = 24 * 3600, MESSAGE_INTERVAL = 3600, INVITE_HEART_REWARD = 5, INVITE_FISH_REWARD = 1000, REVIEW_SNOW_REWARD = 5;
 	static readonly int[] INVITE_REWARD_STEPS = { 5, 10, 20, 30 }, DAILY_SNOW = { 1, 1, 2, 2, 3 }, DAILY_FISH = { 100, 200, 300, 400, 500 };
 	static readonly Dictionary<int, string> ITEM_NAMES = new() { [1013] = "더블 점프", [1007] = "고드름 줄이기", [1005] = "먹물 제거" };
-	readonly JsonObject settings = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
+	readonly JsonObject settings = JsonNode.Parse(File.ReadAllText(File.Exists("settings.json") ? "settings.json" : Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
 	readonly Dictionary<string, DateTime> unregistered = new();
 	DateTime weekStart = DateTime.UtcNow;
 	const string API_PREFIX = "http://api.game-server.example/api/";

@@ -17,6 +17,8 @@ namespace Game.Tests
 		{
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = dataPath;
+			// The game's saved values of an earlier player are not this one's.
+			((System.Collections.IDictionary)typeof(Prefs).GetField("dictionary", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			Engine.Reset();
 		}
 

@@ -20,25 +20,33 @@ namespace Game.Tests
 
 		Process m_Server;
 
-		protected GameTest()
+		/// <summary>settings: the server stand-in's settings.json for this test, or null for the one beside it.</summary>
+		protected GameTest(string settings = null)
 		{
 			int port = FreePort();
-			m_Server = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" http://127.0.0.1:" + port) { RedirectStandardOutput = true, UseShellExecute = false });
+			if (settings != null) File.WriteAllText(Path.Combine(dataPath, "settings.json"), settings);
+			m_Server = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" http://127.0.0.1:" + port) { RedirectStandardOutput = true, UseShellExecute = false, WorkingDirectory = dataPath });
 			m_Server.BeginOutputReadLine();
 			for (int i = 0; i < 100 && !Accepts(port); i++) System.Threading.Thread.Sleep(100);
 			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+			ClearGame();
+		}
+
+		protected static void ClearGame()
+		{
 			foreach (Type type in new[] { typeof(Global), typeof(DataManager) })
 				type.GetField("s_Inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			MainController.instance = null;
 			MainGame.instance = null;
 			DescriptionDatabase.descriptions.Clear();
+			WeeklyChallengeDatabase._weeklyChallengeDescriptions = null;
 		}
 
 		public override void Dispose()
 		{
-			base.Dispose();
 			m_Server.Kill();
 			m_Server.WaitForExit();
+			base.Dispose();
 		}
 
 		/// <summary>The host's start, for a player who has agreed to the terms before.</summary>

@@ -131,9 +131,9 @@ namespace Game.Tests
 			// Two runs were completed before: this one completes the three-run achievement.
 			Achievements.CompletedRunAchievement threeRuns = MainController.instance.achievementManager.achievements.OfType<Achievements.CompletedRunAchievement>().Single();
 			threeRuns.achievementValue = 2f;
-			// Two of the laid tokens are picked up, as the engine would report the player's touch.
-			foreach (TokenPickup token in Object.FindObjectsOfType<TokenPickup>().Take(2))
-				token.SendMessage("OnTriggerEnter", game.playerController.collider);
+			// Two tokens are picked up, as the engine would report the player's touch.
+			for (int i = 0; i < 2; i++)
+				((GameObject)Object.Instantiate(Resources.Load("PickupPrefabs/token_pickup"))).SendMessage("OnTriggerEnter", game.playerController.collider);
 
 			// The player has nothing to stand on here and falls into the sea; the extra life is declined.
 			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 60f));

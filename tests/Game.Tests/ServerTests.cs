@@ -1,0 +1,147 @@
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The server stand-in with a week of three seconds and a notice.</summary>
+	public class ServerWeekTests : GameTest
+	{
+		public ServerWeekTests() : base("""{ "week_seconds": 3, "notice": { "type": 1, "message": "점검 안내", "btn_action": 0, "btn_title": "확인" }, "review_after_plays": 5, "market_id": "test" }""") { }
+
+		static MainMenuScene PastTheNotice()
+		{
+			DataManager.Inst.ConfigData.ShowProvision = false;
+			Host.Start(null);
+			Assert.True(Engine.RunUntil(() => GameObject.Find("NoticePopup(Clone)") != null, 30f));
+			Engine.RunSeconds(1f);
+			Assert.Contains("점검 안내", GameObject.Find("NoticePopup(Clone)").GetComponentsInChildren<UILabel>().Select(label => label.text));
+			Host.Run("click BtnYes");
+			Engine.RunUntil(() => Object.FindObjectOfType<MainMenuScene>() != null, 30f);
+			Engine.RunSeconds(1f);
+			return Object.FindObjectOfType<MainMenuScene>();
+		}
+
+		[Fact]
+		public void TheFirstLoginAfterTheWeekShowsTheLastWeeksRanks()
+		{
+			Assert.NotNull(PastTheNotice());
+			Assert.InRange(DataManager.Inst.PlayerData.login_data.tour_remain_time, 1, 3);
+
+			Thread.Sleep(3500);
+			Engine.Reset();
+			ClearGame();
+			PastTheNotice();
+
+			Assert.NotNull(GameObject.Find("LastRankPopup(Clone)"));
+			Assert.Equal(1, DataManager.Inst.PlayerData.RankLast);
+			Assert.Empty(Engine.exceptions);
+		}
+	}
+
+	/// <summary>The server stand-in asking for a review after the first play.</summary>
+	public class ServerReviewTests : GameTest
+	{
+		public ServerReviewTests() : base("""{ "week_seconds": 604800, "notice": { "message": "" }, "review_after_plays": 1, "market_id": "test" }""") { }
+
+		[Fact]
+		public void AReviewAskedAfterAPlayIsRewarded()
+		{
+			MainGame game = RunTests.StartRun();
+			Assert.True(Engine.RunUntil(() => game.extraLifePopupMenu.gameObject.activeSelf, 60f));
+			Host.Run("click ExtraLifeCancelButton");
+			Assert.True(Engine.RunUntil(() => game.gameOverPanel.activeSelf, 20f));
+			Host.Run("click BackButton");
+			Engine.RunUntil(() => Object.FindObjectOfType<MainMenuScene>() != null, 10f);
+			Engine.RunSeconds(1f);
+
+			Assert.Contains(GameObject.Find("ConfirmPopup(Clone)").GetComponentsInChildren<UILabel>(), label => label.text.Contains("리뷰"));
+			Host.Run("click BtnYes");
+			Engine.RunSeconds(2f);
+
+			Assert.Equal(SNOW + 5, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.True(DataManager.Inst.PlayerData.ReviewRewarded);
+		}
+	}
+
+	public class ServerTests : GameTest
+	{
+		static T Answer<T>(System.Action<System.Action<T>> request) where T : struct
+		{
+			T? answer = null;
+			request(cbData => answer = cbData);
+			Engine.RunUntil(() => answer != null, 15f);
+			return answer.Value;
+		}
+
+		[Fact]
+		public void MissionRewardIsPaidOnce()
+		{
+			StartToMainMenu();
+
+			MissionRewardCBData first = Answer<MissionRewardCBData>(done => Global.Inst.NetworkMgr.MissionReward(DataManager.Inst.PlayerData.ID, 5, (int)ShopPaymentType.Fish, 10, cbData => done(cbData)));
+			MissionRewardCBData again = Answer<MissionRewardCBData>(done => Global.Inst.NetworkMgr.MissionReward(DataManager.Inst.PlayerData.ID, 5, (int)ShopPaymentType.Fish, 10, cbData => done(cbData)));
+
+			Assert.Equal(0, first.Result.Code);
+			Assert.Equal(MissionRewardCBData.ALREADY_CLAIMED_MISSION, again.Result.Code);
+			Assert.Equal(FISH + 10, DataManager.Inst.PlayerData.user_data.gold);
+		}
+
+		[Fact]
+		public void AFriendWhoBlocksMessagesIsListedSoAndRefusesHearts()
+		{
+			StartToMainMenu();
+			const string friendId = "10000000000000002";
+			// The friend's client turns its messages off.
+			WWWForm block = new WWWForm();
+			block.AddField("user_id", friendId);
+			block.AddField("block", 1);
+			WWW blocked = new WWW("http://api.game-server.example/api/block_message", block);
+			Engine.RunUntil(() => blocked.isDone, 15f);
+
+			Answer<FriendListCBData>(done => Global.Inst.NetworkMgr.FriendList(DataManager.Inst.PlayerData, 0, cbData => done(cbData)));
+			SendGiftCBData sent = Answer<SendGiftCBData>(done => Global.Inst.NetworkMgr.SendGiftMessage(DataManager.Inst.PlayerData.ID, friendId, messageType.SEND_GIFT, cbData => done(cbData)));
+
+			Assert.True(DataManager.Inst.PlayerData.AppFriendDict[friendId].MsgBlocked);
+			Assert.Equal(SendGiftCBData.BLOCKED_USER, sent.Result.Code);
+		}
+
+		[Fact]
+		public void HeartSlotBoughtRaisesTheHeartLimit()
+		{
+			StartToMainMenu();
+
+			BuyHeart_slotCBData bought = Answer<BuyHeart_slotCBData>(done => Global.Inst.NetworkMgr.BuyHeart_slot(DataManager.Inst.PlayerData.ID, (int)ShopPaymentType.Snow, 10, cbData => done(cbData)));
+
+			Assert.Equal(0, bought.Result.Code);
+			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.heart_paid);
+			Assert.Equal(SNOW - 10, DataManager.Inst.PlayerData.user_data.coin);
+		}
+
+		[Fact]
+		public void MysteryBoxWithAnUnknownPriceIsRefused()
+		{
+			StartToMainMenu();
+
+			BuyMysteryCBData answer = Answer<BuyMysteryCBData>(done => Global.Inst.NetworkMgr.BuyMystery(DataManager.Inst.PlayerData.ID, 8000, (int)ShopPaymentType.None, 0, cbData => done(cbData)));
+
+			Assert.NotEqual(0, answer.Result.Code);
+			Assert.Equal(FISH, DataManager.Inst.PlayerData.user_data.gold);
+			Assert.Contains(DataManager.Inst.PlayerData.shop_info.sItemMysteryBox, box => box.price_type == (int)ShopPaymentType.Token && box.price > 0);
+		}
+
+		[Fact]
+		public void AnUnregisteredPlayerIsToldWhenToSignUpAgain()
+		{
+			StartToMainMenu();
+
+			UnregisterCBData gone = Answer<UnregisterCBData>(done => Global.Inst.NetworkMgr.Unregister(DataManager.Inst.PlayerData.ID, cbData => done(cbData)));
+			LoginCBData login = Answer<LoginCBData>(done => Global.Inst.NetworkMgr.Login(DataManager.Inst.PlayerData.ID, "LOCALTESTER4", "token", cbData => done(cbData)));
+
+			Assert.Equal(0, gone.Result.Code);
+			Assert.Equal((int)MsgCode.UNREGISTER, login.Result.Code);
+			Assert.InRange(login.RemainTime, 1, 24 * 3600);
+		}
+	}
+}
