@@ -288,18 +288,24 @@ namespace Game.Tests
 		}
 	
 		[Fact]
-		public void InvitingAMessengerFriendCountsTheInvitation()
+		public void InvitingAMessengerFriendCountsTheInvitationOnce()
 		{
 			StartToMainMenu();
-			InviteListItem row = GameObject.CreatePlaceholder("InviteListItem").AddComponent<InviteListItem>();
-			row.m_FriendData = DataManager.Inst.PlayerData.FriendList[0];
-			row.Init();
-
-			UICamera.Click(row.transform.FindChild("ListEntry/ButtonInviteHeart").gameObject);
-			Engine.RunSeconds(0.5f);
-			UICamera.Click(GameObject.Find("GiftSend"));
+			Host.Run("click FriendInviteButton");
 			Engine.RunSeconds(2f);
 
+			Host.Run("click ButtonInviteHeart");
+			Engine.RunSeconds(0.5f);
+			Host.Run("click GiftSend");
+			Engine.RunSeconds(2f);
+			Assert.Contains("초대 메시지를 보냈어요!", GameObject.Find("AlertPopup(Clone)").GetComponentsInChildren<UILabel>().Select(label => label.text));
+
+			// The row is off now; the same friend asked again is refused until the interval has passed.
+			FriendData invited = DataManager.Inst.PlayerData.FriendList[0];
+			SendInviteCBData? again = null;
+			Global.Inst.NetworkMgr.SendInviteMessage(DataManager.Inst.PlayerData.ID, invited.ID, invited.Hashed_id, RewardGiftType.Heart, cbData => again = cbData);
+			Engine.RunUntil(() => again != null, 15f);
+			Assert.Equal(SendInviteCBData.NO_TIME, again.Value.Result.Code);
 			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.invitation_count);
 			Assert.Empty(Engine.exceptions);
 		}

@@ -29,6 +29,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTermsAreAgreedOnlyWhenBothBoxesAreTouched()
+		{
+			Host.Start(null);
+			Assert.True(Engine.RunUntil(() => GameObject.Find("ProvisionPopup(Clone)") != null, 10f));
+			Engine.RunSeconds(1f);
+
+			// A box touched twice is checked once: its collider is off after the first touch.
+			Host.Run("click BtnTerms");
+			Host.Run("click BtnTerms");
+			Engine.RunSeconds(1f);
+			Assert.NotNull(GameObject.Find("ProvisionPopup(Clone)"));
+
+			Host.Run("click BtnPrivacy");
+			Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<MainMenuScene>() != null, 30f));
+		}
+
+		[Fact]
 		public void PausingSavesTheIntroAndTheWeeksChallengeForTheNextStart()
 		{
 			StartToMainMenu();
