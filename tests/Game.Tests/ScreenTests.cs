@@ -103,9 +103,8 @@ namespace Game.Tests
 		{
 			StartToMainMenu();
 			WeeklyChallenge challenge = WeeklyChallengeDatabase.UpdateWeeklyChallenge(MainController.instance.localPlayer);
-			ChallengeMenu menu = GameObject.CreatePlaceholder("ChallengeMenu").AddComponent<ChallengeMenu>();
-			menu.gameObject.AddComponent<MenuBase>();
-			menu.challengeRewardEntries = new[] { menu.gameObject.AddComponent<ChallengeRewardEntry>(), menu.gameObject.AddComponent<ChallengeRewardEntry>() };
+			// The main menu's challenge menu, as a run's end shows it with the run's tokens.
+			ChallengeMenu menu = Object.FindObjectOfType<ShowChallengeMenuButton>().challengeMenu;
 
 			menu.ShowActiveWeeklyChallenge(challenge, 12);
 			Engine.RunSeconds(10f);
@@ -223,8 +222,7 @@ namespace Game.Tests
 
 			UICamera.Click(hat.gameObject);
 			Engine.RunFrames(1);
-			customization.m_buyBtn.SetclothingItemEntry(hat);
-			UICamera.Click(customization.m_buyBtn.gameObject);
+			Host.Run("click m_buyBtn");
 			Engine.RunSeconds(2f);
 
 			Assert.True(MainController.instance.localPlayer.OwnsItem(hat.clothingItemDescription));
@@ -236,12 +234,11 @@ namespace Game.Tests
 		public void BuyingAPowerupPackageGivesThePackageCount()
 		{
 			PlayerSelectionScene selection = OpenPlayerSelection();
-			PackageChoiceMenu package = GameObject.CreatePlaceholder("PackageChoiceMenu").AddComponent<PackageChoiceMenu>();
-			package.transform.parent = selection.transform;
-			package.InitUIObject();
-			package.SetItemUI(DescriptionDatabase.FindDescription<Powerups.PowerupDescription>(1013));
+			// The shop's first powerup button opens the package menu for its powerup (1013).
+			Host.Run("click PowerupShopButton");
+			Engine.RunSeconds(0.5f);
 
-			UICamera.Click(package.transform.FindChild("ItemPackageEntry/BuyButton").gameObject);
+			UICamera.Click(selection.powerupShopPanel.ItemPackageChoiceMenu.transform.FindChild("ItemPackageEntry/BuyButton").gameObject);
 			Engine.RunSeconds(2f);
 
 			Assert.Equal(3, MainController.instance.localPlayer.FindAllItems(1013).Count);
@@ -252,12 +249,12 @@ namespace Game.Tests
 		[Fact]
 		public void MysteryBoxBoughtWithFishHoldsAPowerup()
 		{
-			PlayerSelectionScene selection = OpenPlayerSelection();
-			MysteryItemListMenu box = GameObject.CreatePlaceholder("MysteryItemListMenu").AddComponent<MysteryItemListMenu>();
-			box.transform.parent = selection.transform;
-			Engine.RunFrames(1);
+			OpenPlayerSelection();
+			// The shop's mystery box button opens the box menu.
+			Host.Run("click PowerupShopButton 5");
+			Engine.RunSeconds(0.5f);
 
-			UICamera.Click(box.BuyButtonObjByFish);
+			Host.Run("click BuyButtonObjByFish");
 			Engine.RunSeconds(3f);
 
 			Assert.Equal(FISH - 1000, DataManager.Inst.PlayerData.user_data.gold);
