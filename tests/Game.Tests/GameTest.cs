@@ -49,6 +49,17 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
+		/// <summary>A request of a friend's client to the game's API, as that friend (user_id); answers its text.</summary>
+		protected static string FriendRequest(string friendId, string api, params (string key, string value)[] fields)
+		{
+			WWWForm form = new WWWForm();
+			form.AddField("user_id", friendId);
+			foreach (var field in fields) form.AddField(field.key, field.value);
+			WWW answer = new WWW("http://api.game-server.example/api/" + api, form);
+			Engine.RunUntil(() => answer.isDone, 15f);
+			return answer.text;
+		}
+
 		/// <summary>The host's start, for a player who has agreed to the terms before.</summary>
 		protected static void StartGame()
 		{

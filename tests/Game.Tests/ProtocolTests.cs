@@ -43,12 +43,7 @@ namespace Game.Tests
 		{
 			StartToMainMenu();
 			// The friend's client sends the gift.
-			WWWForm gift = new WWWForm();
-			gift.AddField("user_id", "10000000000000002");
-			gift.AddField("friend_id", DataManager.Inst.PlayerData.ID);
-			gift.AddField("msg_type", (int)messageType.SEND_GIFT);
-			WWW sent = new WWW("http://api.game-server.example/api/send_message", gift);
-			Engine.RunUntil(() => sent.isDone, 15f);
+			FriendRequest("10000000000000002", "send_message", ("friend_id", DataManager.Inst.PlayerData.ID), ("msg_type", ((int)messageType.SEND_GIFT).ToString()));
 
 			GiftMessageListCBData? listed = null;
 			Global.Inst.NetworkMgr.GiftMessageList(DataManager.Inst.PlayerData, cbData => listed = cbData);

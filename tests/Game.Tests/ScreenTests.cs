@@ -144,14 +144,7 @@ namespace Game.Tests
 			StartToMainMenu();
 			// A friend's client sends two hearts.
 			for (int i = 0; i < 2; i++)
-			{
-				WWWForm gift = new WWWForm();
-				gift.AddField("user_id", "10000000000000002");
-				gift.AddField("friend_id", DataManager.Inst.PlayerData.ID);
-				gift.AddField("msg_type", (int)messageType.SEND_GIFT);
-				WWW sent = new WWW("http://api.game-server.example/api/send_message", gift);
-				Engine.RunUntil(() => sent.isDone, 15f);
-			}
+				FriendRequest("10000000000000002", "send_message", ("friend_id", DataManager.Inst.PlayerData.ID), ("msg_type", ((int)messageType.SEND_GIFT).ToString()));
 			Host.Run("click FriendMessageButton");
 			Engine.RunSeconds(2f);
 
@@ -276,11 +269,7 @@ namespace Game.Tests
 			Engine.RunSeconds(2f);
 
 			// The friend's client asks for its messages.
-			WWWForm ask = new WWWForm();
-			ask.AddField("user_id", friend.ID);
-			WWW messages = new WWW("http://api.game-server.example/api/message_list", ask);
-			Engine.RunUntil(() => messages.isDone, 15f);
-			Assert.Contains("\"sender_id\":\"" + DataManager.Inst.PlayerData.ID + "\"", messages.text);
+			Assert.Contains("\"sender_id\":\"" + DataManager.Inst.PlayerData.ID + "\"", FriendRequest(friend.ID, "message_list"));
 			Assert.Empty(Engine.exceptions);
 		}
 	

@@ -94,11 +94,7 @@ namespace Game.Tests
 			StartToMainMenu();
 			const string friendId = "10000000000000002";
 			// The friend's client turns its messages off.
-			WWWForm block = new WWWForm();
-			block.AddField("user_id", friendId);
-			block.AddField("block", 1);
-			WWW blocked = new WWW("http://api.game-server.example/api/block_message", block);
-			Engine.RunUntil(() => blocked.isDone, 15f);
+			FriendRequest(friendId, "block_message", ("block", "1"));
 
 			Answer<FriendListCBData>(done => Global.Inst.NetworkMgr.FriendList(DataManager.Inst.PlayerData, 0, cbData => done(cbData)));
 			SendGiftCBData sent = Answer<SendGiftCBData>(done => Global.Inst.NetworkMgr.SendGiftMessage(DataManager.Inst.PlayerData.ID, friendId, messageType.SEND_GIFT, cbData => done(cbData)));
