@@ -232,7 +232,8 @@ public static class Host
 	// The N-th (from 1) active object of that name (or that name made by Instantiate), or of that path.
 	static GameObject FindActive(string name, int n)
 	{
-		if (n == 1 && GameObject.Find(name) != null) return GameObject.Find(name);
+		GameObject first = n == 1 ? GameObject.Find(name) : null;
+		if (first != null) return first;
 		return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(go => go.name == name || go.name == name + "(Clone)").Skip(n - 1).FirstOrDefault();
 	}
 
