@@ -138,9 +138,12 @@ public static class Host
 	{
 		Camera3D(scene);
 		PlayerSelectionScene selection = scene.GetComponent<PlayerSelectionScene>();
-		foreach (GameObject arrow in new[] { selection.selectLeftBtnObj, selection.selectLeftInCostumBtnObj }) arrow.AddComponent<SelectLeftButton>();
-		foreach (GameObject arrow in new[] { selection.selectRightBtnObj, selection.selectRightInCostumBtnObj }) arrow.AddComponent<SelectRightButton>();
+		// The game hides the left-hand arrow at the last penguin and the right-hand one at the first: left steps on, right back.
+		foreach (GameObject arrow in new[] { selection.selectLeftBtnObj, selection.selectLeftInCostumBtnObj }) arrow.AddComponent<SelectRightButton>();
+		foreach (GameObject arrow in new[] { selection.selectRightBtnObj, selection.selectRightInCostumBtnObj }) arrow.AddComponent<SelectLeftButton>();
 		selection.playMenu.playButton.AddComponent<StartButton>();
+		CustomizationMenu clothing = selection.m_customizationMenu;
+		clothing.m_buyBtn.transform.SetParent(clothing.m_buyBtnEntry, false);
 		Part(scene, "BackButton", typeof(BackToMainMenu));
 		GameObject upgrades = Part(scene, "UpgradesMenu", typeof(UpgradesMenu));
 		GameObject cashMenu = Part(scene, "CashMenu", typeof(MenuBase));
@@ -171,19 +174,24 @@ public static class Host
 		Part(game.extraLifePopupMenu.gameObject, "ExtraLifeCancelButton", typeof(ExtraLifePopupMenuCancelButton));
 		game.resumeCountDownPanel.AddComponent<ResumeCountDown>();
 		game.resumeCountDownPanel.SetActive(false);
-		Part(game.hudPanel, "AchievementNotification", typeof(AchievementNotification));
+		// Shown over every panel, as the game hides the HUD when the extra-life offer opens and at game over.
+		Part(scene, "AchievementNotification", typeof(AchievementNotification));
 		RewardEntries(game.challengeMenu);
 		Part(game.gameOverPanel, "BackButton", typeof(BackToPlayerSelectionButton));
 		foreach (Type label in new[] { typeof(HighscoreLabel), typeof(GameSessionCoinsLabel), typeof(fishCountLabel), typeof(tokenCountLabel) }) Part(game.hudPanel, label.Name, label);
 		foreach (Type label in new[] { typeof(AllTimeHighscoreLabel), typeof(GameOverBonusScoreLabel) }) Part(game.gameOverPanel, label.Name, label);
 		game.penguinUnlockedFeedPostMenu.gameObject.SetActive(false);
+		game.tutorialPanel.gameObject.SetActive(false);
 		game.gameOverPanel.SetActive(false);
 	}
 
-	// The challenge menu, hidden until opened, has a row for each reward of the week's challenge.
+	// The challenge menu, hidden until opened, has a row for each reward of the week's challenge; its OK button closes it.
 	static void RewardEntries(ChallengeMenu menu)
 	{
 		menu.gameObject.SetActive(false);
+		UIButtonActivate ok = menu.okButton.AddComponent<UIButtonActivate>();
+		ok.target = menu.gameObject;
+		ok.state = false;
 		menu.challengeRewardEntries = WeeklyChallengeDatabase.GetDefaultChallenge().rewards
 			.Select(reward => Part(menu.gameObject, "ChallengeRewardEntry", typeof(ChallengeRewardEntry)).GetComponent<ChallengeRewardEntry>()).ToArray();
 	}

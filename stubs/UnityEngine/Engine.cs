@@ -361,6 +361,8 @@ namespace UnityEngine
 		internal static void Quit()
 		{
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Messages.Send(mb, "OnApplicationQuit", null);
+			// Then the player destroys what is left.
+			foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null)) DestroyNow(go);
 			quitRequested = true;
 		}
 

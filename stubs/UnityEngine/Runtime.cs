@@ -36,7 +36,12 @@ namespace UnityEngine
 			}
 			set { s_DataPath = value; PlayerPrefs.Load(); }
 		}
-		public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
+		/// <summary>The link opens outside the game, which goes to the background; the user comes back a frame later.</summary>
+		public static void OpenURL(string url)
+		{
+			Debug.Log("[Application] OpenURL " + url);
+			Engine.RunOnMainThread(() => { Engine.Pause(true); Engine.RunOnMainThread(() => Engine.Pause(false)); });
+		}
 		public static void CaptureScreenshot(string filename) { Debug.Log("[Application] CaptureScreenshot " + filename); }
 		public static void Quit() { Debug.Log("[Application] Quit"); Engine.Quit(); }
 		public static void LoadLevel(string name) { Debug.Log("[Application] LoadLevel " + name); }

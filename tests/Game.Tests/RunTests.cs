@@ -49,6 +49,7 @@ namespace Game.Tests
 
 			Assert.True(game.IsGamePlaying());
 			Assert.Equal(1, MainController.instance.localPlayer.isTrial);
+			Assert.False(game.tutorialPanel.gameObject.activeSelf);
 			Assert.Equal(2, DataManager.Inst.PlayerData.login_data.m_trialCharacters.count);
 			Assert.False(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.YellowPenguin));
 		}
@@ -147,6 +148,7 @@ namespace Game.Tests
 			// The completed achievement is shown and reaches the save; the new best opens the brag popup.
 			Assert.Equal(3f, threeRuns.achievementValue);
 			Assert.Equal("세 판", notification.nameLabel.text);
+			Assert.True(notification.gameObject.activeInHierarchy);
 			Assert.Contains(DataManager.Inst.ConfigData.LocalSavedAchievementsKey, saved => saved.StartsWith("5,100"));
 			Assert.Equal(EndScoreState.ES_SCOREUP, game.curEndScoreState);
 			// The run's tokens reach the week's challenge, shown in its menu.

@@ -60,8 +60,10 @@ namespace Game.Tests
 			Host.Run("click BtnYes");
 			Engine.RunSeconds(2f);
 
+			// The review page sends the game to the background; back in it, the thanks are shown.
 			Assert.Equal(SNOW + 5, DataManager.Inst.PlayerData.user_data.coin);
-			Assert.True(DataManager.Inst.PlayerData.ReviewRewarded);
+			Assert.Contains(GameObject.Find("AlertPopup(Clone)").GetComponentsInChildren<UILabel>(), label => label.text == DataManager.Inst.PlayerData.ReviewRewardText);
+			Assert.NotEmpty(DataManager.Inst.PlayerData.ReviewRewardText);
 		}
 	}
 

@@ -46,6 +46,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void QuittingEndsTheAnalyticsSession()
+		{
+			StartToMainMenu();
+			System.Collections.Generic.List<string> logged = new System.Collections.Generic.List<string>();
+			System.Action<string> log = Debug.output;
+			Debug.output = logged.Add;
+
+			try { Application.Quit(); } finally { Debug.output = log; }
+
+			Assert.Contains("[Flurry] onEndSession", logged);
+		}
+
+		[Fact]
 		public void PausingSavesTheIntroAndTheWeeksChallengeForTheNextStart()
 		{
 			StartToMainMenu();
