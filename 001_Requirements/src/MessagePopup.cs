@@ -151,8 +151,11 @@ public class MessagePopup : MovablePopupBase
                 strArr[i] = data.MessageID.ToString();
             }
 
-            Global.Inst.LoadingUI.Show(true);
-            ReceiveGiftFrom(strArr, 0);
+            if (cnt > 0)
+            {
+                Global.Inst.LoadingUI.Show(true);
+                ReceiveGiftFrom(strArr, 0);
+            }
         }
     }
 

@@ -37,9 +37,7 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
             SetSelectedPenguinDescription(this.playerSelectionScene.GetSelectedPenguin());
         }
         this.playerSelectionScene.penguinSelectEvent += OnPenguinSelectEvent;
-        ////////////////// 코인샵 구입
-        UIEventListener.Get(m_SnowShopBtnUIObj).onClick += ShowBuySnowPopup;
-        UIEventListener.Get(m_FishShopBtnUIObj).onClick += ShowBuyFishPopup;
+        // 코인샵 버튼은 PlayerSelectionScene.InitSceneUI 가 연결한다
     }
     
     void OnDisable() {
@@ -47,8 +45,6 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
             camera3d.gameObject.SetActive(false);
         }
         this.playerSelectionScene.penguinSelectEvent -= OnPenguinSelectEvent;
-        UIEventListener.Get(m_SnowShopBtnUIObj).onClick -= ShowBuySnowPopup;
-        UIEventListener.Get(m_FishShopBtnUIObj).onClick -= ShowBuyFishPopup;
     }
 
     void Awake()

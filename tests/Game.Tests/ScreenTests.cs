@@ -42,13 +42,39 @@ namespace Game.Tests
 			PlayerSelectionScene selection = OpenPlayerSelection();
 			PenguinDescription purple = DescriptionDatabase.FindDescription<PenguinDescription>((int)PenguinDatabase.PenguinType.PurplePenguin);
 			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
-			buyButton.SetPenguinDescription(purple);
+			// The arrows step on twice and back once, to the second penguin.
+			foreach (string arrow in new[] { "selectLeftBtnObj", "selectLeftBtnObj", "selectRightBtnObj" })
+			{
+				Host.Run("click " + arrow);
+				Engine.RunSeconds(1f);
+			}
+			Assert.Equal(purple, selection.GetSelectedPenguin());
 
 			ClickAndAnswer(buyButton.gameObject, "BtnYes");
 
 			Assert.True(MainController.instance.localPlayer.OwnsItem(purple));
 			Assert.Equal(SNOW - 30, DataManager.Inst.PlayerData.user_data.coin);
 			Assert.Equal("30", buyButton.costLabel.text);
+		}
+
+		[Fact]
+		public void TheSelectionNamesEveryPenguinAndPowerupAndSellsThePenguinsNotOwned()
+		{
+			PlayerSelectionScene selection = OpenPlayerSelection();
+			int trial = DataManager.Inst.PlayerData.login_data.m_trialCharacters.character_id;
+
+			for (int i = 0; i < 15; i++)
+			{
+				Host.Run("click selectLeftBtnObj");
+				Engine.RunSeconds(1f);
+				PenguinDescription penguin = selection.GetSelectedPenguin();
+				Assert.False(string.IsNullOrEmpty(selection.penguinName.text), penguin.id.ToString());
+				if (penguin.id != trial && !MainController.instance.localPlayer.OwnsItem(penguin))
+					Assert.True(selection.playMenu.buyPenguinButton.gameObject.activeSelf, penguin.name);
+			}
+
+			Assert.Null(GameObject.Find("selectLeftBtnObj"));
+			Assert.All(selection.powerupShopPanel.powerupShopButtons, button => Assert.DoesNotContain("Name", button.GetComponentInChildren<UILabel>().text));
 		}
 
 		[Fact]
@@ -69,6 +95,17 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void TheSelectionsFishButtonOpensOneFishShop()
+		{
+			OpenPlayerSelection();
+
+			Host.Run("click buyFishButton");
+			Engine.RunSeconds(1f);
+
+			Assert.Single(Object.FindObjectsOfType<GameObject>(), go => go.name == "FishShopPopup");
+		}
+
+		[Fact]
 		public void BuyingAnUpgradeLevelTakesTheFishAndRaisesTheLevel()
 		{
 			OpenPlayerSelection();
@@ -80,6 +117,27 @@ namespace Game.Tests
 			Assert.Equal(0, MainController.instance.localPlayer.GetUpgrade(308).level);
 			Assert.Equal(FISH - 500, DataManager.Inst.PlayerData.user_data.gold);
 			Assert.Equal("1000", entry.costLabel.text);
+		}
+	
+		[Fact]
+		public void BuyingTheLastLifelineLevelCompletesItsAchievement()
+		{
+			OpenPlayerSelection();
+			UpgradeEntry entry = Object.FindObjectsOfType<UpgradeEntry>().Single(e => e.upgradeDescriptionId == 308);
+
+			for (int i = 0; i < 3; i++)
+			{
+				UICamera.Click(entry.GetComponentInChildren<BuyUpgradeButton>().gameObject);
+				Engine.RunSeconds(2f);
+			}
+
+			Host.Run("click BackButton");
+			Engine.RunUntil(() => Object.FindObjectOfType<MainMenuScene>() != null, 10f);
+			Engine.RunSeconds(1f);
+			Host.Run("click ObjectivesButton");
+			Engine.RunSeconds(2f);
+
+			Assert.Equal("100%", Object.FindObjectsOfType<AchievementEntry>().Single(e => e.achievement.id == "9").progressLabel.text);
 		}
 	
 		[Fact]
@@ -112,7 +170,10 @@ namespace Game.Tests
 			Assert.Equal(12, challenge.tokens);
 			Assert.Equal(1, challenge.claimedRewards);
 			Assert.Equal("이번 주 도전", menu.titleLabel.text);
+			Assert.Equal("물고기 100마리", menu.challengeRewardEntries[0].nameLabel.text);
 			Assert.True(MainController.instance.localPlayer.OwnsItem(600));
+			Host.Run("click okButton");
+			Assert.False(menu.gameObject.activeSelf);
 		}
 	
 		[Fact]
@@ -151,6 +212,19 @@ namespace Game.Tests
 			ClickAndAnswer(GameObject.Find("RecvAllBtn"), "BtnYes");
 
 			Assert.Equal(5 + 2, DataManager.Inst.PlayerData.user_data.heart);
+			Assert.Null(GameObject.Find("LoadingUI(Clone)"));
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
+		public void AcceptingAllWithNoMessagesRequestsNothing()
+		{
+			StartToMainMenu();
+			Host.Run("click FriendMessageButton");
+			Engine.RunSeconds(2f);
+
+			ClickAndAnswer(GameObject.Find("RecvAllBtn"), "BtnYes");
+
 			Assert.Null(GameObject.Find("LoadingUI(Clone)"));
 			Assert.Empty(Engine.exceptions);
 		}
@@ -212,6 +286,8 @@ namespace Game.Tests
 			OpenPlayerSelection();
 			ClothingItemEntry hat = Object.FindObjectsOfType<ClothingItemEntry>().Single(entry => entry.clothingItemDescription != null && entry.clothingItemDescription.id == 5002);
 			CustomizationMenu customization = Object.FindObjectOfType<CustomizationMenu>();
+			// With nothing previewed, the buy button is hidden with its entry.
+			Host.Run("click m_buyBtn");
 
 			UICamera.Click(hat.gameObject);
 			Engine.RunFrames(1);

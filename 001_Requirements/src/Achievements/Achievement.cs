@@ -134,6 +134,7 @@ namespace Achievements
             if (newAchievementValue >= description.completeValue)
             {
                 RemoveListeners();
+                achievementValue = newAchievementValue;
                 ReportCurrentProgress();
                 manager.OnAchievementCompleted(this);
             }
