@@ -4,7 +4,7 @@
 // One in-memory record per user; each request applies its own change and answers with the
 // result codes the client knows (CommonCBData, BuyCBData, the *CBData constants).
 // Settings: settings.json in the folder it runs in, else the one beside it (the week's length, the version
-// check's notice, when to ask for a review); beside it promotion.xml (the new-user promotion served at https://promotions.example/promotion.xml).
+// check's notice, when to ask for a review, a new player's fish and snow); beside it promotion.xml (the new-user promotion served at https://promotions.example/promotion.xml).
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -55,7 +55,7 @@ class GameServer
 		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int HEART_SLOT = 5, HEART_ADD_INTERVAL = 480, NO_INVITE_TIME = 201, MESSAGE_BLOCKED = 205, UNREGISTERED = 210,
 		INVITE_INTERVAL = 24 * 3600, MESSAGE_INTERVAL = 3600, INVITE_HEART_REWARD = 5, INVITE_FISH_REWARD = 1000, REVIEW_SNOW_REWARD = 5;
-	static readonly int[] INVITE_REWARD_STEPS = { 5, 10, 20, 30 }, DAILY_SNOW = { 1, 1, 2, 2, 3 }, DAILY_FISH = { 100, 200, 300, 400, 500 };
+	static readonly int[] INVITE_REWARD_STEPS = { 5, 10, 20, 30 }, DAILY_SNOW = { 1, 1, 2 }, DAILY_FISH = { 100, 200, 300 }; // the three days of the game's daily rewards (Items.xml)
 	static readonly Dictionary<int, string> ITEM_NAMES = new() { [1013] = "더블 점프", [1007] = "고드름 줄이기", [1005] = "먹물 제거" };
 	readonly JsonObject settings = JsonNode.Parse(File.ReadAllText(File.Exists("settings.json") ? "settings.json" : Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
 	readonly Dictionary<string, DateTime> unregistered = new();
@@ -69,8 +69,12 @@ class GameServer
 	int messageIds;
 	readonly JsonObject shop = JsonNode.Parse("""
 	{
-		"sItemCharacters": [ { "item_id": 2002, "price_type": 0, "price": 30 }, { "item_id": 2003, "price_type": 0, "price": 45 },
-			{ "item_id": 2004, "price_type": 1, "price": 8000 }, { "item_id": 2090, "price_type": 9, "price": 3300 } ],
+		"sItemCharacters": [ { "item_id": 2001, "price_type": 1, "price": 25000 }, { "item_id": 2002, "price_type": 0, "price": 45 },
+			{ "item_id": 2003, "price_type": 0, "price": 45 }, { "item_id": 2007, "price_type": 1, "price": 25000 }, { "item_id": 2008, "price_type": 1, "price": 25000 },
+			{ "item_id": 2006, "price_type": 0, "price": 65 }, { "item_id": 2004, "price_type": 0, "price": 45 }, { "item_id": 2011, "price_type": 0, "price": 65 },
+			{ "item_id": 2009, "price_type": 0, "price": 55 }, { "item_id": 2090, "price_type": 9, "price": 10000 }, { "item_id": 2091, "price_type": 9, "price": 10000 },
+			{ "item_id": 2092, "price_type": 9, "price": 10000 }, { "item_id": 2093, "price_type": 0, "price": 10000 }, { "item_id": 2094, "price_type": 0, "price": 10000 },
+			{ "item_id": 2014, "price_type": 0, "price": 65 }, { "item_id": 2095, "price_type": 0, "price": 50 } ],
 		"sItemUpgrade": [ { "item_id": 308, "price_type": 1, "price": [ 500, 1000, 2000 ], "max_level": 3 } ],
 		"sItemHeart_slot": [ { "item_id": 9101, "price_type": 0, "price": 10 } ],
 		"sItemHeart_pack": [ { "item_id": 9102, "price_type": 1, "price": 1000, "item_count": 5, "discount": "" } ],
@@ -85,7 +89,9 @@ class GameServer
 		"sItemMysteryBox": [ { "item_id": 8000, "price_type": 1, "price": 1000, "discount": "" }, { "item_id": 8000, "price_type": 3, "price": 10, "discount": "" }, { "item_id": 8001, "price_type": 1, "price": 800, "discount": "" } ],
 		"sItemclothing": [],
 		"sItemInapp_info": [ { "product_id": "super_coin_1100", "item_id": 9401, "item_count": 11, "price": 1100, "discount": "" } ],
-		"sItemInapp_char_info": [ { "product_id": "buy_character_pororo", "item_id": 2090, "item_count": 1, "price": 3300, "discount": "" } ]
+		"sItemInapp_char_info": [ { "product_id": "buy_character_pororo", "item_id": 2090, "item_count": 1, "price": 10000, "discount": "" },
+			{ "product_id": "buy_character_poby", "item_id": 2091, "item_count": 1, "price": 10000, "discount": "" },
+			{ "product_id": "buy_character_crong", "item_id": 2092, "item_count": 1, "price": 10000, "discount": "" } ]
 	}
 	""").AsObject();
 
@@ -100,8 +106,10 @@ class GameServer
 			refused["resignup_remain_time"] = (int)(left.AddDays(1) - DateTime.UtcNow).TotalSeconds;
 			return refused;
 		}
-		User user = userId == null ? null : Find(userId);
+		// Only a login makes a new user; other requests of an unknown (or unregistered) user are refused.
+		User user = userId == null ? null : category == "login" ? Find(userId) : users.GetValueOrDefault(userId);
 		if (user != null) Refill(user);
+		else if (category != "check/version" && !category.StartsWith("push/")) return new JsonObject { ["result"] = Result(FAIL, "unknown user") };
 		switch (category)
 		{
 			case "check/version":
@@ -113,7 +121,6 @@ class GameServer
 			case "push/unregister_device":
 				return new JsonObject { ["result"] = Result(0) };
 			case "login":
-				// The first login of a day brings the daily reward.
 				// The first login of a day brings that day's reward, one more day on from yesterday's.
 				bool todayFirst = user.lastLoginDay != DateTime.Today;
 				if (todayFirst)
@@ -206,16 +213,16 @@ class GameServer
 			case "message_new_count":
 				return new JsonObject { ["result"] = Result(0), ["message_new_count"] = user.messages.Count };
 			case "send_message":
-				// A gift message gives the friend one heart when accepted; other kinds are only shown. Its text is
-				// the setup's letter of its kind, which the client fills in.
-				User friend = Find(Text(form, "friend_id"));
+				// A gift message gives the friend one heart when accepted; other kinds are only shown. Its letter has
+				// only what the message list fills in ({sender}, {count}); a score brag's score is written in here.
+				if (!users.TryGetValue(Text(form, "friend_id"), out User friend)) return Subjects(user, Result(FAIL, "unknown user"), false);
 				if (friend.messageBlocked) return Subjects(user, Result(MESSAGE_BLOCKED), false);
-				string[] letters = { "message_letter", "message_brag_rank_letter", "message_brag_score_letter" };
+				string[] letters = { "{sender}님이 하트 {count}개를 보냈어요!", "{sender}님이 순위를 앞질렀어요!", "{sender}님이 " + user.highscore_tour + "점을 기록했어요!" };
 				friend.messages.Add(new JsonObject
 				{
 					["id"] = ++messageIds, ["sender_id"] = user.id, ["receiver_id"] = friend.id,
 					["item_id"] = Int(form, "msg_type") == SEND_GIFT ? GIFT_HEART : -1, ["item_count"] = Int(form, "msg_type") == SEND_GIFT ? 1 : 0,
-					["message"] = (string)Setup()[letters[Math.Clamp(Int(form, "msg_type"), 0, 2)]],
+					["message"] = letters[Math.Clamp(Int(form, "msg_type"), 0, 2)],
 				});
 				return Subjects(user, Result(0), false);
 			case "message_accept":
@@ -245,7 +252,10 @@ class GameServer
 				// Every known user by best score.
 				var best = users.Values.OrderByDescending(u => u.highscore_total).ToList();
 				JsonObject Rank(User u) => new JsonObject { ["user_id"] = u.id, ["rank"] = best.IndexOf(u) + 1, ["highscore"] = u.highscore_total, ["highscore_cid"] = u.lastCharacter };
-				return new JsonObject { ["result"] = Result(0), ["top_rank_list"] = new JsonArray(best.Select(u => (JsonNode)Rank(u)).ToArray()), ["my_rank"] = Rank(user), ["tour_remain_time"] = TourRemainTime() };
+				// The player's own row carries the week's score.
+				JsonObject mine = Rank(user);
+				mine["highscore"] = user.highscore_tour;
+				return new JsonObject { ["result"] = Result(0), ["top_rank_list"] = new JsonArray(best.Select(u => (JsonNode)Rank(u)).ToArray()), ["my_rank"] = mine, ["tour_remain_time"] = TourRemainTime() };
 			case "get_friend_top_rank":
 				// The last week's ranks.
 				var last = users.Values.Where(u => u.lastTourRank > 0).OrderBy(u => u.lastTourRank);
@@ -253,7 +263,8 @@ class GameServer
 			case "message_list":
 				return new JsonObject { ["result"] = Result(0), ["message_list"] = new JsonArray(user.messages.Select(m => m.DeepClone()).ToArray()) };
 			case "send_invite":
-				// A friend is invited once an interval; the rewards come at the counts the client shows them.
+				// A friend is invited once an interval, each invitation paying the gift the client asks for (fish or hearts);
+				// the bonus rewards come at the counts the client shows them.
 				string other = Text(form, "other_id");
 				if (user.invitedFriends.TryGetValue(other, out DateTime invitedAt) && DateTime.UtcNow < invitedAt.AddSeconds(INVITE_INTERVAL))
 				{
@@ -264,6 +275,8 @@ class GameServer
 				if (user.invitations.Count(day => day == DateTime.Today) >= MAX_INVITES_A_DAY) return Subjects(user, Result(INVITE_DAILY_LIMIT), false);
 				user.invitations.Add(DateTime.Today);
 				user.invitedFriends[other] = DateTime.UtcNow;
+				if (Int(form, "item_id") == GIFT_FISH) user.gold += Int(form, "item_count");
+				else if (Int(form, "item_id") == GIFT_HEART) user.heart += Int(form, "item_count");
 				bool rewarded = INVITE_REWARD_STEPS.Contains(user.invitations.Count);
 				if (rewarded) { user.heart += INVITE_HEART_REWARD; user.gold += INVITE_FISH_REWARD; }
 				var invited = Subjects(user, Result(0), false);
@@ -317,7 +330,10 @@ class GameServer
 
 	User Find(string id)
 	{
-		if (!users.TryGetValue(id, out User user)) users[id] = user = new User { id = id };
+		if (users.TryGetValue(id, out User user)) return user;
+		users[id] = user = new User { id = id };
+		// A new player's fish and snow, when the settings give them.
+		if (settings["new_user"] is JsonObject wallet) { user.gold = (int)wallet["gold"]; user.coin = (int)wallet["coin"]; }
 		return user;
 	}
 
@@ -406,6 +422,7 @@ class GameServer
 		["message_brag_rank_letter"] = "{sender}님이 {receiver}님을 앞질렀어요!", ["message_brag_score_letter"] = "{sender}님이 {score}점을 기록했어요!",
 		["top_rank_enabled"] = 1, ["message_interval_time"] = MESSAGE_INTERVAL, ["invitation_interval_time"] = INVITE_INTERVAL, ["invitation_daily_limit"] = MAX_INVITES_A_DAY,
 		["invitation_reward_heart_amount"] = INVITE_HEART_REWARD, ["invitation_reward_gold_amount"] = INVITE_FISH_REWARD,
+		["invitation_event_1_2"] = "친구를 5명, 10명, 20명, 30명 초대할 때마다 하트 " + INVITE_HEART_REWARD + "개와 물고기 " + INVITE_FISH_REWARD + "마리를 더 드려요!",
 		["daily_reward_coin_amount"] = new JsonArray(DAILY_SNOW.Select(n => (JsonNode)n).ToArray()), ["daily_reward_gold_amount"] = new JsonArray(DAILY_FISH.Select(n => (JsonNode)n).ToArray()),
 	};
 

@@ -29,6 +29,8 @@ namespace Game.Tests
 			m_Server.BeginOutputReadLine();
 			for (int i = 0; i < 100 && !Accepts(port); i++) System.Threading.Thread.Sleep(100);
 			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+			// Each test's player is signed in to the messenger (an earlier test may have unregistered).
+			typeof(Stubs.Kakao.KakaoPlugin).GetField("m_LoggedIn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Stubs.Kakao.KakaoPlugin.instance(), true);
 			ClearGame();
 		}
 
@@ -49,14 +51,18 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		/// <summary>A request of a friend's client to the game's API, as that friend (user_id); answers its text.</summary>
+		/// <summary>A request of a friend's client to the game's API, as that friend (user_id), after its login; answers its text.</summary>
 		protected static string FriendRequest(string friendId, string api, params (string key, string value)[] fields)
 		{
-			WWWForm form = new WWWForm();
-			form.AddField("user_id", friendId);
-			foreach (var field in fields) form.AddField(field.key, field.value);
-			WWW answer = new WWW("http://api.game-server.example/api/" + api, form);
-			Engine.RunUntil(() => answer.isDone, 15f);
+			WWW answer = null;
+			foreach (string request in new[] { "login", api })
+			{
+				WWWForm form = new WWWForm();
+				form.AddField("user_id", friendId);
+				if (request == api) foreach (var field in fields) form.AddField(field.key, field.value);
+				answer = new WWW("http://api.game-server.example/api/" + request, form);
+				Engine.RunUntil(() => answer.isDone, 15f);
+			}
 			return answer.text;
 		}
 

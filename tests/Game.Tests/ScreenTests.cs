@@ -6,7 +6,7 @@ namespace Game.Tests
 {
 	public class ScreenTests : GameTest
 	{
-		static PlayerSelectionScene OpenPlayerSelection()
+		internal static PlayerSelectionScene OpenPlayerSelection()
 		{
 			StartToMainMenu();
 			Host.Run("click PlayButton");
@@ -16,7 +16,7 @@ namespace Game.Tests
 		}
 
 		// A touch on the button, then on the confirm popup's named button.
-		static void ClickAndAnswer(GameObject button, string answer)
+		internal static void ClickAndAnswer(GameObject button, string answer)
 		{
 			UICamera.Click(button);
 			Engine.RunSeconds(0.5f);
@@ -34,27 +34,6 @@ namespace Game.Tests
 
 			Assert.NotNull(GameObject.Find("SettingPopup(Clone)"));
 			Assert.Empty(Engine.exceptions);
-		}
-
-		[Fact]
-		public void BuyingAPenguinWithEnoughSnowMarksItOwnedAndTheServerTakesThePrice()
-		{
-			PlayerSelectionScene selection = OpenPlayerSelection();
-			PenguinDescription purple = DescriptionDatabase.FindDescription<PenguinDescription>((int)PenguinDatabase.PenguinType.PurplePenguin);
-			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
-			// The arrows step on twice and back once, to the second penguin.
-			foreach (string arrow in new[] { "selectLeftBtnObj", "selectLeftBtnObj", "selectRightBtnObj" })
-			{
-				Host.Run("click " + arrow);
-				Engine.RunSeconds(1f);
-			}
-			Assert.Equal(purple, selection.GetSelectedPenguin());
-
-			ClickAndAnswer(buyButton.gameObject, "BtnYes");
-
-			Assert.True(MainController.instance.localPlayer.OwnsItem(purple));
-			Assert.Equal(SNOW - 30, DataManager.Inst.PlayerData.user_data.coin);
-			Assert.Equal("30", buyButton.costLabel.text);
 		}
 
 		[Fact]
@@ -217,6 +196,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ReceivedLettersReadWithTheSenderTheCountAndTheScoreFilledIn()
+		{
+			StartToMainMenu();
+			foreach (messageType type in new[] { messageType.SEND_GIFT, messageType.BRAG_SCORE })
+				FriendRequest("10000000000000002", "send_message", ("friend_id", DataManager.Inst.PlayerData.ID), ("msg_type", ((int)type).ToString()));
+			Host.Run("click FriendMessageButton");
+			Engine.RunSeconds(2f);
+
+			string[] letters = Object.FindObjectsOfType<MessageListItem>().SelectMany(row => row.GetComponentsInChildren<UILabel>()).Select(label => label.text).ToArray();
+
+			Assert.Contains("Local Friend A님이 하트 1개를 보냈어요!", letters);
+			Assert.Contains("Local Friend A님이 0점을 기록했어요!", letters);
+		}
+
+		[Fact]
 		public void AcceptingAllWithNoMessagesRequestsNothing()
 		{
 			StartToMainMenu();
@@ -336,6 +330,8 @@ namespace Game.Tests
 		{
 			StartToMainMenu();
 			FriendData friend = DataManager.Inst.PlayerData.AppFriendList[0];
+			// The friend plays the game too: its client has logged in.
+			FriendRequest(friend.ID, "login");
 			GiftSendPopup popup = Global.Inst.PopupMgr.ShowPopup(PopupType.GiftSend) as GiftSendPopup;
 			popup.m_FriendData = friend;
 			popup.m_MessageType = messageType.SEND_GIFT;
@@ -369,6 +365,11 @@ namespace Game.Tests
 			Engine.RunUntil(() => again != null, 15f);
 			Assert.Equal(SendInviteCBData.NO_TIME, again.Value.Result.Code);
 			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.invitation_count);
+			// The invitation paid its gift of hearts; the invite reward popup reads the server's text.
+			Assert.Equal(5 + DataManager.Inst.PlayerData.setup_data.invitation_reward_heart_amount, DataManager.Inst.PlayerData.user_data.heart);
+			Global.Inst.PopupMgr.ShowPopup(PopupType.InviteReward);
+			Engine.RunSeconds(0.5f);
+			Assert.Contains(GameObject.Find("InviteRewardPopup(Clone)").GetComponentsInChildren<UILabel>(), label => label.text.Contains("초대"));
 			Assert.Empty(Engine.exceptions);
 		}
 	
@@ -383,6 +384,43 @@ namespace Game.Tests
 			Assert.True(DataManager.Inst.PlayerData.MsgBlocked);
 			Assert.Equal("Main_toggle_heartoff", myRow.transform.FindChild("ListEntry/GiftButton/Background").GetComponent<UISprite>().spriteName);
 			Assert.Empty(Engine.exceptions);
+		}
+	}
+
+	/// <summary>A new player with 30000 fish and 100 snow.</summary>
+	public class WellOffPlayerTests : GameTest
+	{
+		public WellOffPlayerTests() : base("""{ "week_seconds": 604800, "notice": { "message": "" }, "review_after_plays": 3, "market_id": "test", "new_user": { "gold": 30000, "coin": 100 } }""") { }
+
+		[Fact]
+		public void BuyingPenguinsTakesThePricesTheSelectionShowsInTheirCurrencies()
+		{
+			PlayerSelectionScene selection = ScreenTests.OpenPlayerSelection();
+			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
+			// The arrows step on twice and back once, to the second penguin, sold for snow.
+			foreach (string arrow in new[] { "selectLeftBtnObj", "selectLeftBtnObj", "selectRightBtnObj" })
+			{
+				Host.Run("click " + arrow);
+				Engine.RunSeconds(1f);
+			}
+			Assert.Equal((int)PenguinDatabase.PenguinType.PurplePenguin, selection.GetSelectedPenguin().id);
+			Assert.Equal("45", buyButton.costLabel.text);
+			ScreenTests.ClickAndAnswer(buyButton.gameObject, "BtnYes");
+
+			// On past the trial penguin to the one sold for fish.
+			for (int i = 0; i < 2; i++)
+			{
+				Host.Run("click selectLeftBtnObj");
+				Engine.RunSeconds(1f);
+			}
+			Assert.Equal("라쿤덕", selection.penguinName.text);
+			Assert.Equal("25000", buyButton.costLabel.text);
+			ScreenTests.ClickAndAnswer(buyButton.gameObject, "BtnYes");
+
+			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.PurplePenguin));
+			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.PlatypusPenguin));
+			Assert.Equal(100 + 1 - 45, DataManager.Inst.PlayerData.user_data.coin);
+			Assert.Equal(30000 + 100 - 25000, DataManager.Inst.PlayerData.user_data.gold);
 		}
 	}
 }

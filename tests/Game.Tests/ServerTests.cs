@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -28,6 +29,9 @@ namespace Game.Tests
 		{
 			Assert.NotNull(PastTheNotice());
 			Assert.InRange(DataManager.Inst.PlayerData.login_data.tour_remain_time, 1, 3);
+			bool ended = false;
+			Global.Inst.NetworkMgr.EndPlaying(DataManager.Inst.PlayerData.ID, new Dictionary<string, object> { ["total_score"] = 1234, ["fish_count"] = 0, ["token"] = 0 }, cbData => ended = true);
+			Engine.RunUntil(() => ended, 15f);
 
 			Thread.Sleep(3500);
 			Engine.Reset();
@@ -36,6 +40,8 @@ namespace Game.Tests
 
 			Assert.NotNull(GameObject.Find("LastRankPopup(Clone)"));
 			Assert.Equal(1, DataManager.Inst.PlayerData.RankLast);
+			// The player's own row has this week's score, none yet.
+			Assert.Equal(0, DataManager.Inst.PlayerData.user_data.highscore_tour);
 			Assert.Empty(Engine.exceptions);
 		}
 	}
@@ -130,14 +136,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnUnregisteredPlayerIsToldWhenToSignUpAgain()
+		public void AnUnregisteredPlayerLeavesTheRanksAndIsToldWhenToSignUpAgain()
 		{
 			StartToMainMenu();
+			string me = DataManager.Inst.PlayerData.ID;
 
-			UnregisterCBData gone = Answer<UnregisterCBData>(done => Global.Inst.NetworkMgr.Unregister(DataManager.Inst.PlayerData.ID, cbData => done(cbData)));
-			LoginCBData login = Answer<LoginCBData>(done => Global.Inst.NetworkMgr.Login(DataManager.Inst.PlayerData.ID, "LOCALTESTER4", "token", cbData => done(cbData)));
+			// The settings popup's unregister, confirmed; the game unregisters its device after it.
+			Host.Run("click SettingsButton");
+			Engine.RunSeconds(1f);
+			Host.Run("click Unregist");
+			Engine.RunSeconds(0.5f);
+			Host.Run("click BtnYes");
+			Engine.RunSeconds(3f);
+			LoginCBData login = Answer<LoginCBData>(done => Global.Inst.NetworkMgr.Login(me, "LOCALTESTER4", "token", cbData => done(cbData)));
 
-			Assert.Equal(0, gone.Result.Code);
+			Assert.DoesNotContain("\"" + me + "\"", FriendRequest("10000000000000002", "top_rank_list"));
 			Assert.Equal((int)MsgCode.UNREGISTER, login.Result.Code);
 			Assert.InRange(login.RemainTime, 1, 24 * 3600);
 		}

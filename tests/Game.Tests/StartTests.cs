@@ -22,6 +22,8 @@ namespace Game.Tests
 			Assert.True(MainController.instance.localPlayer.OwnsItem((int)PenguinDatabase.PenguinType.RedPenguin));
 			// The daily reward popup shows the server's amounts for the day; the screens reach the analytics.
 			Assert.Contains("x 1", GameObject.Find("DailyRewardPopup(Clone)").GetComponentsInChildren<UILabel>().Select(label => label.text));
+			// The server cycles the days that the popup lists.
+			Assert.Equal(DescriptionDatabase.FindDescriptions<DailyRewardDescription>().Count, DataManager.Inst.PlayerData.setup_data.daily_reward_gold_amount.Length);
 			Assert.Contains("[Localytics] tagScreen Daily Bonus Screen", logged);
 			// A new player is handed the promotion that the promotion server lists.
 			Assert.True(Prefs.GetBool("NewUserPromotionClaimed"));
