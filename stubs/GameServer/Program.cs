@@ -106,7 +106,8 @@ class GameServer
 			refused["resignup_remain_time"] = (int)(left.AddDays(1) - DateTime.UtcNow).TotalSeconds;
 			return refused;
 		}
-		// Only a login makes a new user; other requests of an unknown (or unregistered) user are refused.
+		// Only a login makes a new user (or a gift, its messenger friend); other requests of an unknown (or unregistered) user are refused.
+		if (category == "login") unregistered.Remove(userId);
 		User user = userId == null ? null : category == "login" ? Find(userId) : users.GetValueOrDefault(userId);
 		if (user != null) Refill(user);
 		else if (category != "check/version" && !category.StartsWith("push/")) return new JsonObject { ["result"] = Result(FAIL, "unknown user") };
@@ -215,7 +216,9 @@ class GameServer
 			case "send_message":
 				// A gift message gives the friend one heart when accepted; other kinds are only shown. Its letter has
 				// only what the message list fills in ({sender}, {count}); a score brag's score is written in here.
-				if (!users.TryGetValue(Text(form, "friend_id"), out User friend)) return Subjects(user, Result(FAIL, "unknown user"), false);
+				// A messenger friend not seen yet has the game too; one who unregistered gets nothing.
+				if (unregistered.ContainsKey(Text(form, "friend_id"))) return Subjects(user, Result(UNREGISTERED), false);
+				User friend = Find(Text(form, "friend_id"));
 				if (friend.messageBlocked) return Subjects(user, Result(MESSAGE_BLOCKED), false);
 				string[] letters = { "{sender}님이 하트 {count}개를 보냈어요!", "{sender}님이 순위를 앞질렀어요!", "{sender}님이 " + user.highscore_tour + "점을 기록했어요!" };
 				friend.messages.Add(new JsonObject

@@ -330,8 +330,6 @@ namespace Game.Tests
 		{
 			StartToMainMenu();
 			FriendData friend = DataManager.Inst.PlayerData.AppFriendList[0];
-			// The friend plays the game too: its client has logged in.
-			FriendRequest(friend.ID, "login");
 			GiftSendPopup popup = Global.Inst.PopupMgr.ShowPopup(PopupType.GiftSend) as GiftSendPopup;
 			popup.m_FriendData = friend;
 			popup.m_MessageType = messageType.SEND_GIFT;
