@@ -15,6 +15,16 @@ namespace Game.Tests
 			return Object.FindObjectOfType<PlayerSelectionScene>();
 		}
 
+		// Touches on the selection's arrows, each followed by the camera's move to the penguin.
+		internal static void ClickArrows(params string[] arrows)
+		{
+			foreach (string arrow in arrows)
+			{
+				Host.Run("click " + arrow);
+				Engine.RunSeconds(1f);
+			}
+		}
+
 		// A touch on the button, then on the confirm popup's named button.
 		internal static void ClickAndAnswer(GameObject button, string answer)
 		{
@@ -44,8 +54,7 @@ namespace Game.Tests
 
 			for (int i = 0; i < 15; i++)
 			{
-				Host.Run("click selectLeftBtnObj");
-				Engine.RunSeconds(1f);
+				ClickArrows("selectLeftBtnObj");
 				PenguinDescription penguin = selection.GetSelectedPenguin();
 				Assert.False(string.IsNullOrEmpty(selection.penguinName.text), penguin.id.ToString());
 				if (penguin.id != trial && !MainController.instance.localPlayer.OwnsItem(penguin))
@@ -396,21 +405,13 @@ namespace Game.Tests
 			PlayerSelectionScene selection = ScreenTests.OpenPlayerSelection();
 			BuyPenguinButton buyButton = selection.playMenu.buyPenguinButton;
 			// The arrows step on twice and back once, to the second penguin, sold for snow.
-			foreach (string arrow in new[] { "selectLeftBtnObj", "selectLeftBtnObj", "selectRightBtnObj" })
-			{
-				Host.Run("click " + arrow);
-				Engine.RunSeconds(1f);
-			}
+			ScreenTests.ClickArrows("selectLeftBtnObj", "selectLeftBtnObj", "selectRightBtnObj");
 			Assert.Equal((int)PenguinDatabase.PenguinType.PurplePenguin, selection.GetSelectedPenguin().id);
 			Assert.Equal("45", buyButton.costLabel.text);
 			ScreenTests.ClickAndAnswer(buyButton.gameObject, "BtnYes");
 
 			// On past the trial penguin to the one sold for fish.
-			for (int i = 0; i < 2; i++)
-			{
-				Host.Run("click selectLeftBtnObj");
-				Engine.RunSeconds(1f);
-			}
+			ScreenTests.ClickArrows("selectLeftBtnObj", "selectLeftBtnObj");
 			Assert.Equal("라쿤덕", selection.penguinName.text);
 			Assert.Equal("25000", buyButton.costLabel.text);
 			ScreenTests.ClickAndAnswer(buyButton.gameObject, "BtnYes");
