@@ -9,7 +9,7 @@ public class BeaverPenguinDescription : PenguinDescription
         SetPurchasableCost(25000);
         selectionPenguinName = "CharacterSelection/penguin_beaver";
         ingamePenguinName = "CharacterIngame/penguin_beaver";
-        iconName = "Main_Img_Character04";
+        iconName = "Main_Img_Character05";
         unlockFeedMessage = "UnlockPenguinFeedMessage2008";
         unlockFeedCaption = "UnlockPenguinFeedCaption2008";
         unlockFeedLinkText = "UnlockPenguinFeedLinkText2008";

@@ -9,7 +9,7 @@ public class BluePenguinDescription : PenguinDescription
         SetPurchasableCost(45);
         selectionPenguinName = "CharacterSelection/penguin_blue";
         ingamePenguinName = "CharacterIngame/penguin_blue";
-        iconName = "Main_Img_Character02";
+        iconName = "Main_Img_Character00";
         unlockFeedMessage = "UnlockPenguinFeedMessage2004";
         unlockFeedCaption = "UnlockPenguinFeedCaption2004";
         unlockFeedLinkText = "UnlockPenguinFeedLinkText2004";

@@ -9,7 +9,7 @@ public class CatPenguinDescription : PenguinDescription
         SetPurchasableCost(65);
         selectionPenguinName = "CharacterSelection/penguin_cat";
         ingamePenguinName = "CharacterIngame/penguin_cat";
-        iconName = "Main_Img_Character16";
+        iconName = "Main_Img_Character06";
         unlockFeedMessage = "UnlockPenguinFeedMessage2014";
         unlockFeedCaption = "UnlockPenguinFeedCaption2014";
         unlockFeedLinkText = "UnlockPenguinFeedLinkText2014";

@@ -118,11 +118,12 @@ public class MainController : MonoBehaviour
 		}
 	}
 
-	// 켜면 업적을 데이터에서 새로 만들고 저장된 진행도를 읽어 게임 이벤트를 듣게 한다
+	// 켜면 업적을 데이터에서 새로 만들고 저장된 진행도를 읽어 게임 이벤트를 듣게 한다 (끄면 버려서 더 저장하지 않는다)
 	public void SetAchievementData(bool enable)
 	{
 		if (achievementManager != null) {
 			achievementManager.RemoveAllAchievementListeners();
+			achievementManager = null;
 		}
 		if (enable) {
 			achievementManager = AchievementManager.CreateDefaultAchievementManager();

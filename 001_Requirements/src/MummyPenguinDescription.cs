@@ -9,7 +9,7 @@ public class MummyPenguinDescription : PenguinDescription
         SetPurchasableCost(65);
         selectionPenguinName = "CharacterSelection/penguin_mummy";
         ingamePenguinName = "CharacterIngame/penguin_mummy";
-        iconName = "Main_Img_Character06";
+        iconName = "Main_Img_Character04";
         unlockFeedMessage = "UnlockPenguinFeedMessage2011";
         unlockFeedCaption = "UnlockPenguinFeedCaption2011";
         unlockFeedLinkText = "UnlockPenguinFeedLinkText2011";

@@ -9,7 +9,7 @@ public class NinjaPenguinDescription : PenguinDescription
         SetPurchasableCost(55);
         selectionPenguinName = "CharacterSelection/penguin_ninja";
         ingamePenguinName = "CharacterIngame/penguin_ninja";
-        iconName = "Main_Img_Character05";
+        iconName = "Main_Img_Character02";
         unlockFeedMessage = "UnlockPenguinFeedMessage2009";
         unlockFeedCaption = "UnlockPenguinFeedCaption2009";
         unlockFeedLinkText = "UnlockPenguinFeedLinkText2009";

@@ -160,6 +160,7 @@ public class SettingPopup : MovablePopupBase
 		Global.Inst.LoadingUI.Show(false);
 		Debug.Log("UnregistCallBack");
 		DataManager.Inst.ConfigData.Unregister();
+		MainController.instance.SetAchievementData(false);
 		AlertPopup alert = (AlertPopup)Global.Inst.PopupMgr.ShowPopup(PopupType.Alert);
 		alert.SetMessageText("회원탈퇴가 완료되었습니다.\n게임이 종료됩니다.");
 		alert.SetDelegate(new AlertPopup.AlertPopupDelegate(UnregisterDele));

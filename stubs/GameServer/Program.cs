@@ -54,7 +54,7 @@ class GameServer
 		ALREADY_CLAIMED_MISSION = 214, TRIAL_EXPIRED = 218, INVITE_DAILY_LIMIT = 202, MAX_INVITES_A_DAY = 20, TRIAL_CHARACTER = 2003, ALREADY_PAID = 229, UNKNOWN_MESSAGE = 212, FAIL = 99, NOT_ENOUGH_TOKEN = 226, PRICE_SNOW = 0, PRICE_FISH = 1, PRICE_TOKEN = 3,
 		SEND_GIFT = 0, GIFT_SNOW = 0, GIFT_FISH = 1, GIFT_HEART = 2, GIFT_TOKEN = 3;
 	const int HEART_SLOT = 5, HEART_ADD_INTERVAL = 480, NO_INVITE_TIME = 201, MESSAGE_BLOCKED = 205, UNREGISTERED = 210,
-		INVITE_INTERVAL = 24 * 3600, MESSAGE_INTERVAL = 3600, INVITE_HEART_REWARD = 5, INVITE_FISH_REWARD = 1000, REVIEW_SNOW_REWARD = 5;
+		INVITE_INTERVAL = 24 * 3600, MESSAGE_INTERVAL = 3600, INVITE_HEART_REWARD = 5, INVITE_FISH_REWARD = 1000, INVITE_GIFT_FISH = 200, REVIEW_SNOW_REWARD = 5;
 	static readonly int[] INVITE_REWARD_STEPS = { 5, 10, 20, 30 }, DAILY_SNOW = { 1, 1, 2 }, DAILY_FISH = { 100, 200, 300 }; // the three days of the game's daily rewards (Items.xml)
 	static readonly Dictionary<int, string> ITEM_NAMES = new() { [1013] = "더블 점프", [1007] = "고드름 줄이기", [1005] = "먹물 제거" };
 	readonly JsonObject settings = JsonNode.Parse(File.ReadAllText(File.Exists("settings.json") ? "settings.json" : Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
@@ -424,7 +424,7 @@ class GameServer
 		["message_letter"] = "{sender}님이 {receiver}님에게 하트를 보냈어요!", ["invitation_letter"] = "{sender}님이 {receiver}님을 초대했어요!",
 		["message_brag_rank_letter"] = "{sender}님이 {receiver}님을 앞질렀어요!", ["message_brag_score_letter"] = "{sender}님이 {score}점을 기록했어요!",
 		["top_rank_enabled"] = 1, ["message_interval_time"] = MESSAGE_INTERVAL, ["invitation_interval_time"] = INVITE_INTERVAL, ["invitation_daily_limit"] = MAX_INVITES_A_DAY,
-		["invitation_reward_heart_amount"] = INVITE_HEART_REWARD, ["invitation_reward_gold_amount"] = INVITE_FISH_REWARD,
+		["invitation_reward_heart_amount"] = INVITE_HEART_REWARD, ["invitation_reward_gold_amount"] = INVITE_GIFT_FISH,
 		["invitation_event_1_2"] = "친구를 5명, 10명, 20명, 30명 초대할 때마다 하트 " + INVITE_HEART_REWARD + "개와 물고기 " + INVITE_FISH_REWARD + "마리를 더 드려요!",
 		["daily_reward_coin_amount"] = new JsonArray(DAILY_SNOW.Select(n => (JsonNode)n).ToArray()), ["daily_reward_gold_amount"] = new JsonArray(DAILY_FISH.Select(n => (JsonNode)n).ToArray()),
 	};

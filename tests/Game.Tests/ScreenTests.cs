@@ -359,8 +359,9 @@ namespace Game.Tests
 			Host.Run("click FriendInviteButton");
 			Engine.RunSeconds(2f);
 
-			Host.Run("click ButtonInviteHeart");
+			Host.Run("click ButtonInviteFish");
 			Engine.RunSeconds(0.5f);
+			int gold = DataManager.Inst.PlayerData.user_data.gold;
 			Host.Run("click GiftSend");
 			Engine.RunSeconds(2f);
 			Assert.Contains("초대 메시지를 보냈어요!", GameObject.Find("AlertPopup(Clone)").GetComponentsInChildren<UILabel>().Select(label => label.text));
@@ -368,12 +369,12 @@ namespace Game.Tests
 			// The row is off now; the same friend asked again is refused until the interval has passed.
 			FriendData invited = DataManager.Inst.PlayerData.FriendList[0];
 			SendInviteCBData? again = null;
-			Global.Inst.NetworkMgr.SendInviteMessage(DataManager.Inst.PlayerData.ID, invited.ID, invited.Hashed_id, RewardGiftType.Heart, cbData => again = cbData);
+			Global.Inst.NetworkMgr.SendInviteMessage(DataManager.Inst.PlayerData.ID, invited.ID, invited.Hashed_id, RewardGiftType.Fish, cbData => again = cbData);
 			Engine.RunUntil(() => again != null, 15f);
 			Assert.Equal(SendInviteCBData.NO_TIME, again.Value.Result.Code);
 			Assert.Equal(1, DataManager.Inst.PlayerData.login_data.invitation_count);
-			// The invitation paid its gift of hearts; the invite reward popup reads the server's text.
-			Assert.Equal(5 + DataManager.Inst.PlayerData.setup_data.invitation_reward_heart_amount, DataManager.Inst.PlayerData.user_data.heart);
+			// The invitation paid the 200 fish its popup promises; the invite reward popup reads the server's text.
+			Assert.Equal(gold + 200, DataManager.Inst.PlayerData.user_data.gold);
 			Global.Inst.PopupMgr.ShowPopup(PopupType.InviteReward);
 			Engine.RunSeconds(0.5f);
 			Assert.Contains(GameObject.Find("InviteRewardPopup(Clone)").GetComponentsInChildren<UILabel>(), label => label.text.Contains("초대"));

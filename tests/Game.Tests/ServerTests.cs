@@ -153,6 +153,10 @@ namespace Game.Tests
 			Assert.DoesNotContain("\"" + me + "\"", FriendRequest("10000000000000002", "top_rank_list"));
 			Assert.Equal((int)MsgCode.UNREGISTER, login.Result.Code);
 			Assert.InRange(login.RemainTime, 1, 24 * 3600);
+
+			// The alert's OK quits; the quit's save writes no progress back for the unregistered player.
+			Host.Run("click BtnYes");
+			Assert.False(PlayerPrefs.HasKey("LocalSavedAchievementsKey_" + me));
 		}
 	}
 }
