@@ -196,13 +196,14 @@ public static class Host
 			.Select(reward => Part(menu.gameObject, "ChallengeRewardEntry", typeof(ChallengeRewardEntry)).GetComponent<ChallengeRewardEntry>()).ToArray();
 	}
 
-	// A track piece: its start and end waypoints, 20 long, and the pickup waypoints along it where fish are laid.
+	// A track piece: its start and end waypoints (only the start's next set, as in the editor), 20 long, and the pickup waypoints along it where fish are laid.
 	static void TrackPiece(GameObject prefab, params float[] fish)
 	{
 		TrackWaypoint start = Part(prefab, "start", typeof(TrackWaypoint)).GetComponent<TrackWaypoint>();
 		TrackWaypoint end = Part(prefab, "end", typeof(TrackWaypoint)).GetComponent<TrackWaypoint>();
 		end.transform.localPosition = new Vector3(0, 0, 20);
 		start.nextWaypoint = end;
+		start.prevWaypoint = end.prevWaypoint = end.nextWaypoint = null;
 		foreach (float z in fish) Part(prefab, "fish", typeof(PickupWaypoint)).transform.localPosition = new Vector3(0, 1, z);
 	}
 

@@ -39,6 +39,8 @@ public class AchievementPopup : MovablePopupBase
 
         AchievementEntryPanel aep = m_AchievementPopup.transform.FindChild("ListEntry/ListPanel").GetComponent<AchievementEntryPanel>();
         aep.achievementpopup = this;
+        DraggablePanel = aep.GetComponent<UIDraggablePanel>();
+        EntryGrid = aep.GetComponentInChildren<UIGrid>();
     }
 
     private void InitUIControls()

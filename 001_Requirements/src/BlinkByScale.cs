@@ -1,8 +1,7 @@
 /*
  * Blinks the object by switching its local scale between zero and the scale captured in Start: it
  * stays shown for m_ShowDuration seconds and hidden for m_HideDuration. It only runs while Blink
- * is true. Setting Blink resets both timers but not the current phase, so turning it off while
- * hidden leaves the object at zero scale.
+ * is true. Setting Blink resets both timers; turning it off while hidden shows the object again.
  */
 using UnityEngine;
 
@@ -70,6 +69,11 @@ public class BlinkByScale : MonoBehaviour
 		{
 			m_IsBlink = value;
 			ResetDeltaTime();
+			if(!m_IsBlink && !m_IsShow)
+			{
+				m_IsShow = true;
+				this.gameObject.transform.localScale = m_InitialScale;
+			}
 		}
 	}
 

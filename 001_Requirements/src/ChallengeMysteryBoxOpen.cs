@@ -22,18 +22,21 @@ public class ChallengeMysteryBoxOpen : MonoBehaviour
 			activeAnimation = contentContainer.animation;
 		}
 
-		GameObject content = rewardItem.itemDescription.CreateIcon();
-		if (content != null)
+		if (rewardItem != null)
 		{
-			Utils.GameObjectUtils.AttachGameObjectToParent(content.transform, contentContainer, true);
-		}
+			GameObject content = rewardItem.itemDescription.CreateIcon();
+			if (content != null)
+			{
+				Utils.GameObjectUtils.AttachGameObjectToParent(content.transform, contentContainer, true);
+			}
 
-		string name = Utils.LocalizationUtils.Get(rewardItem.itemDescription.name);
-		if (rewardItem.count > 1)
-		{
-			name = rewardItem.count + " x " + name;
+			string name = Utils.LocalizationUtils.Get(rewardItem.itemDescription.name);
+			if (rewardItem.count > 1)
+			{
+				name = rewardItem.count + " x " + name;
+			}
+			nameLabel.text = name;
 		}
-		nameLabel.text = name;
 
 		if (rewardItem != null)
 		{

@@ -19,9 +19,9 @@ public class DailyRewardEntry : MenuElement
 
 		coinLabel.text = "x " + DataManager.Inst.PlayerData.setup_data.daily_reward_coin_amount[daysFromToday].ToString();
 
-		GameObject entryGoldsObject = transform.FindChild("golds").gameObject;
-		GameObject itemGameObject = transform.FindChild("Item").gameObject;
-		GameObject itemGameObject2 = transform.FindChild("Item2").gameObject;
+		GameObject entryGoldsObject = transform.FindChild("golds") != null ? transform.FindChild("golds").gameObject : null;
+		GameObject itemGameObject = transform.FindChild("Item") != null ? transform.FindChild("Item").gameObject : null;
+		GameObject itemGameObject2 = transform.FindChild("Item2") != null ? transform.FindChild("Item2").gameObject : null;
 		
 		int gold_amount = 0;
 		if (entryGoldsObject != null)

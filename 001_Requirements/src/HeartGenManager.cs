@@ -138,7 +138,14 @@ public class HeartGenManager : TimeManagerBase
                 {
                     DataManager.Inst.PlayerData.user_data.heart_remain_time = -1;
                 }
-                DataManager.Inst.PlayerData.user_data.heart_remain_time = DataManager.Inst.PlayerData.setup_data.heart_add_interval_time - elapsedTime;
+                else
+                {
+                    DataManager.Inst.PlayerData.user_data.heart_remain_time = DataManager.Inst.PlayerData.setup_data.heart_add_interval_time - elapsedTime;
+                }
+                if (m_HeartGenCallBack != null)
+                {
+                    m_HeartGenCallBack();
+                }
             }
             else if (m_RemainTimeCallBack != null)
             {

@@ -266,7 +266,7 @@ public class KakaoUtil
             msg = msg.Replace("{score}", MainGame.instance.totalScore.ToString());
         }
 
-        NorrodorKakao.KakaoSendMsg (recv.ID, msg, msgDesc, SendKakaoMessageCallBack);
+        NorrodorKakao.KakaoSendMsg (recv.ID, msg, msgDesc, delegate (string resultMsg) { m_MessageCallBack = callBack; SendKakaoMessageCallBack (resultMsg); });
     }
 
     public static void KakaoLogout (LogoutCallBack callBack)

@@ -42,7 +42,7 @@ public class LocalDataStorage : DataStorage
 		Stream fileStream = null;
 		
 		try {
-			fileStream = new FileStream (path, FileMode.OpenOrCreate);
+			fileStream = new FileStream (path, FileMode.Create);
 			
 			fileStream.Write (bytes, 0, bytes.Length);
 			fileStream.Flush ();
@@ -82,6 +82,7 @@ public class LocalDataStorage : DataStorage
 
 	public override byte[] ReadAllBytes (string name)
 	{
+		Stream input = null;
 		try {
 			string path = GetFilePath (name);
 
@@ -90,7 +91,7 @@ public class LocalDataStorage : DataStorage
 			}
 
 			if (File.Exists (path)) {
-				Stream input = new FileStream (path, FileMode.Open);
+				input = new FileStream (path, FileMode.Open);
 				
 				int compressedDataHeader = input.ReadByte ();
 				
@@ -115,6 +116,9 @@ public class LocalDataStorage : DataStorage
 				return outputBytes;
 			}
 		} catch (Exception e) {
+			if (input != null) {
+				input.Close ();
+			}
 			DebugUtils.Log (e.Message);
 			DebugUtils.Log (e.StackTrace);
 		} 

@@ -139,7 +139,7 @@ public class MonsterController : MonoBehaviour {
         
         ApplyPreselectedPowerups();
 
-      ApplyAbilityPenguin(currentUserProfile.lastSelectedPenguin);
+      ApplyAbilityPenguin(activePenguinDescription);
       ApplyAbilityBoost();
     }
 
@@ -195,7 +195,7 @@ public class MonsterController : MonoBehaviour {
             }
             else
             {
-                gameObject.GetComponent<CharacterController>().center = new Vector3(0, 0.8f, 0.2f);
+                gameObject.GetComponent<CharacterController>().center = new Vector3(0, 0.8f, 0);
                 penguinContent.localPosition = Vector3.zero;
             }
             
@@ -318,7 +318,7 @@ public class MonsterController : MonoBehaviour {
                     PlayAnimation("PenguinRun");
                 }
             } else {
-                if (controller.velocity.y <= 0) {
+                if (controller.velocity.y > 0) {
                     PlayAnimation("jump");
                 } else {
                     PlayAnimation("falling");
@@ -587,7 +587,7 @@ public class MonsterController : MonoBehaviour {
             DisableAllRigibodies();
 
             penguinContent.localRotation = Quaternion.identity;
-            if(currentUserProfile.lastSelectedPenguin.id == 2091)
+            if(activePenguinDescription.id == 2091)
             {
               penguinContent.localPosition = new Vector3(0, 0.4f, 0);
               gameObject.GetComponent<CharacterController>().center = new Vector3(0, 0.8f, 0.2f);

@@ -49,8 +49,8 @@ public class PenguinDescription : Description
 
 	public DateTime GetShopExpireDate(DateTime now)
 	{
-		DateTime expireDate = new DateTime(now.Year, shopAvailableMonth, shopAvailableDay).AddDays(shopAvailableDurationDays);
-		if(now >= expireDate)
+		DateTime expireDate = new DateTime(now.Year - 1, shopAvailableMonth, shopAvailableDay).AddDays(shopAvailableDurationDays);
+		while(now >= expireDate)
 		{
 			//Must be next years.
 			expireDate = expireDate.AddYears(1);

@@ -288,6 +288,7 @@ public class PlayerData
     public FriendData GetNextValidGameUser()
     {
         List<FriendData> List = AppFriendList;
+        NextUser = null;
 
         foreach (FriendData data in List)
         {

@@ -254,7 +254,7 @@ public class PlayerSelectionScene : MonoBehaviour
 
 		
 		int targetIndex = GetTargetPenguinIndex();
-		if (targetIndex >= 15)
+		if (targetIndex >= penguins.Length - 1)
 		{
 			this.selectLeftInCostumBtnObj.SetActive( false );
 			this.selectLeftBtnObj.SetActive( false );
@@ -362,8 +362,8 @@ public class PlayerSelectionScene : MonoBehaviour
 			int index = GetTargetPenguinIndex() + 1;
 			if (index < penguins.Length) {
 				SelectPenguin(penguins[index], false);
+				isclick = true;
 			}
-			isclick = true;
 		}
 	}
 	
@@ -373,8 +373,8 @@ public class PlayerSelectionScene : MonoBehaviour
 			int index = GetTargetPenguinIndex() - 1;
 			if ( index >= 0) {
 				SelectPenguin(penguins[index], false);
+				isclick = true;
 			}
-			isclick = true;
 		}
 	}
 	

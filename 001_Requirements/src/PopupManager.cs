@@ -234,21 +234,24 @@ public class PopupManager : MonoBehaviour
             }
         }
         
-        foreach (PopupBase popup in m_PopupUpdateList.Keys)
+        foreach (PopupBase popup in new List<PopupBase>(m_PopupUpdateList.Keys))
         {
-            popup.UpdatePopup();
+            if (m_PopupUpdateList.ContainsKey(popup))
+            {
+                popup.UpdatePopup();
+            }
         }
     }
 
     private void UpdateGUI()
     {        
-        foreach (PopupBase popup in m_PopupUpdateList.Keys)
+        foreach (PopupBase popup in new List<PopupBase>(m_PopupUpdateList.Keys))
         { 
             if (m_PopupLateLoadedList.ContainsKey(popup))
             {
                 m_PopupLateLoadedList.Remove(popup);
             }
-            else
+            else if (m_PopupUpdateList.ContainsKey(popup))
             {
                 popup.UpdateGUI();
             }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class PowerupShopPanel : MonoBehaviour {
-    private UIGrid grid;
+    public UIGrid grid;
     public GameObject[] powerupShopButtons;
 
     public MysteryBoxMenu mysteryBoxMenu;

@@ -134,6 +134,11 @@ public class ScoreResetTimeManager : TimeManagerBase
             {
                 m_RemainTimeCallBack(0);
             }
+            if (m_ScoreCallBack != null)
+            {
+                m_ScoreCallBack();
+            }
+            StopGenerator();
 
             DataManager.Inst.PlayerData.m_StartFriendListRequestTime=DateTime.Now; 
             DataManager.Inst.PlayerData.m_StartRankListRequestTime=DateTime.Now;

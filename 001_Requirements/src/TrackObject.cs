@@ -39,6 +39,7 @@ public class TrackObject {
             }
           }
         }
+        System.Array.Resize(ref _waypoints, i);
       }
       return _waypoints;
     }
@@ -146,7 +147,7 @@ public class TrackObject {
   }
 
   // whether point A appears before point B in the path of the track object
-  public bool IsPointABeforeBOnTrackPath(Vector3 pointA, Vector2 pointB) {
+  public bool IsPointABeforeBOnTrackPath(Vector3 pointA, Vector3 pointB) {
     Vector3 startPosition = GetStartWaypointPosition();
     Vector3 endPosition = GetEndWaypointPosition();
     float t1 = MathUtils.GetTOnLine(endPosition, startPosition, pointA);

@@ -53,6 +53,7 @@ public class WWWDid_review : WWWProtocolBase
 		{
 			ProcessServerError(cbData.Result);
             ExtractCommonData(dict);
+			return;
 		}     
         else
         {

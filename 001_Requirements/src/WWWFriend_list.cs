@@ -80,7 +80,8 @@ public class WWWFriend_list : WWWProtocolBase
 
 			List<object> friendList = JsonUtil.GetListValue(dict, "friend_list");
 
-			DataManager.Inst.PlayerData.login_data.tour_remain_time = JsonUtil.GetIntValue(dict, "tour_remain_time");
+			if (dict.ContainsKey("tour_remain_time"))
+				DataManager.Inst.PlayerData.login_data.tour_remain_time = JsonUtil.GetIntValue(dict, "tour_remain_time");
 			ExtractFriendList(friendList);
 			m_PlayerData.SortFriendScoreList();
 		}

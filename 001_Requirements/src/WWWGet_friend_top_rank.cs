@@ -74,7 +74,7 @@ public class WWWGet_friend_top_rank : WWWProtocolBase
 
 			List<object> rankList = JsonUtil.GetListValue(dict, "top_rank_list");
 			Dictionary<string,object> loginDataDict = null;
-			m_PlayerData.FriendLastScoreArray = new FriendData[rankList.Count];
+			m_PlayerData.FriendLastScoreArray = LastScoreFriendList;
 			for (int i = 0 ; i < rankList.Count; i++)
 			{
 				loginDataDict = (Dictionary<string, object>)rankList[i];

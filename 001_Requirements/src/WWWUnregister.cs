@@ -39,6 +39,7 @@ public class WWWUnregister : WWWProtocolBase
 		if (unregisterCBData.Result.Code != 0)
 		{
 			ProcessServerError(unregisterCBData.Result);
+			return;
 		}
 		m_CallBack(unregisterCBData);
 	}

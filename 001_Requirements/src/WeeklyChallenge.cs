@@ -149,6 +149,10 @@ public class WeeklyChallenge : Item.BaseItem
 		for (int i = 0; i < rewardLength; i ++) {
 			rewardItems[i] = new ChallengeRewardItem ();
 			rewardItems [i].ReadSaveData (reader);
+			// 보상이 없는 칸은 개수 0으로 저장된다
+			if (rewardItems [i].count == 0) {
+				rewardItems [i] = null;
+			}
 		}
 	}
 
@@ -160,7 +164,12 @@ public class WeeklyChallenge : Item.BaseItem
 		writer.Write (rewardItems.Length);
 
 		for (int i = 0; i < rewardItems.Length; i ++) {
-			rewardItems [i].WriteSaveData (writer);
+			if (rewardItems [i] == null) {
+				writer.Write (0);
+				writer.Write (0);
+			} else {
+				rewardItems [i].WriteSaveData (writer);
+			}
 		}
 	}
 }

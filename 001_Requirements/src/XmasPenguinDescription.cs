@@ -10,7 +10,7 @@ public class XmasPenguinDescription : PenguinDescription
 		SetPurchasableCost (50);
 		unlockFeedMessage = "UnlockPenguinFeedMessage2010";
 		unlockFeedCaption = "UnlockPenguinFeedCaption2010";
-		unlockFeedLinkText = "UnlockPenguinFeedLinkText20010";
+		unlockFeedLinkText = "UnlockPenguinFeedLinkText2010";
 		unlockFeedLinkUrl = "UnlockPenguinFeedLinkUrl2010";
 		unlockFeedImageLinkUrl = "UnlockPenguinFeedImageUrl2010";
     }

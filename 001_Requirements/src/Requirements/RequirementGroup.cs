@@ -26,6 +26,7 @@ namespace Requirements {
 
 		public override void InitializeFromXml(XmlElement element) {
 			base.InitializeFromXml(element);
+			type = ParseRequirementGroupTypeXmlAttribute(element, "type", type);
 
 			// Comments and text nodes are skipped. An element with no Requirement mapping raises
 			// an assertion and is left out.

@@ -1,6 +1,6 @@
 /*
  * A game-object section whose track objects are all BezierTrackObject instances, each told whether
- * the section's description is flipped.
+ * the section is flipped.
  */
 using UnityEngine;
 
@@ -13,7 +13,7 @@ namespace TrackSections {
 
 		protected override TrackObject CreateTrackObject (string name)
 		{
-			return new BezierTrackObject(name, trackSectionDescription.flipped);
+			return new BezierTrackObject(name, flipped);
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace TrackSections
 				int iciclesToFall = fallingIciclesSectionDescription.iciclesToFall;
 				if (lessIciclePowerup != null) {
 				
-					iciclesToFall = Mathf.Min(fallingIciclesSectionDescription.iciclesToFall - 1,1);
+					iciclesToFall = Mathf.Max(fallingIciclesSectionDescription.iciclesToFall - 1,1);
 				}
 
 				for (int i = 0; i < iciclesToFall; i++) {

@@ -12,11 +12,14 @@ namespace TrackSections
 		public TrackSectionDescription trackSectionDescription;
 		public TrackObject[] trackObjects;
 		public float totalPreviousPathLength = 0;
+		// 무작위 뒤집기는 구간마다 한 번 정해 그 구간의 모든 트랙 오브젝트에 쓴다
+		protected bool flipped;
 	
 		public abstract TrackObject[] CreateTrackObjects ();
 		public TrackSection (TrackSectionDescription trackSectionDescription) {
 		
 			this.trackSectionDescription = trackSectionDescription;
+			flipped = trackSectionDescription.flipped;
 		}
 
 	
@@ -37,7 +40,7 @@ namespace TrackSections
 		
 			for (int i = trackObjects.Length - 1; i >= 0; i--) {
 				trackObjects [i].MatchEndWaypointToDirectionalPosition (directionalPoint);
-				directionalPoint = trackObjects [i].GetEndWaypoint ().ToDirectionalPoint3 ();
+				directionalPoint = trackObjects [i].GetStartWaypoint ().ToDirectionalPoint3 ();
 			}
 		
 			startPoint = trackObjects [0].GetStartWaypoint ().ToDirectionalPoint3 ();
@@ -205,7 +208,7 @@ namespace TrackSections
 	
 		protected virtual TrackObject CreateTrackObject (String name)
 		{
-			return new TrackObject (name, trackSectionDescription.flipped);
+			return new TrackObject (name, flipped);
 		}
 	
 		public virtual void OnPlayerEnter ()

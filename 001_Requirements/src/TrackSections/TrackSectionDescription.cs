@@ -73,10 +73,10 @@ namespace TrackSections
 				if(option) {
 					if (requirementsElement.HasChildNodes) {
 						if (modeStart) {
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceRequirement"]);
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeEndRequirement"]);
+							if (requirementsElement ["atLeastDistanceRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceRequirement"]);
+							if (requirementsElement ["atLeastDistanceFromLastModeEndRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeEndRequirement"]);
 						} else if (modeEnd) {
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeStartRequirement"]);		
+							if (requirementsElement ["atLeastDistanceFromLastModeStartRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeStartRequirement"]);		
 						} else {
 						
 						}
@@ -84,10 +84,10 @@ namespace TrackSections
 				} else if (trackSectionMode == TrackSectionMode.Sliding) {
 					if (requirementsElement.HasChildNodes) {
 						if (modeStart) {
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceByBoostRequirement"]);
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeEndByBoostRequirement"]);
+							if (requirementsElement ["atLeastDistanceByBoostRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceByBoostRequirement"]);
+							if (requirementsElement ["atLeastDistanceFromLastModeEndByBoostRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeEndByBoostRequirement"]);
 						} else if (modeEnd) {
-							requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeStartByBoostRequirement"]);		
+							if (requirementsElement ["atLeastDistanceFromLastModeStartByBoostRequirement"] != null) requirementsElement.RemoveChild (requirementsElement ["atLeastDistanceFromLastModeStartByBoostRequirement"]);		
 						} else {
 						
 						}

@@ -30,7 +30,7 @@ namespace Upgrades
 	
 		public bool IsFullyUpgraded ()
 		{
-			return ((level + 1) >= (upgradeDescription.levels.Length - 1));
+			return ((level + 1) >= upgradeDescription.levels.Length);
 		}
 	
 		public float GetUpgradeProgress() {
