@@ -116,8 +116,6 @@ public class AskPopup : PopupBase
             , DataManager.Inst.PlayerData.ID, platform, Global.Inst.GetOSVersion(), Global.Inst.GetDeviceModel(), version);
         
         Global.Inst.ShowMailView("[슈퍼펭귄] 고객 문의 메일", DataManager.Inst.ConfigData.CSCenter, body);
-
-        Global.Inst.ShowMailView("문의 메일", DataManager.Inst.ConfigData.CSCenter, body);
     }
 
     private void OnCloseBtnClick(GameObject go)

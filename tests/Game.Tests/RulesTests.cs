@@ -17,10 +17,10 @@ namespace Game.Tests
 			public override float GetPathLength() { return m_Length; }
 		}
 
-		static TrackSectionDescription Description(string attributes)
+		static TrackSectionDescription Description(string attributes, string children = "")
 		{
 			XmlDocument doc = new XmlDocument();
-			doc.LoadXml("<straightSection " + attributes + "/>");
+			doc.LoadXml("<straightSection " + attributes + ">" + children + "</straightSection>");
 			StraightSectionDescription description = new StraightSectionDescription();
 			description.InitializeFromXml(doc.DocumentElement);
 			return description;
@@ -54,6 +54,42 @@ namespace Game.Tests
 			Assert.Equal(1f, sinceEdge.Apply(0f, context));
 			Assert.Same(plain, context.GetLastTrackSectionDescription());
 			Assert.Equal(5, context.GetTrackSectionHistoryLength());
+		}
+
+		[Fact]
+		public void RequirementGroupsReadTheirTypeAndASlidingSectionLoadsWithoutItsBoostRequirements()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<requirements type='or'><atMostDistanceRequirement distance='10'/><atLeastDistanceRequirement distance='1000'/></requirements>");
+			Requirements.RequirementGroup group = new Requirements.RequirementGroup();
+			group.InitializeFromXml(doc.DocumentElement);
+
+			Assert.True(group.IsSatisfied(new LevelContext(null, 0f)));
+			// A mode's first section whose requirements have none of the distances that the boost drops.
+			TrackSectionDescription modeStart = Description("id='5' mode='Sliding' modeStart='true'", "<requirements><atMostDistanceRequirement distance='10'/></requirements>");
+			Assert.Equal(5, modeStart.id);
+		}
+
+		// A penguin sold from the 20th of December for 30 days.
+		class WinterPenguin : PenguinDescription
+		{
+			public WinterPenguin() : base(9999) { shopAvailableMonth = 12; shopAvailableDay = 20; shopAvailableDurationDays = 30; }
+		}
+
+		[Fact]
+		public void AShopWindowOverTheNewYearIsOpenInJanuaryAndAnUpgradeIsFullOnlyAtItsLastLevel()
+		{
+			WinterPenguin penguin = new WinterPenguin();
+			System.DateTime january = new System.DateTime(2027, 1, 5);
+
+			Assert.Equal(new System.DateTime(2026, 12, 20), penguin.GetShopAvailableDate(january));
+			Assert.Equal(new System.DateTime(2027, 12, 20), penguin.GetShopAvailableDate(new System.DateTime(2027, 6, 1)));
+
+			Upgrades.Upgrade upgrade = new Upgrades.Upgrade(new Upgrades.Descriptions.UpgradeDescription { levels = new Upgrades.Descriptions.UpgradeLevelDescription[3] });
+			upgrade.level = 1;
+			Assert.False(upgrade.IsFullyUpgraded());
+			upgrade.level = 2;
+			Assert.True(upgrade.IsFullyUpgraded());
 		}
 
 		[Fact]

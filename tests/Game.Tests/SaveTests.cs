@@ -29,6 +29,17 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void AShorterSaveReplacesALongerOneWhole()
+		{
+			LocalDataStorage storage = new LocalDataStorage();
+			storage.WriteAllBytes("save", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+
+			storage.WriteAllBytes("save", new byte[] { 9, 9 });
+
+			Assert.Equal(new byte[] { 9, 9 }, storage.ReadAllBytes("save"));
+		}
+
+		[Fact]
 		public void SavedGameIsReadBackByTheNextStart()
 		{
 			UnityEngine.GameObject first = new UnityEngine.GameObject("MainController");

@@ -44,6 +44,15 @@ namespace Game.Tests
 
 			Assert.NotNull(GameObject.Find("SettingPopup(Clone)"));
 			Assert.Empty(Engine.exceptions);
+
+			// Contact us, then the mail button: one mail is opened.
+			UICamera.Click(GameObject.Find("SettingPopup(Clone)").transform.FindChild("ContactUs/btn").gameObject);
+			Engine.RunSeconds(1f);
+			System.Collections.Generic.List<string> logged = new System.Collections.Generic.List<string>();
+			System.Action<string> log = Debug.output;
+			Debug.output = logged.Add;
+			try { Host.Run("click BtnCopyEmail"); } finally { Debug.output = log; }
+			Assert.Single(logged, line => line.Contains("ShowMailView"));
 		}
 
 		[Fact]

@@ -44,6 +44,23 @@ namespace Game.Tests
 			Assert.Equal(0, DataManager.Inst.PlayerData.user_data.highscore_tour);
 			Assert.Empty(Engine.exceptions);
 		}
+
+		[Fact]
+		public void TheWeeksEndTellsTheScoreListenersOnceAndStopsTheTimer()
+		{
+			PastTheNotice();
+			int resets = 0;
+			Global.Inst.ScoreResetMgr.AddScoreResetDelegate(() => resets++);
+
+			for (int i = 0; i < 24; i++)
+			{
+				Thread.Sleep(250);
+				Engine.RunSeconds(0.5f);
+			}
+
+			Assert.Equal(1, resets);
+			Assert.False(Global.Inst.ScoreResetMgr.IsGenerating);
+		}
 	}
 
 	/// <summary>The server stand-in asking for a review after the first play.</summary>
@@ -81,6 +98,41 @@ namespace Game.Tests
 			request(cbData => answer = cbData);
 			Engine.RunUntil(() => answer != null, 15f);
 			return answer.Value;
+		}
+
+		[Fact]
+		public void AServerRefusalIsAnsweredOnce()
+		{
+			StartToMainMenu();
+			int unregisterAnswers = 0, reviewAnswers = 0;
+
+			Global.Inst.NetworkMgr.Unregister("10000000000000999", cbData => unregisterAnswers++);
+			Global.Inst.NetworkMgr.DidReview("10000000000000999", cbData => reviewAnswers++);
+			Engine.RunSeconds(3f);
+
+			Assert.Equal(1, unregisterAnswers);
+			Assert.Equal(1, reviewAnswers);
+		}
+
+		[Fact]
+		public void AHeartGrownUpToTheLimitStopsTheTimerAndTellsItsListener()
+		{
+			StartToMainMenu();
+			int grown = 0;
+			Global.Inst.HeartGenMgr.AddHeartGenDelegate(() => grown++);
+			DataManager.Inst.PlayerData.user_data.heart = 4;
+			DataManager.Inst.PlayerData.user_data.heart_remain_time = 1;
+
+			for (int i = 0; i < 20 && DataManager.Inst.PlayerData.user_data.heart < 5; i++)
+			{
+				Thread.Sleep(250);
+				Engine.RunSeconds(0.5f);
+			}
+
+			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
+			Assert.Equal(-1, DataManager.Inst.PlayerData.user_data.heart_remain_time);
+			Assert.False(Global.Inst.HeartGenMgr.IsGenerating);
+			Assert.Equal(1, grown);
 		}
 
 		[Fact]

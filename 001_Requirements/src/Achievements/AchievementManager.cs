@@ -337,7 +337,7 @@ namespace Achievements
         /// </summary>
         public void ReadSaveData()
         {
-            ResetAllAchievements();
+            CreateDefaultAchievements();
             string[] ach = DataManager.Inst.ConfigData.LocalSavedAchievementsKey;
             for (int j = 0; j < ach.Length; j++)
             {
