@@ -58,6 +58,7 @@ public class ClothingItemEntry : PurchaseMenuElement
 			costLabel.text = clothingItemDescription.cost.ToString();
 			customizationMenu.costLabel.text = clothingItemDescription.cost.ToString();
 			
+			Utils.GameObjectUtils.DestroyAllChildren(iconContainer);
 			GameObject icon = GameObjectDatabase.instance.InstantiateGameObject( clothingItemDescription.iconName );
 			if (icon != null)
 			{

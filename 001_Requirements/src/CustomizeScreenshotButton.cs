@@ -37,6 +37,7 @@ public class CustomizeScreenshotButton : MenuElement
 		Texture2D screenshotTexture = CaptureScreenshot(cameras);
 
 		byte[] bytes = screenshotTexture.EncodeToPNG();
+		Destroy(screenshotTexture);
 		File.WriteAllBytes(path, bytes);
 	}
 }

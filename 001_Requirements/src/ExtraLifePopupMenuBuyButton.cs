@@ -55,7 +55,7 @@ public class ExtraLifePopupMenuBuyButton : PurchaseMenuElement
 	
 	private void OnClick()
 	{
-		if( DataManager.Inst.PlayerData.user_data.coin < MainGame.instance.extraLifeUsed )
+		if( DataManager.Inst.PlayerData.user_data.coin < extraLifePopupMenu.GetCost() )
 		{
 			ConfirmPopup confirmPopup = Global.Inst.PopupMgr.ShowPopup( PopupType.Confirm ) as ConfirmPopup;
 			confirmPopup.SetMessageText( CONFIRM_BUY_SNOW );

@@ -73,7 +73,7 @@ public class FriendListItemUI : ListItemBase
 			}
 			else
 			{
-				if( Global.Inst.ConvertToGameServerUnixTimestamp( DateTime.Now ) <= m_FriendData.GiftResetSec + DataManager.Inst.PlayerData.setup_data.m_invitation_interval_time )
+				if( Global.Inst.ConvertToGameServerUnixTimestamp( DateTime.Now ) <= m_FriendData.GiftResetSec + DataManager.Inst.PlayerData.setup_data.m_message_interval_time )
 				{
 					m_GiftButtonBG.spriteName = "Main_toggle_cooltime";
 					m_GiftButtonBG.MakePixelPerfect();
@@ -126,7 +126,7 @@ public class FriendListItemUI : ListItemBase
 	public void SetListItemUI() 
 	{
 		m_RankText.text		= m_FriendData.ScoreRank.ToString();
-		m_NickNameText.text = string.Format( m_FriendData.NickName );
+		m_NickNameText.text = m_FriendData.NickName;
 
 		if( m_FriendData.highscore_tour <= 0 )
 		{
@@ -282,6 +282,7 @@ public class FriendListItemUI : ListItemBase
 			
 			m_FriendData.LoadProfileImage( m_UserImage, www, false );
 		}
+		www.Dispose();
 	}
 
 	void SetMyBlockState()

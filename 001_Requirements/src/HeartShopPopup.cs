@@ -225,7 +225,7 @@ public class HeartShopPopup: ShopPopup
 		if( isYes )
 		{
 			FishShopPopup popup = Global.Inst.PopupMgr.ShowPopup(PopupType.FishShop) as FishShopPopup;
-			if( m_SnowBuyCallBack != null )
+			if( m_FishBuyCallBack != null )
 			{
 				popup.SetDelegate(m_FishBuyCallBack);
 			}

@@ -135,25 +135,19 @@ public partial class LoginMenu : MenuBase
 		}
 
 		object resultData = null;
-		if(jsonObject.TryGetValue("app_friends_info", out resultData))
-		{
-			KakaoUtil.SetKakaoFriendsData(jsonObject, DataManager.Inst.PlayerData);			
+		// 카카오톡 친구가 없는 사람 (app_friends_info 없음)도 친구 없이 로그인한다
+		KakaoUtil.SetKakaoFriendsData(jsonObject, DataManager.Inst.PlayerData);			
 
-			SetLoadingStatus(LoginMenu.LoadingType.ServerLogin);
-			
-			if(Application.isEditor)
-			{
-				DataManager.Inst.PlayerData.ID = "10000000000000001";
-				Global.Inst.NetworkMgr.Login(DataManager.Inst.PlayerData.ID, "11111111","111111111", LoginDataCallBack);	
-			}
-			else
-			{
-				LoginProcess();
-			}
+		SetLoadingStatus(LoginMenu.LoadingType.ServerLogin);
+		
+		if(Application.isEditor)
+		{
+			DataManager.Inst.PlayerData.ID = "10000000000000001";
+			Global.Inst.NetworkMgr.Login(DataManager.Inst.PlayerData.ID, "11111111","111111111", LoginDataCallBack);	
 		}
 		else
 		{
-			// 카카오톡 친구가 없는 사람
+			LoginProcess();
 		}
 	}
 

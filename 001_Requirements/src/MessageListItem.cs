@@ -195,6 +195,7 @@ public class MessageListItem : ListItemBase
         {
             m_FriendData.LoadProfileImage(m_ImageSprite, www, true);
         }
+        www.Dispose();
     }
 
     private void SetGMProfileImage(string gmid)

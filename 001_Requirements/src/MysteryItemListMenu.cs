@@ -60,8 +60,8 @@ public class MysteryItemListMenu : MonoBehaviour {
 
     public void OnEnable()
     {
-        menuBase.uiController.isLoading = true;
         SetUIObject();
+        menuBase.uiController.isLoading = true;
         StartCoroutine(EnableDelay(0.25f));
     }
 

@@ -114,5 +114,6 @@ public class PowerupPickup : MonoBehaviour
 		{
 			displayFriend.LoadProfileImage(m_UserImage, www, false);
 		}
+		www.Dispose();
 	}
 }

@@ -182,6 +182,10 @@ public class SettingPopup : MovablePopupBase
 				Global.Inst.LoadingUI.Show(true);
 				Global.Inst.NetworkMgr.UnregisterDevice(DataManager.Inst.PlayerData.ID, new UnregisterDeviceCallBack (UnregisterDeviceCallback));
 			}
+			else
+			{
+				UnregisterCallBack(true);
+			}
 		}
 		else
 		{

@@ -47,6 +47,7 @@ public class SimpleImageLoader : MonoBehaviour
             Debug.Log("m_Url :"+ m_Url);
             m_NoticeImage.mainTexture = www.texture;
         }
+        www.Dispose();
 		
 		// The delegate has to be set before the download ends; it is cleared after the call so it
 		// can never run twice.

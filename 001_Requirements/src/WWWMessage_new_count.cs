@@ -31,12 +31,20 @@ public class WWWMessage_new_count : WWWProtocolBase
 		MessageNew_countCBData messageNew_countCBData = new MessageNew_countCBData();
 		messageNew_countCBData.Result.Code = JsonUtil.GetIntValue(dataDict, "code");
 		messageNew_countCBData.Result.Message = string.Empty + JsonUtil.GetStringValue(dataDict, "msg");
+		if (messageNew_countCBData.Result.Code != 0)
+		{
+			ProcessServerError(messageNew_countCBData.Result);
+			return;
+		}
 		DataManager.Inst.PlayerData.GiftMessageCount = JsonUtil.GetIntValue(dictionary, "message_new_count");
 		m_CallBack(messageNew_countCBData);
 	}
 
 	protected override void ProcessWWWError(WWW www)
 	{
+		MessageNew_countCBData messageNew_countCBData = new MessageNew_countCBData();
+		messageNew_countCBData.Result = m_NetworkMgr.ProcessWWWError(www);
+		m_CallBack(messageNew_countCBData);
 	}
 
 	private void ProcessServerError(CommonCBData commonCBData)

@@ -37,7 +37,7 @@ public class NorrodorKakao {
 	                          string CLIENT_REDIRECT_URI,
 	                          string PREF_KEY)
 	{
-		_plugin.Call("InitKakao", true, CLIENT_ID, CLIENT_SECRET, CLIENT_REDIRECT_URI, PREF_KEY);
+		_plugin.Call("InitKakao", DEBUG, CLIENT_ID, CLIENT_SECRET, CLIENT_REDIRECT_URI, PREF_KEY);
 	}
 	
 	public static bool IsKakaoValid()

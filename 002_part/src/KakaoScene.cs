@@ -168,9 +168,10 @@ public class KakaoScene : MonoBehaviour {
 		if (GUI.Button (new Rect (layoutX[1],layoutY[5], widthObj,heightObj), "Kakao Posting")) {
 
             Texture2D datTexture = new Texture2D(100, 100, TextureFormat.ARGB32, false);
-            // The texture created on the line above is replaced here; an asset named IU must exist
+            // The texture created on the line above is destroyed and replaced here; an asset named IU must exist
             // in a Resources folder and be readable, otherwise datTexture is null or EncodeToPNG
             // fails.
+            Destroy(datTexture);
             datTexture = Resources.Load("IU") as Texture2D;
 			byte[] buffer = datTexture.EncodeToPNG();
 			NorrodorKakao.KakaoPostingStory(string.Empty,buffer,MyCustomMethodPostStory);

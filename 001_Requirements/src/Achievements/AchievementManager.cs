@@ -307,7 +307,7 @@ namespace Achievements
         public int RefreshCompleteClaimedCount()
         {
             badgeCount = 0;
-            foreach (Achievement achieve in MainController.instance.achievementManager.achievements)
+            foreach (Achievement achieve in achievements)
             {
                 if (achieve.IsCompleted() && achieve.isClaimed != 1)
                 {
@@ -363,8 +363,8 @@ namespace Achievements
             if (null != achievementCompleted)
             {
                 achievementCompleted(achievement.description);
-                WriteSaveData();
             }
+            WriteSaveData();
         }
     }
 }
