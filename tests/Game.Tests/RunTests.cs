@@ -86,6 +86,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheRocketsLandingSectionIsLaidPieceAfterPieceToWhereTheCurrentSectionEnded()
+		{
+			MainGame game = StartRun();
+			Vector3 end = game.currentTrackSection.endPoint.position;
+
+			game.ReplaceCurrentTrackSectionWithLandingTrackSection();
+
+			TrackObject[] pieces = game.activeTrackSections[0].trackObjects;
+			Assert.True(pieces.Length > 1);
+			for (int i = 0; i + 1 < pieces.Length; i++)
+				Assert.Equal(pieces[i].GetEndWaypointPosition(), pieces[i + 1].GetStartWaypointPosition());
+			Assert.Equal(end, pieces[pieces.Length - 1].GetEndWaypointPosition());
+		}
+
+		[Fact]
 		public void ExtraLifeBoughtFromTheServerRestartsTheRun()
 		{
 			MainGame game = StartRun();
