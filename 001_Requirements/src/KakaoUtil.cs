@@ -39,6 +39,8 @@ public class KakaoUtil
     static private UnregisterCallBack m_UnregisterCallBack;
 
     static private SendMsgCallBack	m_MessageCallBack = null;
+    // 보낸 순서대로 답이 오므로 답을 기다리는 메시지의 콜백을 순서대로 둔다
+    static private Queue<SendMsgCallBack> m_PendingMessageCallBacks = new Queue<SendMsgCallBack>();
     static private StatusCode		m_MessageStatusCode;
 
     public static bool CheckStatusCode (Dictionary<string, object> dataDict, out string errorMsg)
@@ -238,7 +240,7 @@ public class KakaoUtil
 
     public static void SendKakaoMessage(messageType type, FriendData recv, SendMsgCallBack callBack)
     {
-        m_MessageCallBack = callBack;
+        m_PendingMessageCallBacks.Enqueue(callBack);
 
         string msg = string.Empty;
         string msgDesc = string.Empty;
@@ -266,7 +268,7 @@ public class KakaoUtil
             msg = msg.Replace("{score}", MainGame.instance.totalScore.ToString());
         }
 
-        NorrodorKakao.KakaoSendMsg (recv.ID, msg, msgDesc, delegate (string resultMsg) { m_MessageCallBack = callBack; SendKakaoMessageCallBack (resultMsg); });
+        NorrodorKakao.KakaoSendMsg (recv.ID, msg, msgDesc, SendKakaoMessageCallBack);
     }
 
     public static void KakaoLogout (LogoutCallBack callBack)
@@ -288,6 +290,7 @@ public class KakaoUtil
 
         bool success = CheckStatusCode (jsonDic, out message, out m_MessageStatusCode);
         Debug.Log("SendKakaoMessageCallBack :"+success);
+        m_MessageCallBack = m_PendingMessageCallBacks.Dequeue ();
         m_MessageCallBack (success, m_MessageStatusCode);
         m_MessageCallBack = null;
     }

@@ -115,6 +115,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TwoMessengerMessagesSentTogetherAreEachAnswered()
+		{
+			StartToMainMenu();
+			FriendData friend = DataManager.Inst.PlayerData.AppFriendList[0];
+			int first = 0, second = 0;
+
+			KakaoUtil.SendKakaoMessage(messageType.SEND_GIFT, friend, (success, code) => first++);
+			KakaoUtil.SendKakaoMessage(messageType.SEND_GIFT, friend, (success, code) => second++);
+			Engine.RunSeconds(1f);
+
+			Assert.Equal(1, first);
+			Assert.Equal(1, second);
+			Assert.Empty(Engine.exceptions);
+		}
+
+		[Fact]
 		public void AHeartGrownUpToTheLimitStopsTheTimerAndTellsItsListener()
 		{
 			StartToMainMenu();
