@@ -55,6 +55,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWeeklyChallengeWithAnEmptyRewardSlotIsSavedAndReadBack()
+		{
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.LoadXml("<weeklyChallenge id='7101'><rewards><reward tokens='10'/><reward tokens='30'><item itemId='600' count='2'/></reward></rewards></weeklyChallenge>");
+			WeeklyChallengeDescription description = new WeeklyChallengeDescription();
+			description.InitializeFromXml(doc.DocumentElement);
+			WeeklyChallenge written = description.CreateWeeklyChallenge();
+			written.TryToStart(DateTime.Now);
+			MemoryStream stream = new MemoryStream();
+			written.WriteSaveData(new BinaryWriter(stream));
+			WeeklyChallenge read = description.CreateWeeklyChallenge();
+
+			read.ReadSaveData(new BinaryReader(new MemoryStream(stream.ToArray())));
+
+			Assert.Null(read.rewardItems[0]);
+			Assert.Equal(2, read.rewardItems[1].count);
+		}
+
+		[Fact]
 		public void DailyRewardSaveIsReadBackAsWritten()
 		{
 			DailyReward written = new DailyReward { consecutiveClaimDays = 4, claimed = true, lastUpdateTime = new DateTime(2026, 12, 17, 8, 0, 0) };
