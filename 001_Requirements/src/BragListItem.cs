@@ -184,5 +184,6 @@ public class BragListItem : ListItemBase
         {
             m_FriendData.LoadProfileImage(m_ImageSprite, www, false);
         }
+        www.Dispose();
     }
 }

@@ -167,5 +167,6 @@ public class InviteListItem : ListItemBase
 		{
 			m_FriendData.LoadProfileImage( m_ImageSprite, www, false );
 		}
+		www.Dispose();
 	}
 }

@@ -160,6 +160,7 @@ public class LastRankListItem : ListItemBase
 		{
 			m_FriendData.LoadProfileImage( m_ImageSprite, www, false );
 		}
+		www.Dispose();
 	}
 	
 	
