@@ -66,6 +66,16 @@ namespace Game.Tests
 			return answer.text;
 		}
 
+		/// <summary>Steps frames while the wall clock goes on too (the game's timers count real seconds), until done or the seconds have passed.</summary>
+		protected static void RunOnTheClock(float seconds, Func<bool> done = null)
+		{
+			for (float waited = 0f; waited < seconds && (done == null || !done()); waited += 0.25f)
+			{
+				System.Threading.Thread.Sleep(250);
+				Engine.RunSeconds(0.5f);
+			}
+		}
+
 		/// <summary>The host's start, for a player who has agreed to the terms before.</summary>
 		protected static void StartGame()
 		{

@@ -52,11 +52,7 @@ namespace Game.Tests
 			int resets = 0;
 			Global.Inst.ScoreResetMgr.AddScoreResetDelegate(() => resets++);
 
-			for (int i = 0; i < 24; i++)
-			{
-				Thread.Sleep(250);
-				Engine.RunSeconds(0.5f);
-			}
+			RunOnTheClock(6f);
 
 			Assert.Equal(1, resets);
 			Assert.False(Global.Inst.ScoreResetMgr.IsGenerating);
@@ -139,11 +135,7 @@ namespace Game.Tests
 			DataManager.Inst.PlayerData.user_data.heart = 4;
 			DataManager.Inst.PlayerData.user_data.heart_remain_time = 1;
 
-			for (int i = 0; i < 20 && DataManager.Inst.PlayerData.user_data.heart < 5; i++)
-			{
-				Thread.Sleep(250);
-				Engine.RunSeconds(0.5f);
-			}
+			RunOnTheClock(5f, () => DataManager.Inst.PlayerData.user_data.heart >= 5);
 
 			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
 			Assert.Equal(-1, DataManager.Inst.PlayerData.user_data.heart_remain_time);
