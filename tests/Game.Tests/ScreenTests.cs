@@ -140,7 +140,11 @@ namespace Game.Tests
 		[Fact]
 		public void MainMenuListsTheMessengerFriendsAndThePlayerByScore()
 		{
-			MainMenuScene mainMenu = StartToMainMenu();
+			// A friend whose messenger name has braces in it.
+			System.Text.Json.Nodes.JsonObject messenger = (System.Text.Json.Nodes.JsonObject)typeof(Stubs.Kakao.KakaoPlugin).GetField("m_Settings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Stubs.Kakao.KakaoPlugin.instance());
+			messenger["app_friends_info"][0]["nickname"] = "{Local} Friend C";
+			MainMenuScene mainMenu;
+			try { mainMenu = StartToMainMenu(); } finally { messenger["app_friends_info"][0]["nickname"] = "Local Friend C"; }
 
 			FriendListItemUI[] rows = mainMenu.m_FriendListUI.grid.GetComponentsInChildren<FriendListItemUI>();
 
@@ -148,6 +152,7 @@ namespace Game.Tests
 			Assert.Contains(rows, row => row.m_IsMyRank);
 			// Each row shows its friend; the heart count shows though the hearts are full; the best ranks came with the login.
 			Assert.Contains(rows, row => row.transform.FindChild("ListEntry/labelNickName").GetComponent<UILabel>().text == "Local Friend A");
+			Assert.Contains(rows, row => row.transform.FindChild("ListEntry/labelNickName").GetComponent<UILabel>().text == "{Local} Friend C");
 			Assert.Equal("5", mainMenu.heartBalanceLabel.heartLabel.text);
 			Assert.Contains(DataManager.Inst.PlayerData.FriendBestRankList, rank => rank.ID == DataManager.Inst.PlayerData.ID);
 			Assert.Empty(Engine.exceptions);
