@@ -75,6 +75,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WithAPenguinOutOfTheShopTheArrowHidesAtTheLastOneListed()
+		{
+			StartToMainMenu();
+			PenguinDatabase.penguinDescriptions.Find(penguin => penguin.id == (int)PenguinDatabase.PenguinType.santa).hideInShop = true;
+			Host.Run("click PlayButton");
+			Engine.RunUntil(() => Object.FindObjectOfType<PlayerSelectionScene>() != null, 10f);
+			Engine.RunSeconds(1f);
+			PlayerSelectionScene selection = Object.FindObjectOfType<PlayerSelectionScene>();
+
+			for (int i = 0; i < 20 && GameObject.Find("selectLeftBtnObj") != null; i++)
+				ClickArrows("selectLeftBtnObj");
+
+			Assert.Null(GameObject.Find("selectLeftBtnObj"));
+			Assert.Same(PenguinDatabase.GetAllPenguinDescriptionsInShop().Last(), selection.GetSelectedPenguin());
+		}
+
+		[Fact]
 		public void BuyingAPenguinWithTooLittleSnowPromptsTheSnowShop()
 		{
 			PlayerSelectionScene selection = OpenPlayerSelection();
