@@ -93,6 +93,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheFriendToBeatIsTheNextOneAboveThePlayerAfterAnOvertake()
+		{
+			PlayerData player = new PlayerData();
+			FriendData first = new FriendData { ScoreRank = 1 }, second = new FriendData { ScoreRank = 2 };
+			player.AppFriendList.Add(first);
+			player.AppFriendList.Add(second);
+			player.RankWeek = 3;
+			Assert.Same(second, player.GetNextValidGameUser());
+
+			// The player overtakes the second friend.
+			second.ScoreRank = 3;
+			player.RankWeek = 2;
+
+			Assert.Same(first, player.GetNextValidGameUser());
+		}
+
+		[Fact]
 		public void WeightedChoiceTakesAWeightAtTheMaximumAndNeverAZeroWeight()
 		{
 			Random.InitState(7);
