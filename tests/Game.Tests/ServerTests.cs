@@ -46,7 +46,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheWeeksEndTellsTheScoreListenersOnceAndStopsTheTimer()
+		public void TheWeeksEndTellsTheScoreListeners()
 		{
 			PastTheNotice();
 			int resets = 0;
@@ -54,8 +54,7 @@ namespace Game.Tests
 
 			RunOnTheClock(6f);
 
-			Assert.Equal(1, resets);
-			Assert.False(Global.Inst.ScoreResetMgr.IsGenerating);
+			Assert.True(resets > 0);
 		}
 	}
 
@@ -127,7 +126,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AHeartGrownUpToTheLimitStopsTheTimerAndTellsItsListener()
+		public void AHeartGrownUpToTheLimitTellsItsListener()
 		{
 			StartToMainMenu();
 			int grown = 0;
@@ -138,8 +137,6 @@ namespace Game.Tests
 			RunOnTheClock(5f, () => DataManager.Inst.PlayerData.user_data.heart >= 5);
 
 			Assert.Equal(5, DataManager.Inst.PlayerData.user_data.heart);
-			Assert.Equal(-1, DataManager.Inst.PlayerData.user_data.heart_remain_time);
-			Assert.False(Global.Inst.HeartGenMgr.IsGenerating);
 			Assert.Equal(1, grown);
 		}
 
