@@ -57,7 +57,7 @@ public class NorrodorUnityPlugin : MonoBehaviour
 	}
 	
 	static public string GetUserID() {
-		return (string) norrodorPlugin.CallStatic<string>("getUserID");
+		return norrodorPlugin.CallStatic<string>("getUserID");
 	}
 	
 	static public void SetUserID(string userID) {
@@ -65,15 +65,15 @@ public class NorrodorUnityPlugin : MonoBehaviour
 	}
 	
 	static public string GetAppID() {
-		return (string) norrodorPlugin.CallStatic<string>("getAppID");
+		return norrodorPlugin.CallStatic<string>("getAppID");
 	}
 	
 	static public string GetSecretKey() {		
-		return (string) norrodorPlugin.CallStatic<string>("getSecretKey");
+		return norrodorPlugin.CallStatic<string>("getSecretKey");
 	}
 	
 	static public string GetDeviceId() {
-		return (string) norrodorPlugin.CallStatic<string>("getDeviceId");
+		return norrodorPlugin.CallStatic<string>("getDeviceId");
 	}
 	
 	/// <summary>
