@@ -41,7 +41,7 @@ public class AllTimeHighscoreLabel : MonoBehaviour
 				}
 			}
 		}
-		SetScore(Mathf.FloorToInt((float)MainGame.instance.totalScore));
+		SetScore(Mathf.FloorToInt(MainGame.instance.totalScore));
 	}
 	private void AnimateVisibleScore()
 	{
@@ -62,7 +62,7 @@ public class AllTimeHighscoreLabel : MonoBehaviour
 	private void AnimateScoreEnd()
 	{
 		this.isUpdateScore = false;
-		this.label.text = Mathf.FloorToInt((float)MainGame.instance.totalScore).ToString();
+		this.label.text = Mathf.FloorToInt(MainGame.instance.totalScore).ToString();
 	}
 	private void ChangeVisibleScore(int i)
 	{

@@ -193,7 +193,7 @@ public class GiftSendPopup : PopupBase
         {
  	        tempInvitecbData = cbData;
             
-            m_InviteListItem.m_FriendData.InviteResetSec = (int)Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now);
+            m_InviteListItem.m_FriendData.InviteResetSec = Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now);
             DataManager.Inst.PlayerData.InitInviteTimeFromFriend(m_InviteListItem.m_FriendData.ID, m_InviteListItem.m_FriendData.InviteResetSec);
             m_InviteListItem.m_FriendData.InviteUpdatedTime = DateTime.Now.ToBinary();
             
@@ -220,7 +220,7 @@ public class GiftSendPopup : PopupBase
         else if (cbData.Result.Code == 201)
         {
             //초대가 불가능한 친구 정보 업데이트.
-            m_InviteListItem.m_FriendData.InviteResetSec = cbData.InviteRemainTime + (int)Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now) - DataManager.Inst.PlayerData.setup_data.m_invitation_interval_time;
+            m_InviteListItem.m_FriendData.InviteResetSec = cbData.InviteRemainTime + Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now) - DataManager.Inst.PlayerData.setup_data.m_invitation_interval_time;
             DataManager.Inst.PlayerData.InitInviteTimeFromFriend(m_InviteListItem.m_FriendData.ID, m_InviteListItem.m_FriendData.InviteResetSec);
             m_InviteListItem.m_FriendData.InviteUpdatedTime = DateTime.Now.ToBinary();
             
@@ -259,7 +259,7 @@ public class GiftSendPopup : PopupBase
         {
             if (m_FriendItemUI != null)
             {
-                m_FriendData.GiftResetSec = (int)Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now);
+                m_FriendData.GiftResetSec = Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now);
                 DataManager.Inst.PlayerData.InitAppFriendGiftTimeByFriend(m_FriendData.ID, m_FriendData.GiftResetSec);
                 m_FriendData.GiftUpdatedTime = DateTime.Now.ToBinary();
 
@@ -298,7 +298,7 @@ public class GiftSendPopup : PopupBase
                 else    
                     cbData.Result.Message = string.Format("{0} 팽에게 메시지 전송은 {1:00}분 후에 가능합니다. 잠시 후 다시 시도해주세요.", m_FriendData.NickName, gap.Minutes);
 
-                m_FriendData.GiftResetSec = cbData.GiftRemainTime + (int)Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now) - DataManager.Inst.PlayerData.setup_data.m_message_interval_time;
+                m_FriendData.GiftResetSec = cbData.GiftRemainTime + Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now) - DataManager.Inst.PlayerData.setup_data.m_message_interval_time;
                 DataManager.Inst.PlayerData.InitAppFriendGiftTimeByFriend(m_FriendData.ID, m_FriendData.GiftResetSec);
                 DataManager.Inst.PlayerData.InitAppFriendGiftTimeByFriend(m_FriendData.ID, m_FriendData.GiftResetSec);
 

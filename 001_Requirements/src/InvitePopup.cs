@@ -76,7 +76,7 @@ public class InvitePopup : MovablePopupBase
         {
             m_FriendListPartsCnt = Math.Min(m_FriendListCnt, m_FriendListPartsCnt + MAX_VISIBLE_ITEM_COUNT);
         }
-        m_LoadingDuration = Mathf.Min((float)m_FriendListPartsCnt / LOADING_COUNT_PER_SECOND, LOADING_DURATION_LIMIT);
+        m_LoadingDuration = Mathf.Min(m_FriendListPartsCnt / LOADING_COUNT_PER_SECOND, LOADING_DURATION_LIMIT);
 
         m_DataLoaded = false;
         m_PopupVisible = false;

@@ -33,7 +33,7 @@ public class InviteRewardPopup :  PopupBase
 	
 	private void FindGameObjects()
 	{		
-    	m_RewardPopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/InviteRewardPopup")) as GameObject;		
+    	m_RewardPopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/InviteRewardPopup"));		
     	MainController.instance.AttachToUIRootScene(m_RewardPopup.transform);
     	
     	m_RewardPopup.transform.localPosition = new Vector3(0, 0, -200);

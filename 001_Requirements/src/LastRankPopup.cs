@@ -43,7 +43,7 @@ public class LastRankPopup :  PopupBase
 	
 	private void FindGameObjects()
 	{		
-    	m_LastRankPopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/LastRankPopup")) as GameObject;		
+    	m_LastRankPopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/LastRankPopup"));		
     	MainController.instance.AttachToUIRootScene(m_LastRankPopup.transform);
     	
     	m_LastRankPopup.transform.localPosition = new Vector3(0, 0, -50);

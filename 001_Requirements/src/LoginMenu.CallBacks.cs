@@ -225,7 +225,7 @@ public partial class LoginMenu : MenuBase
 			
 			TimeSpan timeSpan = DateTime.Now.AddTicks(unregisterRemainTime*System.TimeSpan.TicksPerSecond) - DateTime.Now;
 			
-			string msg = string.Format("{0}\n[{1:0}일 {2:00}시간 {3:00}분] 후 재 접속 가능합니다.", unregisterRemainMsg, (int)timeSpan.Days, (int)timeSpan.Hours, (int)timeSpan.Minutes);
+			string msg = string.Format("{0}\n[{1:0}일 {2:00}시간 {3:00}분] 후 재 접속 가능합니다.", unregisterRemainMsg, timeSpan.Days, timeSpan.Hours, timeSpan.Minutes);
 			
 			AlertPopup popup = Global.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
 			popup.SetMessageText(msg);
@@ -264,7 +264,7 @@ public partial class LoginMenu : MenuBase
 			{
 				DataManager.Inst.PlayerData.InitAppFriendGiftTime();	
 			}
-			DataManager.Inst.PlayerData.m_StartFriendListRequestTime = DateTime.Now.AddSeconds((double)DataManager.Inst.PlayerData.setup_data.friend_rank_interval);
+			DataManager.Inst.PlayerData.m_StartFriendListRequestTime = DateTime.Now.AddSeconds(DataManager.Inst.PlayerData.setup_data.friend_rank_interval);
 			DataManager.Inst.PlayerData.isfirstFriendListRequest = true;
 			
 			if(DataManager.Inst.PlayerData.setup_data.top_rank_enabled > 0 && DataManager.Inst.PlayerData.login_data.tour_reset == 1)

@@ -278,7 +278,7 @@ public class MessagePopup : MovablePopupBase
     {
         base.FindGameObjects();
 
-        m_MessagePopup = (GameObject)GameObject.Instantiate(Resources.Load("Popup/MessagePopup")) as GameObject;
+        m_MessagePopup = (GameObject)GameObject.Instantiate(Resources.Load("Popup/MessagePopup"));
         m_MessagePopup.transform.parent = m_AnimBtnObj.transform;
         m_MessagePopup.transform.localPosition = Vector3.zero;
         DraggablePanel = m_MessagePopup.transform.FindChild("ListEntry/ListPanel").GetComponent<UIDraggablePanel>();

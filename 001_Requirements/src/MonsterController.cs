@@ -134,7 +134,7 @@ public class MonsterController : MonoBehaviour {
         }
 
         DirectionalPoint3 startPoint = MainGame.instance.currentTrackSection.startPoint;
-        Vector3 startPosition = startPoint.position + (Vector3)(startPoint.rotation * Vector3.forward) * 2f;
+        Vector3 startPosition = startPoint.position + startPoint.rotation * Vector3.forward * 2f;
         ResetPosition(startPosition);
         
         ApplyPreselectedPowerups();

@@ -132,7 +132,7 @@ public class NoticePopup :  PopupBase
 		m_GUIParent = Global.Inst.GUIParentObj;
 		
 		// NoticePopup
-    	m_NoticePopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/NoticePopup")) as GameObject;
+    	m_NoticePopup = (GameObject) GameObject.Instantiate(Resources.Load("Popup/NoticePopup"));
     	m_NoticePopup.transform.parent = m_GUIParent.transform;
     	m_NoticePopup.transform.localPosition = new Vector3(0f, 0f, -500f);
     	m_NoticePopup.transform.localScale = new Vector3(1f, 1f, 1f);

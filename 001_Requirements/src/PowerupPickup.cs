@@ -87,7 +87,7 @@ public class PowerupPickup : MonoBehaviour
 				}
 				else
 				{
-					if (m_UserImage.mainTexture != (Texture)displayFriend.Picture)
+					if (m_UserImage.mainTexture != displayFriend.Picture)
 					{
 						m_UserImage.mainTexture = displayFriend.Picture;
 					}

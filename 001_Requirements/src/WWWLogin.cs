@@ -52,7 +52,7 @@ public class WWWLogin : WWWProtocolBase
 			if (dictionary.ContainsKey("paused_message"))
 			{
 				loginCBData.Result.Message = string.Empty + JsonUtil.GetStringValue(dictionary, "paused_message");
-				Debug.Log((object)("paused_message :" + loginCBData.Result.Message));
+				Debug.Log("paused_message :" + loginCBData.Result.Message);
 			}
 		}
 		else if (loginCBData.Result.Code == 210)
@@ -81,7 +81,7 @@ public class WWWLogin : WWWProtocolBase
 
 	private void ProcessServerError(CommonCBData commonCBData)
 	{
-		Debug.Log((object)("commonCBDatacommonCBDatacommonCBData :" + commonCBData.Code));
+		Debug.Log("commonCBDatacommonCBDatacommonCBData :" + commonCBData.Code);
 		LoginCBData loginCBData = new LoginCBData();
 		loginCBData.Result = m_NetworkMgr.ProcessServerError(commonCBData);
 		m_CallBack(loginCBData);

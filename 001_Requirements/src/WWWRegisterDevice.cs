@@ -8,12 +8,12 @@ public class WWWRegisterDevice : WWWGETProtocolBase
 
 	protected override void ProcessResponse(WWW www)
 	{
-		Debug.Log((object)("register device : " + www.text));
+		Debug.Log("register device : " + www.text);
 	}
 
 	protected override void ProcessWWWError(WWW www)
 	{
-		Debug.Log((object)$"error code : {www.text}, {www.error}");
+		Debug.Log($"error code : {www.text}, {www.error}");
 	}
 
 	private void ProcessServerError(CommonCBData commonCBData)

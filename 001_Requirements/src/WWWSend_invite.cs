@@ -51,7 +51,7 @@ public class WWWSend_invite : WWWProtocolBase
 		{
 			if (sendInviteCBData.Result.Code == 201)
 			{
-				Debug.LogWarning((object)("cbData.Result.Code2: :" + sendInviteCBData.Result.Code));
+				Debug.LogWarning("cbData.Result.Code2: :" + sendInviteCBData.Result.Code);
 				sendInviteCBData.InviteRemainTime = JsonUtil.GetIntValue(dictionary, "invite_remain_time");
 				sendInviteCBData.Result.Message = "{0} 팽에게 메시지 전송은 {1:00}시간 {2:00} 분 후에 가능합니다. 잠시 후 다시 시도해주세요.";
 			}
@@ -75,7 +75,7 @@ public class WWWSend_invite : WWWProtocolBase
 		}
 		else
 		{
-			Debug.LogWarning((object)("cbData.Result.Code1: :" + sendInviteCBData.Result.Code));
+			Debug.LogWarning("cbData.Result.Code1: :" + sendInviteCBData.Result.Code);
 			ExtractCommonData(dictionary);
 		}
 		m_CallBack(sendInviteCBData);

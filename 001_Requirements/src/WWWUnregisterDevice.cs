@@ -12,7 +12,7 @@ public class WWWUnregisterDevice : WWWGETProtocolBase
 	protected override void ProcessResponse(WWW www)
 	{
 		Dictionary<string, object> dictionary = JsonUtil.JsonDeserialize(www.text);
-		Debug.Log((object)("ProcessResponse www.text :" + www.text));
+		Debug.Log("ProcessResponse www.text :" + www.text);
 		if (dictionary == null)
 		{
 			ProcessServerError(default(CommonCBData));

@@ -242,8 +242,7 @@ public class setup_data
         else
         {
             string matPath = string.Format("Skybox/{0}", m_skybox_bg);
-            Material mat = Resources.Load(matPath, typeof(Material)) as Material;
-            return mat as Material;
+            return Resources.Load(matPath, typeof(Material)) as Material;
         }
     }
 

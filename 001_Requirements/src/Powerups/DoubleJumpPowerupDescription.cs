@@ -27,7 +27,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<DoubleJumpPowerup>() as DoubleJumpPowerup;
+            return gameObject.GetComponent<DoubleJumpPowerup>();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<ExtraLifePowerup>() as ExtraLifePowerup;
+            return gameObject.GetComponent<ExtraLifePowerup>();
         }
     }
 }

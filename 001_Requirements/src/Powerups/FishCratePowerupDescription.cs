@@ -29,7 +29,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<FishCratePowerup>() as FishCratePowerup;
+            return gameObject.GetComponent<FishCratePowerup>();
         }
     }
 

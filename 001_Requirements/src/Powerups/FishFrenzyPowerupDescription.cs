@@ -26,7 +26,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<FishFrenzyPowerup>() as FishFrenzyPowerup;
+            return gameObject.GetComponent<FishFrenzyPowerup>();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<FishMagnetPowerup>() as FishMagnetPowerup;
+            return gameObject.GetComponent<FishMagnetPowerup>();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<FishX2Powerup>() as FishX2Powerup;
+            return gameObject.GetComponent<FishX2Powerup>();
         }
     }
 }

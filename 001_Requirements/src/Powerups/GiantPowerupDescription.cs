@@ -23,7 +23,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<GiantPowerup>() as GiantPowerup;
+            return gameObject.GetComponent<GiantPowerup>();
         }
     }
 }

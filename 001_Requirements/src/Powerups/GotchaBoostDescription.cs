@@ -27,7 +27,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<GotchaBoost>() as GotchaBoost;
+            return gameObject.GetComponent<GotchaBoost>();
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<GotchaMysteryBox>() as GotchaMysteryBox;
+            return gameObject.GetComponent<GotchaMysteryBox>();
         }
     }
 }

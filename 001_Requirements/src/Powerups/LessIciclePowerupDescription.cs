@@ -28,7 +28,7 @@ namespace Powerups
 
         public override ActivePowerup GetActivePowerupComponent(GameObject gameObject)
         {
-            return gameObject.GetComponent<LessIciclePowerup>() as LessIciclePowerup;
+            return gameObject.GetComponent<LessIciclePowerup>();
         }
     }
 }

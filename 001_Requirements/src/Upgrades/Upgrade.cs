@@ -34,7 +34,7 @@ namespace Upgrades
 		}
 	
 		public float GetUpgradeProgress() {
-			return (((float)level+1) / ((float)upgradeDescription.levels.Length));
+			return (((float)level+1) / upgradeDescription.levels.Length);
 		}
 	
 		public UpgradeLevelDescription GetNextUpgradeLevelDescription ()
