@@ -71,8 +71,7 @@ public class IAPDescription : Description {
     public Description GetRewardItem()
     {
         if (itemDescriptionIds.Count > 1) {
-            Description item = DescriptionDatabase.FindDescription(itemDescriptionIds[1]);
-            return item;
+            return DescriptionDatabase.FindDescription(itemDescriptionIds[1]);
         } else {
             return null;
         }

@@ -322,8 +322,7 @@ public class PlayerData
         List<FriendData> ScoreList = AppFriendScoreList;
         if ((ScoreList == null) || (ScoreList.Count == 0)) return null;
 
-        FriendData data = ScoreList[UnityEngine.Random.Range(0, ScoreList.Count)];
-        return data;
+        return ScoreList[UnityEngine.Random.Range(0, ScoreList.Count)];
     }
 
     public FriendData IsMyScoreUp()

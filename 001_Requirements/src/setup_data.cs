@@ -258,8 +258,7 @@ public class setup_data
         {
             return Color.white;
         }
-        Color color = ColorFromString(m_skybox_fog_color);
-        return color;
+        return ColorFromString(m_skybox_fog_color);
     }
 
     public Material GeDefaultSkybox()

@@ -108,8 +108,7 @@ namespace TrackSections
 			String modeString = ParseStringXmlAttribute (element, "mode", null);
 			if (modeString != null) {
 				try {
-					TrackSectionMode modeValue = (TrackSectionMode)Enum.Parse (typeof(TrackSectionMode), modeString, true);
-					return modeValue;
+					return (TrackSectionMode)Enum.Parse (typeof(TrackSectionMode), modeString, true);
 				} catch {
 					DebugUtils.Log (modeString + " is not a valid name for TrackSectionMode.");
 				}
