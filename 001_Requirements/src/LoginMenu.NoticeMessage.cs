@@ -10,7 +10,7 @@ public partial class LoginMenu : MenuBase
 	private void NoticeMessageDele()
 	{
 		VersionCheckCBData notice = DataManager.Inst.Notice;
-		if (notice.Result.Code == 100)
+		if (notice.Result.Code == NoticeResultCodeGoURL)
 		{
 			Utils.CameraUtils.FadeCameraQuit(0.1f);
 		}

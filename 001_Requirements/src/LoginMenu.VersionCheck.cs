@@ -4,7 +4,7 @@ public partial class LoginMenu : MenuBase
 {
     public void VersionCheckCallBack( VersionCheckCBData cbData )
     {
-        if (cbData.Result.Code == 100)
+        if (cbData.Result.Code == NoticeResultCodeGoURL)
         {
             isVersionChecking = true;
             ProcessOldVersion(cbData);

@@ -112,7 +112,7 @@ public class MainMenuScene : MonoBehaviour {
 			if(!Application.isEditor){
 				if(DataManager.Inst.Notice.UseNorrodor){
 					Global.Inst.IsShowOfferCon = true;
-					NorrodorUnityPlugin.ShowOfferConWithOptions(50, 36, -2, 1, 3);
+					NorrodorUnityPlugin.ShowOfferConWithOptions(50, 36, (int)NorrodorOfferConSize.OFFER_ICON_NORMAL, (int)NorrodorOfferConUnit.COMPLEX_UNIT_DIP, (int)NorrodorOfferConAlign.ICON_ALIGN_LEFT_BOTTOM);
 				}			
 			}
 		}
@@ -123,7 +123,7 @@ public class MainMenuScene : MonoBehaviour {
 		if(!Application.isEditor){
 			if(DataManager.Inst.Notice.UseNorrodor){
 				Global.Inst.IsShowOfferCon = true;
-				NorrodorUnityPlugin.ShowOfferConWithOptions(50, 36, -2, 1, 3);
+				NorrodorUnityPlugin.ShowOfferConWithOptions(50, 36, (int)NorrodorOfferConSize.OFFER_ICON_NORMAL, (int)NorrodorOfferConUnit.COMPLEX_UNIT_DIP, (int)NorrodorOfferConAlign.ICON_ALIGN_LEFT_BOTTOM);
 			}			
 		}
 
