@@ -21,7 +21,7 @@ public partial class LoginMenu : MenuBase
 				// The loading status is set before the asynchronous profile request, and
 				// KakaoMyInfoCallBack continues the flow.
 				SetLoadingStatus(LoadingType.KakaoMyInfo);
-				global::NorrodorKakao.KakaoMyInfo(KakaoMyInfoCallBack);
+				NorrodorKakao.KakaoMyInfo(KakaoMyInfoCallBack);
 			}
 			else
 			{

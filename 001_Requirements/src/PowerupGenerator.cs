@@ -110,19 +110,19 @@ public class PowerupGenerator
 		if (isStartPowerup)
 			return retDef;
 
-		int[] array = new int[powerupDescriptions.Length];
-		int num = 0;
+		int[] cumulativeWeights = new int[powerupDescriptions.Length];
+		int totalWeight = 0;
 		for (int i = 0; i < powerupDescriptions.Length; i++)
 		{
-			num += powerupDescriptions[i].pickWeight;
-			array[i] = num;
+			totalWeight += powerupDescriptions[i].pickWeight;
+			cumulativeWeights[i] = totalWeight;
 		}
-		// The integer Range excludes the upper bound, so the draw lies in 0 to num - 1 and each
-		// entry wins with probability weight / num.
-		int num2 = UnityEngine.Random.Range(0, num);
-		for (int j = 0; j < array.Length; j++)
+		// The integer Range excludes the upper bound, so the draw lies in 0 to totalWeight - 1 and each
+		// entry wins with probability weight / totalWeight.
+		int draw = UnityEngine.Random.Range(0, totalWeight);
+		for (int j = 0; j < cumulativeWeights.Length; j++)
 		{
-			if (num2 < array[j])
+			if (draw < cumulativeWeights[j])
 			{
 				retDef = powerupDescriptions[j];
 				break;
