@@ -34,7 +34,7 @@ public class TstoreScene : MonoBehaviour
     /// True while no purchase is pending. The Purchase button acts only when this is true and sets
     /// it false, and either callback sets it true again.
     /// </summary>
-    private bool isPurchasing = true;
+    private bool canPurchase = true;
 
     void Start()
     {
@@ -52,7 +52,7 @@ public class TstoreScene : MonoBehaviour
     {
         // Re-enables the Purchase button before parsing, so the screen stays usable even if
         // Deserialize throws on an unexpected reply.
-        isPurchasing = true;
+        canPurchase = true;
         Debug.Log("(TstoreCallBack)" + jsonString);
         Deserialize(jsonString);
     }
@@ -61,7 +61,7 @@ public class TstoreScene : MonoBehaviour
     {
         // The error path only logs. The shown fields keep the blank values set by ResultToDefault
         // when Purchase was pressed.
-        isPurchasing = true;
+        canPurchase = true;
         Debug.Log("(TstoreCallBackError)" + jsonString);
     }
 
@@ -143,8 +143,8 @@ public class TstoreScene : MonoBehaviour
     {
         if (GUI.Button(new Rect(10, 10, 100, 150), "Purchase"))
         {
-            if(isPurchasing) {
-			isPurchasing = false;            
+            if(canPurchase) {
+			canPurchase = false;            
 			AndroidTstore.Purchase(appId, pid, string.Empty, "200000000_01000000000_0000000000", TstoreCallBack, TstoreCallBackError);
 			ResultToDefault();
 			}
