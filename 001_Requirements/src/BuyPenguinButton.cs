@@ -169,7 +169,7 @@ public class BuyPenguinButton : PurchaseMenuElement
     {
         if (isYes)
         {
-            OnClick1();
+            BuyPenguin();
         }
     }   
 
@@ -180,7 +180,7 @@ public class BuyPenguinButton : PurchaseMenuElement
         popup.SetDelegate(ConfirmBuyCharacter);
     }
 	
-    public void OnClick1()
+    public void BuyPenguin()
     {
 		if (MainController.instance.localPlayer.OwnsItem(penguinDescription) == false)
 		{
