@@ -167,7 +167,7 @@ public class BragPopup : MovablePopupBase
 
     public void InviteListCallBack(InviteListCBData cbData)
     {
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == CommonCBData.FAIL)
         {
             ProcessErrorMessage(cbData.Result.Message);
         }

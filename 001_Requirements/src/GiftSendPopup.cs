@@ -217,7 +217,7 @@ public class GiftSendPopup : PopupBase
                     alert.SetMessageText(SEND_MESSAGE_SUCCESS);
             }
         }
-        else if (cbData.Result.Code == 201)
+        else if (cbData.Result.Code == SendInviteCBData.NO_TIME)
         {
             //초대가 불가능한 친구 정보 업데이트.
             m_InviteListItem.m_FriendData.InviteResetSec = cbData.InviteRemainTime + Global.Inst.ConvertToGameServerUnixTimestamp(DateTime.Now) - DataManager.Inst.PlayerData.setup_data.m_invitation_interval_time;
@@ -290,7 +290,7 @@ public class GiftSendPopup : PopupBase
         else
         {
             Global.Inst.LoadingUI.Show(false);
-            if (cbData.Result.Code == 203)
+            if (cbData.Result.Code == SendGiftCBData.NO_TIME)
             {
                 TimeSpan gap = System.DateTime.Now.AddSeconds(cbData.GiftRemainTime) - System.DateTime.Now;
                 if (gap.Hours > 0)
@@ -307,17 +307,17 @@ public class GiftSendPopup : PopupBase
                     m_FriendItemUI.UpdateButtonState();
                 }
             }
-            else if (cbData.Result.Code == 206)
+            else if (cbData.Result.Code == SendGiftCBData.NO_USER)
             {
                 cbData.Result.Message = "존재하지 않는 사용자입니다." +
                     "확인 후 다시 시도해주세요.";
             }
-            else if (cbData.Result.Code == 204)
+            else if (cbData.Result.Code == SendGiftCBData.NO_COUNT)
             {
                 cbData.Result.Message = "하루에 보낼 수 있는 메시지 수를 초과하셨네요." +
                     "내일 다시 보내주세요";
             }
-            else if (cbData.Result.Code == 205)
+            else if (cbData.Result.Code == SendGiftCBData.BLOCKED_USER)
             {
                 m_FriendData.MsgBlocked = true;
                 if (m_FriendItemUI != null)

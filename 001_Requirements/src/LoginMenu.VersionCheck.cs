@@ -4,13 +4,13 @@ public partial class LoginMenu : MenuBase
 {
     public void VersionCheckCallBack( VersionCheckCBData cbData )
     {
-        if (cbData.Result.Code == NoticeResultCodeGoURL)
+        if (cbData.Result.Code == VersionCheckCBData.OLD_VERSION)
         {
             isVersionChecking = true;
             ProcessOldVersion(cbData);
         }
         else if (cbData.Result.Code == 0 ||
-            cbData.Result.Code == 200)
+            cbData.Result.Code == VersionCheckCBData.NEW_VERSION)
         {
             if (DataManager.Inst.isShowNotice)
             {

@@ -161,7 +161,7 @@ public class NoticePopup :  PopupBase
         m_NoticeText = m_NoticeTextObj.GetComponent<UILabel>();
 
 		VersionCheckCBData vData = DataManager.Inst.Notice;
-        if (vData.Result.Code == 100)
+        if (vData.Result.Code == VersionCheckCBData.OLD_VERSION)
         {
 		    m_BtnBObj.SetActive(false);
 			UISprite sp = m_BtnAObj.transform.FindChild("SpriteText").GetComponent<UISprite>();
@@ -207,7 +207,7 @@ public class NoticePopup :  PopupBase
 	{
        Debug.Log("OnBannerClick "+m_BannerButtonURL);
 		VersionCheckCBData vData = DataManager.Inst.Notice;
-        if (vData.Result.Code == 100)
+        if (vData.Result.Code == VersionCheckCBData.OLD_VERSION)
         {
         
 				Global.Inst.GoURL( m_BannerButtonURL );

@@ -46,7 +46,7 @@ public class WWWLogin : WWWProtocolBase
 			string stringValue = JsonUtil.GetStringValue(dictionary, "notice_message");
 			DataManager.Inst.PlayerData.login_notice_message = stringValue;
 		}
-		if (loginCBData.Result.Code == 219)
+		if (loginCBData.Result.Code == LoginCBData.BLOCKED_USER)
 		{
 			loginCBData.Result.Message = "게임 접속이 제한된 사용자입니다.";
 			if (dictionary.ContainsKey("paused_message"))
@@ -55,7 +55,7 @@ public class WWWLogin : WWWProtocolBase
 				Debug.Log("paused_message :" + loginCBData.Result.Message);
 			}
 		}
-		else if (loginCBData.Result.Code == 210)
+		else if (loginCBData.Result.Code == LoginCBData.UNREGISTERED_USER)
 		{
 			loginCBData.Result.Message = "탈퇴처리 중인 계정입니다.\n 탈퇴신청 후 24시간 동안 재가입하실 수 없습니다.";
 			if (dictionary.ContainsKey("resignup_remain_time"))

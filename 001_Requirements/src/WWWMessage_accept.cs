@@ -34,11 +34,11 @@ public class WWWMessage_accept : WWWProtocolBase
 		MessageAcceptCBData messageAcceptCBData = new MessageAcceptCBData();
 		messageAcceptCBData.Result.Code = JsonUtil.GetIntValue(dataDict, "code");
 		messageAcceptCBData.Result.Message = string.Empty + JsonUtil.GetStringValue(dataDict, "msg");
-		if (messageAcceptCBData.Result.Code == 213)
+		if (messageAcceptCBData.Result.Code == MessageAcceptCBData.ALREADY_PROCESSED_MESSAGE)
 		{
 			messageAcceptCBData.Result.Message = "이미 수락한 메시지 입니다.";
 		}
-		else if (messageAcceptCBData.Result.Code == 212)
+		else if (messageAcceptCBData.Result.Code == MessageAcceptCBData.NOT_FOUND_MESSAGE)
 		{
 			messageAcceptCBData.Result.Message = "알 수없는 메시지 입니다.";
 		}

@@ -40,7 +40,7 @@ public class WWWMission_reward : WWWProtocolBase
 		MissionRewardCBData missionRewardCBData = new MissionRewardCBData();
 		missionRewardCBData.Result.Code = JsonUtil.GetIntValue(dataDict, "code");
 		missionRewardCBData.Result.Message = string.Empty + JsonUtil.GetStringValue(dataDict, "msg");
-		if (missionRewardCBData.Result.Code == 214)
+		if (missionRewardCBData.Result.Code == MissionRewardCBData.ALREADY_CLAIMED_MISSION)
 		{
 			missionRewardCBData.Result.Message = "이미 보상을 받은 미션입니다.";
 		}

@@ -45,29 +45,29 @@ public class WWWNetworkManager : MonoBehaviour, INetworkManager {
 		DebugUtils.Log("WWWNetworkManager::WWWErrorMessage: " + www.isDone );
 
 		CommonCBData cbData = new CommonCBData();
-		cbData.Code = 99;
+		cbData.Code = CommonCBData.FAIL;
 
 		if (www.isDone) {
 			if (!string.IsNullOrEmpty(www.error)) {
 				if (www.error.StartsWith("500")) {
-					cbData.Code = 12;
+					cbData.Code = CommonCBData.INTERNAL_ERROR;
 				}
 				else if (www.error.StartsWith("404")) {
-					cbData.Code = 13;
+					cbData.Code = CommonCBData.NOT_FOUND_ERROR;
 				}
 				else if (www.error.StartsWith("502") || www.error.StartsWith("java.io.FileNotFoundException")) {
-					cbData.Code = 15;
+					cbData.Code = CommonCBData.BAD_GATEWAY_ERROR;
 				}
 				else {
-					cbData.Code = 14;
+					cbData.Code = CommonCBData.SOMETHING_ERROR;
 				}
 			}
 		}
 		else {
-			cbData.Code = 11;
+			cbData.Code = CommonCBData.ISNOT_DONE;
 		}
 
-		string message = (cbData.Code == 12 || cbData.Code == 15) ? "서버 연결이 원활하지 않습니다." : "네트워크 연결이 불안정합니다.\n연결상태를 확인해주세요.";
+		string message = (cbData.Code == CommonCBData.INTERNAL_ERROR || cbData.Code == CommonCBData.BAD_GATEWAY_ERROR) ? "서버 연결이 원활하지 않습니다." : "네트워크 연결이 불안정합니다.\n연결상태를 확인해주세요.";
 
 		if (DataManager.Inst.PlayerData.setup_data.m_show_network_error == 0) { 
 			cbData.Message = message + "\n[에러번호안내 :" + cbData.Code + "]";

@@ -49,21 +49,21 @@ public class WWWSend_invite : WWWProtocolBase
 		}
 		if (sendInviteCBData.Result.Code != 0)
 		{
-			if (sendInviteCBData.Result.Code == 201)
+			if (sendInviteCBData.Result.Code == SendInviteCBData.NO_TIME)
 			{
 				Debug.LogWarning("cbData.Result.Code2: :" + sendInviteCBData.Result.Code);
 				sendInviteCBData.InviteRemainTime = JsonUtil.GetIntValue(dictionary, "invite_remain_time");
 				sendInviteCBData.Result.Message = "{0} 팽에게 메시지 전송은 {1:00}시간 {2:00} 분 후에 가능합니다. 잠시 후 다시 시도해주세요.";
 			}
-			else if (sendInviteCBData.Result.Code == 202)
+			else if (sendInviteCBData.Result.Code == SendInviteCBData.NO_COUNT)
 			{
 				sendInviteCBData.Result.Message = "초대메시지는 하루 20건까지 보내실 수 있어요. 내일 다시 보내주세요.";
 			}
-			else if (sendInviteCBData.Result.Code == 227)
+			else if (sendInviteCBData.Result.Code == SendInviteCBData.FAKEUSER)
 			{
 				sendInviteCBData.Result.Message = "초대할 수 없는 사용자입니다.";
 			}
-			else if (sendInviteCBData.Result.Code == 228)
+			else if (sendInviteCBData.Result.Code == SendInviteCBData.GAMEQUOTA)
 			{
 				sendInviteCBData.Result.Message = "펭귄 구출 대작전에서 보낼 수 있는 초대메시지 수가 초과되어 메시지 발송이 어려워요. 내일 다시 시도해주시겠어요?";
 			}

@@ -48,20 +48,20 @@ public class WWWSend_message : WWWProtocolBase
 			ProcessServerError(sendGiftCBData.Result);
 			return;
 		}
-		if (sendGiftCBData.Result.Code == 203)
+		if (sendGiftCBData.Result.Code == SendGiftCBData.NO_TIME)
 		{
 			sendGiftCBData.Result.Message = "네트워크 연결이 불안정합니다.\n연결상태를 확인해주세요.";
 			sendGiftCBData.GiftRemainTime = JsonUtil.GetIntValue(dictionary, "message_remain_time");
 		}
-		else if (sendGiftCBData.Result.Code == 206)
+		else if (sendGiftCBData.Result.Code == SendGiftCBData.NO_USER)
 		{
 			sendGiftCBData.Result.Message = "존재하지 않는 사용자입니다.확인 후 다시 시도해주세요.";
 		}
-		else if (sendGiftCBData.Result.Code == 204)
+		else if (sendGiftCBData.Result.Code == SendGiftCBData.NO_COUNT)
 		{
 			sendGiftCBData.Result.Message = "하루에 보낼 수 있는 메시지 수를 초과하셨네요.내일 다시 보내주세요";
 		}
-		else if (sendGiftCBData.Result.Code == 205)
+		else if (sendGiftCBData.Result.Code == SendGiftCBData.BLOCKED_USER)
 		{
 			sendGiftCBData.Result.Message = "네트워크 연결이 불안정합니다.\n연결상태를 확인해주세요.";
 		}

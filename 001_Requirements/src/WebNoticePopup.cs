@@ -164,7 +164,7 @@ public class WebNoticePopup : PopupBase
         VersionCheckCBData data = DataManager.Inst.Notice;
 
 		// 버전체크 특별 처리
-		if (data.Result.Code == 100)
+		if (data.Result.Code == VersionCheckCBData.OLD_VERSION)
 		{
 			m_Title.spriteName = "Main_img_text_updateinfo";
 			m_Title.MakePixelPerfect();
@@ -222,7 +222,7 @@ public class WebNoticePopup : PopupBase
 		VersionCheckCBData data = DataManager.Inst.Notice;
 
 		// 버전체크 특별 처리
-		if (data.Result.Code == 100)
+		if (data.Result.Code == VersionCheckCBData.OLD_VERSION)
 		{
 			Global.Inst.GoURL(m_BannerButtonURL);
 	        Global.Inst.HideWebView();
