@@ -158,7 +158,7 @@ public class PowerupShopPanel : MonoBehaviour {
             }
         }
         
-        int cost = powerupDescription.cost;
+        int cost = (int)powerupDescription.cost;
         if(discountPercentage > 0f)
         {
             cost -= Mathf.FloorToInt(cost * discountPercentage / 100f);
